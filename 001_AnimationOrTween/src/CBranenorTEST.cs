@@ -1,0 +1,43 @@
+using UnityEngine;
+using LitJson;
+
+public class CBranenorTEST : MonoBehaviour {
+
+	public GameObject tmp;
+
+	public string msg = @"。";
+	
+	// Use this for initialization
+	void Start () {
+
+		// Expects msg to hold a JSON array whose first element has a "score" field.
+		JsonData jData = JsonMapper.ToObject(msg);
+
+		Debug.Log (jData [0] ["score"]);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	/// <summary>
+	/// Converts full-width characters to ASCII. U+3000 (12288) becomes a space, and U+FF01 to
+	/// U+FF5E move down by 65248. For example, 65281 becomes 33, '!'.
+	/// </summary>
+	public string SBCToDBC(string input){  
+		char[] array = input.ToCharArray();  
+		for (int i = 0; i < array.Length; i++)  
+		{  
+			if (array[i] == 12288)  
+			{  
+				array[i] = (char)32;  
+				continue;  
+			}  
+			if (array[i] > 65280 && array[i] < 65375)  
+				array[i] = (char)(array[i] - 65248);  
+			
+		}  
+    	return new string(array);  
+	} 
+}

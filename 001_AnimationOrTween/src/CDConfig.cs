@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+
+public class CDConfig
+{
+}

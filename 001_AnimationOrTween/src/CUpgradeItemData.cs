@@ -1,0 +1,35 @@
+using System;
+
+[Serializable]
+public class CUpgradeItemData
+{
+	public string effectmsg;
+
+	private float[] _effects;
+
+	/// <summary>
+	/// Parsed once from effectmsg, e.g. "1.5/2/3" gives {1.5, 2, 3}, then cached; later edits to
+	/// effectmsg are not reflected.
+	/// </summary>
+	public float[] effects
+	{
+		get
+		{
+			if (this._effects == null)
+			{
+				string[] array = this.effectmsg.Split(new char[]
+				{
+					'/'
+				});
+				this._effects = new float[array.Length];
+				for (int i = 0; i < array.Length; i++)
+				{
+					// float.Parse uses the current culture and throws on an empty or malformed
+					// part.
+					this._effects[i] = float.Parse(array[i]);
+				}
+			}
+			return this._effects;
+		}
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using Kogarasi.WebView;
+
+class WebViewCallbackTest : IWebViewCallback {
+	public void onLoadStart(string url) {
+		Debug.Log("call onLoadStart : " + url);
+	}
+	public void onLoadFinish(string url) {
+		Debug.Log("call onLoadFinish : " + url);
+		CWebView.instance.isShow = true;
+		CWebView.instance.webview.SetVisibility(true);
+	}
+	public void onLoadFail(string url) {
+		Debug.Log("call onLoadFail : " + url);
+	}
+	public void onLoadNewURL(string url) {
+		Debug.Log("call onLoadNewURL : " + url);
+	}
+}
+
+public class CWebView : MonoBehaviour {
+
+	public static CWebView instance;
+
+	private WebViewCallbackTest m_callback;
+
+	public WebViewBehavior webview = null;
+
+	public bool isShow = false;
+
+	void Awake(){
+		instance = this;
+	}
+
+	// Use this for initialization
+	void Start () {
+		m_callback = new WebViewCallbackTest();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (CActivityManage.instance.logintOrReward.isLogin) {
+
+			string phoneNum = string.Empty; 
+			#if UNITY_ANDROID && !UNITY_EDITOR
+			using (AndroidJavaClass jc = new AndroidJavaClass ("com.branenor.helper.CHelper")) {
+				phoneNum = jc.CallStatic<string> ("getNativePhoneNumber");
+			}
+			#endif
+			if(CGameData.instance.netWorkConfig != null)
+			{
+				string maUrl = (string)CGameData.instance.netWorkConfig["activty"];
+				if(!string.IsNullOrEmpty(maUrl))
+				{
+					if (string.IsNullOrEmpty (phoneNum)) {
+						LoadWEB ("http://203.0.113.10/html/" + maUrl + "_invalid.html");
+					} else {
+						LoadWEB ("http://203.0.113.10/html/" + maUrl + ".html");
+					}
+				}
+				enabled = false;
+			}
+		}
+	}
+
+	public void HidWeb(){
+		if (isShow) {
+			this.webview.SetVisibility (false);
+			isShow = false;
+		}
+	}
+
+	public void LoadWEB(string url){
+		if (this.webview != null) {
+			isShow = true;
+			this.webview.ClearCache ();
+			this.webview.LoadURL(url);
+			this.webview.setCallback(this.m_callback);
+		}
+	}
+	
+}
