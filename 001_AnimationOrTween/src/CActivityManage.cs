@@ -193,7 +193,7 @@ public class CActivityManage : MonoBehaviour {
 	 * 获取 小动物 
 	 **/
 	void AwardBuddies( CAAward award ){
-	
+		CGameData.instance.UnLockBuddie( (EBuddiesType)( award.type - (int)EAItemType.BT_JULIA ) );
 	}
 
 	/**
@@ -210,7 +210,7 @@ public class CActivityManage : MonoBehaviour {
 
 			for(int i=0; i < 15; i ++ )
 			{
-				if ( (int)CGameData.instance.userData.clothing[i] < (int)EGoodsState.GS_Present )
+				if ( (int)CGameData.instance.userData.clothing[i] < (int)EGoodsState.GS_UnEquit )
 				{
 					types.Add(i);
 				}
@@ -223,7 +223,7 @@ public class CActivityManage : MonoBehaviour {
 		}
 
 
-		if ( (int)CGameData.instance.userData.clothing[type] < (int)EGoodsState.GS_Present ) 
+		if ( (int)CGameData.instance.userData.clothing[type] < (int)EGoodsState.GS_UnEquit ) 
 		{
 			CGameData.instance.userData.clothing[type] = EGoodsState.GS_UnEquit;
 		}
@@ -246,7 +246,7 @@ public class CActivityManage : MonoBehaviour {
 			List<int> types = new List<int>();
 
 			for (int i = 0; i < 15; i++) {
-				if ((int)CGameData.instance.userData.missiles [i] < (int)EGoodsState.GS_Present) {
+				if ((int)CGameData.instance.userData.missiles [i] < (int)EGoodsState.GS_UnEquit) {
 					types.Add(i);
 				}
 			}
@@ -257,7 +257,7 @@ public class CActivityManage : MonoBehaviour {
 		}
 		
 
-		if ( (int)CGameData.instance.userData.missiles[type] < (int)EGoodsState.GS_Present ) 
+		if ( (int)CGameData.instance.userData.missiles[type] < (int)EGoodsState.GS_UnEquit ) 
 		{
 			CGameData.instance.userData.missiles[type] = EGoodsState.GS_UnEquit;
 		}

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 [System.Serializable]
 public class CDQuaternion
 {
+	public CDQuaternion(){}
 	/// <summary>
 	/// Plain-field copy of a rotation so it can be serialized to XML.
 	/// </summary>

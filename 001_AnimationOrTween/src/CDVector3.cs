@@ -22,11 +22,9 @@ public class CDVector3
 		y=vector.y;
 		z=vector.z;
 	}
-	/// <summary>
-	/// This is static, so the record is passed in; a null argument throws a NullReferenceException.
-	/// </summary>
-	public static Vector3 vecotr3(CDVector3 vector)
+	public CDVector3(){}
+	public Vector3 vecotr3()
 	{
-		return new Vector3(vector.x,vector.y,vector.z);
+		return new Vector3(x,y,z);
 	}
 }

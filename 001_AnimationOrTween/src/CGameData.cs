@@ -224,7 +224,7 @@ public class CGameData : MonoBehaviour
 
     public CTitleData GetTitleData(int lv)
     {
-        if (userData.rankLv >= titlesData.Length)
+        if (lv >= titlesData.Length)
         {
             return new CTitleData()
             {
@@ -238,7 +238,7 @@ public class CGameData : MonoBehaviour
                 titleName = titlesData[titlesData.Length - 1].titleName
             };
         }
-        return titlesData[userData.rankLv];
+        return titlesData[lv];
 
     }
 
@@ -481,17 +481,17 @@ public class CGameData : MonoBehaviour
                 case EItemTypeForGoods.ITF_Buddies:
                     int buddieType = ((int)t - 500) / 10;
                     int buddieLv = ((int)t - 500) % 10 + 1;
-                    if (buddieLv == 0)
+                    if (instance.userData.buddiesLv[buddieType] == 0)
                         instance.userData.buddiesLv[buddieType] = buddieLv;
                     break;
                 case EItemTypeForGoods.ITF_Clothing:
                     int clothingIndex = (int)t - 400;
-                    if (instance.userData.clothing[clothingIndex] == EGoodsState.GS_Buyed)
+                    if (instance.userData.clothing[clothingIndex] == EGoodsState.GS_Lock)
                         instance.userData.clothing[clothingIndex] = EGoodsState.GS_NoBuy;
                     break;
                 case EItemTypeForGoods.ITF_Missiles:
                     int missilesIndex = (int)t - 300;
-                    if (instance.userData.missiles[missilesIndex] == EGoodsState.GS_Buyed)
+                    if (instance.userData.missiles[missilesIndex] == EGoodsState.GS_Lock)
                         instance.userData.missiles[missilesIndex] = EGoodsState.GS_NoBuy;
                     break;
                 case EItemTypeForGoods.ITF_Prop:
@@ -739,8 +739,11 @@ public class CDPlayerInfo
 
 public class CNetWorkWebservice : MonoBehaviour
 {
-    const string URL_PREFIX = "http://203.0.113.10/webservice_rox.asmx/";
-    const string URL_PREFIX_PAIHANG = "http://203.0.113.10:8080/";
+    // The game server's host; the ranking server is its port 8080. A host given with a port ("127.0.0.1:PORT")
+    // is one server that answers the ranking calls under /paihang/.
+    public string serverAddress = "203.0.113.10";
+    static string URL_PREFIX { get { return "http://" + _instance.serverAddress + "/webservice_rox.asmx/"; } }
+    static string URL_PREFIX_PAIHANG { get { return "http://" + _instance.serverAddress + (_instance.serverAddress.Contains(":") ? "/paihang/" : ":8080/"); } }
 
     static CNetWorkWebservice _instance;
     public static CNetWorkWebservice instance

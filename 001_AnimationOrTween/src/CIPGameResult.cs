@@ -113,8 +113,8 @@ public class CIPGameResult : CUIPanel
             coinLabel.text = (CGameManage.instance.goldNum * _goldProgress).ToString("0");
         }
 
-        EGoodsType g = (EGoodsType)(EGoodsType.GT_SIG_Clothing_Default + CGameData.instance.userData.GetIndexForClothing());
-        EGoodsType m = (EGoodsType)(EGoodsType.GT_SIG_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles());
+        EGoodsType g = (EGoodsType)(EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing());
+        EGoodsType m = (EGoodsType)(EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles());
 
         role.spriteName = CGameData.GetGoodsSpriteName(g);
 

@@ -28,7 +28,7 @@ public class CSAbsorbGold : CSSkill
         foreach (GameObject obj in CSceneObjManage.instance.itemList)
         {
             CSceneItem item = obj.GetComponent<CSceneItem>();
-            if (item != null && item.itemType == SceneItemType.Gold)
+            if (item != null && item.itemType == SceneItemType.SIT_Gold)
             {
                 float tepDistance = Vector3.Distance(transform.position, item.transform.position);
                 if (tepDistance < _distance && item.isValid)

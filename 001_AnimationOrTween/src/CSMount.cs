@@ -99,11 +99,11 @@ public class CSMount : MonoBehaviour {
         if (isEnable) {
             rigidbody.WakeUp();
         }
-        else if (mountType != EMountType.Main) {
+        else if (mountType != EMountType.EMT_Rocket) {
             rigidbody.Sleep();
         }
 
-        if (mountType != EMountType.Main) {
+        if (mountType != EMountType.EMT_Rocket) {
             enabled = isEnable;
         }
     }

@@ -49,7 +49,7 @@ public class CSSpurt : CSSkill
             }
 
             CSceneItem item = obj.GetComponent<CSceneItem>();
-            if (item != null && item.itemType == SceneItemType.Gold)
+            if (item != null && item.itemType == SceneItemType.SIT_Gold)
             {
                 float td = Vector3.Distance(transform.position, item.transform.position);
                 if (td < distance && item.isValid)

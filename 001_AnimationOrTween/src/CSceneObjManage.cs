@@ -855,12 +855,12 @@ public class CSceneObjManage : MonoBehaviour
 				
 				case SceneItemType.SIT_Food_1:
 					ShowTutorail(item.itemType);
-					CGameManage.instance.AddItem((int)EItemType.IT_Skulb , 1);
+					CGameManage.instance.AddItem((int)EItemType.ET_Food_1 , 1);
 					break;
 					
 				case SceneItemType.SIT_Food_2:	
 					ShowTutorail(item.itemType);
-					CGameManage.instance.AddItem((int)EItemType.IT_Needle , 1);
+					CGameManage.instance.AddItem((int)EItemType.ET_Food_2 , 1);
 					break;
 			}
 		}

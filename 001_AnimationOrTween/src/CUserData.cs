@@ -331,9 +331,41 @@ public class CUserData
     }
 
 
+    /// <summary>
+    /// A new player's data: every array sized by its enum, the default clothing and missile
+    /// equipped (the others locked), no buddy, full fuel, sound and music on. The hidden values
+    /// are stored for a secret key of 0; CGameData.Awake re-keys a new player.
+    /// </summary>
     public static CUserData CreateInit()
     {
-        return null;
+        CUserData data = new CUserData();
+        data._fuel = 5;
+        data._items = new int[(int)EItemType.ET_Count];
+        data._profiles = new int[(int)EProfile.PF_ACC_GameTime + 1];
+        data.giftBagCount = new int[(int)EPayType.SkinPacks4 - (int)EPayType.FirstTopUpPacks + 1];
+        data.rankingList = new CDGameResult[10];
+        for (int i = 0; i < data.rankingList.Length; i++)
+            data.rankingList[i] = new CDGameResult();
+        data.clothing = new EGoodsState[(int)EClothingType.CT_Clothing_14 + 1];
+        data.missiles = new EGoodsState[data.clothing.Length];
+        data.clothing[0] = data.missiles[0] = EGoodsState.GS_Equit;
+        data.buddiesLv = new int[(int)EBuddiesType.BT_RONAL + 1];
+        data.upgradeItem = new int[(int)EUpgradeType.UT_TimeDecrease + 1];
+        data.buddiesSelectType = new int[data.buddiesLv.Length];
+        data.selectBuddie = EBuddiesType.BT_Rocket;
+        data.cultivateData = new CCultivateData();
+        data.cultivateData.pets = new CCultivateData.CCPet[data.buddiesLv.Length];
+        for (int i = 0; i < data.cultivateData.pets.Length; i++)
+        {
+            // A full belly (120) lasts a day; exp per second at hunger > 99, > 49, > 30.
+            data.cultivateData.pets[i] = new CCultivateData.CCPet();
+            data.cultivateData.pets[i].hungerFalloffRate = 120f / 86400f;
+            data.cultivateData.pets[i].expGrowthRate = new float[] { 0.1f, 0.05f, 0.02f };
+        }
+        data.missionIsDone = new bool[3];
+        data.deathPoint = new List<float>();
+        data.soundOnoff = data.musicOnoff = true;
+        return data;
     }
 
 

@@ -53,9 +53,9 @@ public class CWebView : MonoBehaviour {
 				if(!string.IsNullOrEmpty(maUrl))
 				{
 					if (string.IsNullOrEmpty (phoneNum)) {
-						LoadWEB ("http://203.0.113.10/html/" + maUrl + "_invalid.html");
+						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + maUrl + "_invalid.html");
 					} else {
-						LoadWEB ("http://203.0.113.10/html/" + maUrl + ".html");
+						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + maUrl + ".html");
 					}
 				}
 				enabled = false;

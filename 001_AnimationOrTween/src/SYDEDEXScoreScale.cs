@@ -29,7 +29,7 @@ public class SYDEDEXScoreScale : MonoBehaviour {
 		EClothingType cType = (EClothingType)CGameData.instance.userData.selectClothing;
 
 		//为了和角色皮肤索引保持一致，增加0明明为默认皮肤
-		EMissilesType mType = CGameData.instance.userData.selectMissiles;
+		EClothingType mType = CGameData.instance.userData.selectMissiles;
 
 		// Both lookups index arrays by enum value, so each array needs an entry for every clothing
 		// and missile value.
