@@ -30,6 +30,15 @@ namespace UnityEngine
             foreach (Behaviour b in behaviours.ToList()) Refresh(b);
         }
 
+        /// <summary>A fresh player process: no objects, no pending work, time back at zero.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
+            doomed.Clear(); Android.answers.Clear();
+            pendingLevel = -1; frameCount = 0;
+            Time.Reset();
+        }
+
         internal static void Register(GameObject go) { objects.Add(go); }
 
         public static void MakeAsset(GameObject template)

@@ -198,7 +198,7 @@ namespace UnityEngine
             string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
             return file == null ? null : TextAsset.FromFile(file);
         }
-        public void Unload(bool unloadAllLoadedObjects) { }
+        public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
 
     /// <summary>HTTP through HttpClient; a local path opens a bundle.</summary>

@@ -20,6 +20,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
+        internal static void Reset() { timeScale = 1; deltaTime = time = realtimeSinceStartup = 0; }
         internal static void Advance(float dt)
         {
             realtimeSinceStartup += dt;

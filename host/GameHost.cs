@@ -1,0 +1,142 @@
+// The host example: it does the Unity player's part for the scripts — registers the scenes, starts at the first one,
+// runs the frame loop and carries out the commands a player would give, printing what is on screen.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public class HostSettings
+{
+    public string dataPath = "savedata";
+    public string server = "203.0.113.10";
+    public bool online;
+    public int seed = 1;
+    public int firstScene;
+    public string projectPath = FindProject();
+
+    static string FindProject()
+    {
+        for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+            if (Directory.Exists(Path.Combine(dir, "001_AnimationOrTween"))) return dir;
+        return Directory.GetCurrentDirectory();
+    }
+
+    public static HostSettings Parse(string[] args)
+    {
+        HostSettings s = new HostSettings();
+        for (int i = 0; i < args.Length; i++)
+            switch (args[i])
+            {
+                case "--data": s.dataPath = args[++i]; break;
+                case "--server": s.server = args[++i]; break;
+                case "--online": s.online = true; break;
+                case "--seed": s.seed = int.Parse(args[++i]); break;
+                case "--scene": s.firstScene = int.Parse(args[++i]); break;
+                default: throw new ArgumentException("unknown option " + args[i]);
+            }
+        return s;
+    }
+}
+
+public class GameHost
+{
+    public readonly HostSettings settings;
+
+    public GameHost(HostSettings settings)
+    {
+        this.settings = settings;
+        Directory.CreateDirectory(settings.dataPath);
+        Application.persistentDataPath = Path.GetFullPath(settings.dataPath);
+        Application.dataPath = Path.Combine(settings.projectPath, "001_AnimationOrTween");
+        Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
+        UnityEngine.Random.seed = settings.seed;
+        Scenes.Register(this);
+    }
+
+    public void Start() { Engine.LoadScene(settings.firstScene); }
+
+    /// <summary>Carries out one command line and returns what it prints.</summary>
+    public string Run(string line)
+    {
+        string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0 || a[0].StartsWith("#")) return string.Empty;
+        switch (a[0])
+        {
+            case "frames": Frames(int.Parse(a[1])); return string.Empty;
+            case "click": Target(a[1]).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
+            case "send": Target(a[1]).SendMessage(a[2], a.Length > 3 ? Arg(string.Join(" ", a.Skip(3))) : null); break;
+            case "key": Input.Set(a[1], a[2] == "down"); break;
+            case "button": Input.Set(a[1], a[2] == "down"); break;
+            case "mouse": Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0); break;
+            case "press": Touch(a[1], Vector2.zero); Target(a[1]).SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver); break;
+            case "drag": Touch(a[1], new Vector2(F(a[2]), F(a[3]))); Target(a[1]).SendMessage("OnDrag", new Vector2(F(a[2]), F(a[3])), SendMessageOptions.DontRequireReceiver); break;
+            case "release": Touch(a[1], Vector2.zero); Target(a[1]).SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); break;
+            case "guiclick": GUI.Click(F(a[1]), F(a[2])); break;
+            case "apppause": Engine.SendToAll("OnApplicationPause", a[1] == "on"); break;
+            case "load": Engine.LoadScene(int.Parse(a[1])); break;
+            case "show": return Show(a.Length > 1 ? a[1] : null);
+            default: return "unknown command: " + a[0] + "\n";
+        }
+        return string.Empty;
+    }
+
+    public void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    static object Arg(string s) { int i; return int.TryParse(s, out i) ? (object)i : s; }
+
+    static GameObject Target(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) throw new ArgumentException("no object " + path);
+        return go;
+    }
+
+    static void Touch(string path, Vector2 delta)
+    {
+        UICamera.currentTouch = new UICamera.MouseOrTouch { delta = delta, pos = Input.mousePosition };
+        UICamera.lastHit = new RaycastHit { collider = Target(path).collider };
+    }
+
+    /// <summary>The active objects under a path, with their label texts and sprite names, then the GUI labels.</summary>
+    public string Show(string path)
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject root in path == null ? Engine.Roots : new[] { Target(path) })
+            Show(root.transform, PathOf(root.transform), sb);
+        foreach (string l in GUI.labels) sb.Append("GUI: ").Append(l).Append('\n');
+        return sb.ToString();
+    }
+
+    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+    static void Show(Transform t, string path, StringBuilder sb)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        UILabel label = t.GetComponent<UILabel>();
+        UISprite sprite = t.GetComponent<UISprite>();
+        sb.Append(path);
+        if (label != null) sb.Append(" text=\"").Append(label.text).Append('"');
+        if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+        sb.Append('\n');
+        foreach (Transform c in t) Show(c, path + "/" + c.name, sb);
+    }
+}
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        GameHost host = new GameHost(HostSettings.Parse(args));
+        host.Start();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            try { Console.Write(host.Run(line)); }
+            catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+        }
+        return 0;
+    }
+}
