@@ -81,12 +81,7 @@ public class ActiveAnimation : MonoBehaviour
 		aa.mAnim = anim;
 		if (string.IsNullOrEmpty(clipName)) clipName = anim.clip.name;
 		AnimationState state = anim[clipName];
-		if (state != null)
-		{
-			state.speed = (int)dir;
-			if (dir == Direction.Reverse && state.time <= 0f) state.time = state.length;
-			else if (dir == Direction.Forward && state.time >= state.length) state.time = 0f;
-		}
+		if (state != null) state.speed = (int)dir;
 		anim.Play(clipName);
 		aa.enabled = true;
 		return aa;

@@ -103,7 +103,7 @@ public class Uni2DSpriteAnimation
 [Serializable]
 public class Uni2DSpriteData
 {
-	public Material renderMeshMaterial;
+	public Material renderMeshMaterial = new Material();
 }
 
 public class Uni2DSprite : MonoBehaviour
