@@ -10,7 +10,7 @@ using UnityEngine;
 public class HostSettings
 {
     public string dataPath = "savedata";
-    public string server = "203.0.113.10";
+    public string server = "127.0.0.1:8090";
     public bool online;
     public int seed = 1;
     public int firstScene;

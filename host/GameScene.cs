@@ -86,7 +86,7 @@ public static partial class Scenes
         Label(path + "/Gold", "0");
         top.coin_diamond = Add<SYDEDEXNumberGradient>(path + "/Diamond");
         Label(path + "/Diamond", "0");
-        SYDEDEXPlayerTitle title = Add<SYDEDEXPlayerTitle>(path + "/Title");
+        SYDEDEXPlayerTitle title = top.playerTitle = Add<SYDEDEXPlayerTitle>(path + "/Title");
         title.titleIcon = Sprite(path + "/Title/Icon");
         title.titleLv = Label(path + "/Title/Lv");
         title.titleName = Label(path + "/Title/Name");

@@ -67,8 +67,6 @@ public abstract class UITweener : IgnoreTimeScale
 	/// <summary>Enables the tween, running towards 'to' (forward) or back towards 'from'.</summary>
 	public void Play(bool forward) { mDir = forward ? 1 : -1; enabled = true; }
 
-	public void Toggle() { Play(mDir < 0); }
-
 	/// <summary>Rewinds to the start of the current direction and shows that state.</summary>
 	public void Reset()
 	{

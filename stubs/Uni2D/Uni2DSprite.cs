@@ -30,12 +30,10 @@ public class Uni2DAnimationEvent
 {
 	public Uni2DSpriteAnimation spriteAnimation;
 	public int clipIndex;
-	public Uni2DAnimationClip clip;
 }
 
 public class Uni2DAnimationFrameEvent : Uni2DAnimationEvent
 {
-	public int frameIndex;
 	public Uni2DAnimationFrame frame;
 }
 
@@ -83,7 +81,7 @@ public class Uni2DSpriteAnimation
 			if (mFrame + 1 < clip.FrameCount) { ShowFrame(mFrame + 1, true); continue; }
 			mPlaying = clip.loop;
 			int index = mClip;
-			if (onAnimationEndEvent != null) onAnimationEndEvent(new Uni2DAnimationEvent { spriteAnimation = this, clipIndex = index, clip = clip });
+			if (onAnimationEndEvent != null) onAnimationEndEvent(new Uni2DAnimationEvent { spriteAnimation = this, clipIndex = index });
 			if (clip.loop && mPlaying && mClip == index) ShowFrame(0, true);
 		}
 	}
@@ -96,7 +94,7 @@ public class Uni2DSpriteAnimation
 		Uni2DAnimationFrame frame = clip.frames[index];
 		if (Sprite != null) Sprite.SetFrame(frame);
 		if (raise && onAnimationFrameEvent != null && frame.frameInfos != null && !string.IsNullOrEmpty(frame.frameInfos.stringInfo))
-			onAnimationFrameEvent(new Uni2DAnimationFrameEvent { spriteAnimation = this, clipIndex = mClip, clip = clip, frameIndex = index, frame = frame });
+			onAnimationFrameEvent(new Uni2DAnimationFrameEvent { spriteAnimation = this, clipIndex = mClip, frame = frame });
 	}
 }
 
