@@ -49,8 +49,8 @@ public class GameHost
         this.settings = settings;
         Directory.CreateDirectory(settings.dataPath);
         Application.persistentDataPath = Path.GetFullPath(settings.dataPath);
-        Application.dataPath = Path.Combine(settings.projectPath, "001_AnimationOrTween");
-        Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
+        Application.dataPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "src");
+        Application.streamingAssetsPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "StreamingAssets");
         UnityEngine.Random.seed = settings.seed;
         Scenes.Register(this);
     }

@@ -22,7 +22,7 @@ namespace UnityEngine
         /// <summary>Builds scene <paramref name="index"/>: objects made by the builder wake together afterwards, as a loaded scene does.</summary>
         public static void LoadScene(int index)
         {
-            foreach (GameObject go in objects.ToList()) if (!go.keep && go.transform.parent == null) DestroyNow(go);
+            foreach (GameObject go in objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
             Application.loadedLevel = index;
             loading = true;
             try { scenes[index](); }
@@ -201,13 +201,12 @@ namespace UnityEngine
         {
             frameCount++;
             Time.Advance(frameTime);
+            Debug.lines.Clear();
             foreach (Action a in Android.answers.ToList()) { Android.answers.Remove(a); a(); }
             List<Behaviour> live = behaviours.Where(b => b.live).ToList();
             foreach (Behaviour b in live) if (!b.started && b.live) { b.started = true; Call(b, "Start", null); }
             Physics.Step(Time.deltaTime);
             foreach (Behaviour b in live) if (b.live) Call(b, "Update", null);
-            foreach (MonoBehaviour mb in live.OfType<MonoBehaviour>().Where(m => m.invokes.Count > 0).ToList())
-                foreach (var inv in mb.invokes.Where(i => i.Value <= Time.time).ToList()) { mb.invokes.Remove(inv.Key); Call(mb, inv.Key, null); }
             RunRoutines(false);
             foreach (Behaviour b in live) if (b.live) Call(b, "LateUpdate", null);
             GUI.BeginFrame();

@@ -71,10 +71,8 @@ namespace UnityEngine
             return true;
         }
         public void Stop() { foreach (AnimationState s in States.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
         public void Rewind() { foreach (AnimationState s in States.Values) s.time = 0; }
         public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-        public void Sample() { }
 
         void Start() { if (playAutomatically && clip != null) Play(clip.name); }
 
@@ -134,14 +132,6 @@ namespace UnityEngine
                 return new Ray(transform.position + r * new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, 0), r * Vector3.forward);
             float h = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
             return new Ray(transform.position, r * new Vector3(nx * h * aspect, ny * h, 1));
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ScreenPointToRay(p).GetPoint(p.z); }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-            if (!orthographic) { float h = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2); l = new Vector3(l.x / (l.z * h), l.y / (l.z * h), l.z); }
-            else l = new Vector3(l.x / orthographicSize, l.y / orthographicSize, l.z);
-            return new Vector3((l.x / aspect + 1) / 2 * Screen.width, (l.y + 1) / 2 * Screen.height, l.z);
         }
     }
 

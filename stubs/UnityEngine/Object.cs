@@ -31,14 +31,12 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject; if (go != null) go.transform.root.gameObject.keep = true; }
     }
 
     public sealed class GameObject : Object
     {
         [NonSerialized] internal List<Component> components = new List<Component>();
-        [NonSerialized] internal bool activeSelfFlag = true, isAsset, keep;
+        [NonSerialized] internal bool activeSelfFlag = true, isAsset;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
@@ -68,7 +66,6 @@ namespace UnityEngine
         public Component AddComponent(Type type) { return Engine.Add(this, type, true); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -112,7 +109,6 @@ namespace UnityEngine
         public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -144,18 +140,13 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal List<Coroutine> routines = new List<Coroutine>();
-        [NonSerialized] internal Dictionary<string, float> invokes = new Dictionary<string, float>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
         public Coroutine StartCoroutine(string methodName, object value = null) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value)); }
         public void StopCoroutine(string methodName) { StopAllCoroutines(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in routines) c.done = true; routines.Clear(); }
-        public void Invoke(string methodName, float time) { invokes[methodName] = Time.time + time; }
-        public void CancelInvoke(string methodName) { invokes.Remove(methodName); }
-        public void CancelInvoke() { invokes.Clear(); }
-        public bool IsInvoking(string methodName) { return invokes.ContainsKey(methodName); }
         public static void print(object message) { Debug.Log(message); }
+        public void StopAllCoroutines() { foreach (Coroutine c in routines) c.done = true; routines.Clear(); }
     }
 
     public sealed class Transform : Component, IEnumerable
@@ -185,7 +176,6 @@ namespace UnityEngine
             if (value != null) value.children.Add(this);
             if (before != null) Engine.ActiveChanged(go, before);
         }
-        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -200,7 +190,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) { return Find(path); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         internal IEnumerable<GameObject> Walk() { yield return go; foreach (Transform c in children.ToList()) foreach (GameObject g in c.Walk()) yield return g; }
 
         public Vector3 TransformPoint(Vector3 p) { Vector3 w = localRotation * Vector3.Scale(localScale, p) + localPosition; return _parent == null ? w : _parent.TransformPoint(w); }
@@ -223,11 +212,7 @@ namespace UnityEngine
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? rotation * t : t; }
         public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
@@ -237,6 +222,5 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-        public void LookAt(Vector3 target) { Vector3 d = target - position; rotation = Quaternion.Euler(0, 0, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg); }
     }
 }

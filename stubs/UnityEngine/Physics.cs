@@ -32,7 +32,6 @@ namespace UnityEngine
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
     }
 
     public class Collider : Component

@@ -42,10 +42,8 @@ namespace UnityEngine
             if (!pressed && held.Remove(name)) up.Add(name);
         }
         internal static void EndFrame() { down.Clear(); up.Clear(); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
-        public static bool GetButton(string name) { return held.Contains(name); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetButtonUp(string name) { return up.Contains(name); }
     }
@@ -69,7 +67,9 @@ namespace UnityEngine
         public static void LogWarning(object message) { output("Warning: " + message); }
         public static void LogError(object message) { output("Error: " + message); }
         public static void LogException(Exception e) { output("Exception: " + e); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color)) { }
+        /// <summary>The lines drawn this frame (start, end).</summary>
+        public static readonly List<Vector3[]> lines = new List<Vector3[]>();
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color)) { lines.Add(new[] { start, end }); }
     }
 
     /// <summary>Immediate-mode GUI: labels drawn each frame are recorded; a host click presses the button under it.</summary>
