@@ -27,7 +27,7 @@ public static partial class Scenes
         {
             lv = i, distance = 500 + i * 1000, gold = 300 + i * 800, clown = 5 + i * 10, awardGold = 500 + i * 200,
             titleIcon = "title/" + i, titleName = "title" + i,
-            awards = i % 3 == 0 ? new[] { EGoodsType.GT_SIG_HeadDask5 } : i % 3 == 1 ? new[] { (EGoodsType)(401 + i % 14) } : new[] { (EGoodsType)(500 + 10 * (i % 4)) }
+            awards = i % 3 == 0 ? new[] { EGoodsType.GT_SIG_HeadDask5 } : i % 3 == 1 ? new[] { (EGoodsType)(401 + i % 14), (EGoodsType)(301 + i % 14) } : new[] { (EGoodsType)(500 + 10 * (i % 4)) }
         }).ToArray();
         data.fuelRecoverRate = 1f / 480f;
         data.upgradeItemDatas = new[] { "3/4/5/6/7/8", "5/6/7/8/9/10", "4/5/6/7/8/9", "3/3.5/4/4.5/5/6" }
@@ -103,7 +103,7 @@ public static partial class Scenes
         launch.reviverNumber = Label(path + "/Reviver/Number");
         Anim(path + "/Reviver", "shake:0.5");
         launch.buddySprite = Sprite(path + "/Buddy/Sprite");
-        launch.buddySpriteNames = new[] { "rider/beehive_rocket", "rider/pink_balloon", "rider/banana_rider", "rider/sliver_jumper" };
+        launch.buddySpriteNames = new[] { "rider/banana_rider", "rider/beehive_rocket", "rider/pink_balloon", "rider/sliver_jumper" };
         launch.selectBuddy = new[] { Go(path + "/SelectBuddy/Locked"), Go(path + "/SelectBuddy/Choose") };
         launch.clothingSprite = Sprite(path + "/Clothing");
         launch.missilesSprite = Sprite(path + "/Missiles");

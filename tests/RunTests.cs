@@ -1,0 +1,249 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    static CSceneObjManage M { get { return CSceneObjManage.instance; } }
+    static CGameManage G { get { return CGameManage.instance; } }
+
+    /// <summary>A player past the first launch (no tutorial node) launches and runs for three seconds.</summary>
+    static Play Run()
+    {
+        Play play = new Play();
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+        play.Do("click UI/Panels/Launch/Start\nframes 90");
+        return play;
+    }
+
+    /// <summary>Drops a scene item of the level's templates on the rider, as a chunk would, and runs a few frames.</summary>
+    static GameObject Meet(Play play, SceneItemType type, int frames = 3)
+    {
+        GameObject go = Object.Instantiate(M.mSceneItemTemplate[type]) as GameObject;
+        go.transform.position = M.mRole.transform.position;
+        go.GetComponent<CSceneItem>().triggerEvent = M.SceneItemTiggerEvent;
+        M.itemList.Add(go);
+        play.host.Frames(frames);
+        return go;
+    }
+
+    static void Die(Play play)
+    {
+        Meet(play, SceneItemType.SIT_FireStick);
+        Assert.Equal(EPlayState.PS_Death, G.gameState);
+    }
+
+    [Fact]
+    public void J12_LevelDataLoadsFromTheShippedBundle()
+    {
+        new Play().host.Frames(3);
+        CDLevelData data = M.levelManage._LevelData;
+        Assert.Equal(3, data.nodes.Count);
+        Assert.Equal("hooray_a", data.hoorayChunks.Single().name);
+        Assert.Equal(new[] { "objects_a", "objects_b", "coins_a", "challenge_a", "ladder_a" }, data.nodes[1].chunks.Select(c => c.name));
+        Assert.Equal(SceneItemType.SIT_Tutorial_Touch, data.nodes[0].chunks[0].items[4].type);
+    }
+
+    [Fact]
+    public void J13_LaunchSpendsFuelAndTheCannonFiresTheRider()
+    {
+        Play play = new Play();
+        float fuel = Play.User.fuel;
+        play.Do("click UI/Panels/Launch/Start\nframes 40");
+        Assert.Equal(fuel - 1, Play.User.fuel);
+        Assert.Equal(EPlayState.PS_Launch, G.gameState);
+        play.host.Frames(30);
+        Assert.Equal(EPlayState.PS_Running, G.gameState);
+        Assert.IsType<CSRocket>(M.mRole.Mount);
+        Assert.True(Play.Active("UI/HUD") && !Play.Active("UI/Panels/Launch"));
+    }
+
+    [Fact]
+    public void LaunchWithoutFuelOnlyTips()
+    {
+        Play play = new Play();
+        Play.User.fuel = 0.5f;
+        play.Do("click UI/Panels/Launch/Start\nframes 60");
+        Assert.True(Play.Active("UI/Tooltip"));
+        Assert.Equal(EPlayState.PS_Wait, G.gameState);
+        Assert.False(Play.Active("UI/HUD"));
+    }
+
+    [Fact]
+    public void J14_TheWorldScrollsAndDistanceAndScoreGrow()
+    {
+        Play play = Run();
+        int distance = int.Parse(Play.Text("UI/HUD/Distance")), score = int.Parse(Play.Text("UI/HUD/Score"));
+        play.host.Frames(600);
+        Assert.True(int.Parse(Play.Text("UI/HUD/Distance")) > distance + 20);
+        Assert.True(int.Parse(Play.Text("UI/HUD/Score")) > score);
+        Assert.Contains(M.itemList, go => go != null && go.GetComponent<CSceneItem>() != null);
+        Assert.True(GameObject.Find("Scene/Background/Circus/Layer1").transform.childCount >= 2);
+    }
+
+    [Fact]
+    public void J15_HoldingWThrustsTheRocketUpAndReleasingLetsItFall()
+    {
+        Play play = Run();
+        float ground = M.mRole.transform.position.y;
+        play.Do("key W down\nframes 20");
+        float top = M.mRole.transform.position.y;
+        Assert.True(top > ground + 2);
+        play.Do("key W up\nframes 20");
+        Assert.True(M.mRole.transform.position.y < top - 1);
+    }
+
+    [Fact]
+    public void J16_PickupsGiveGoldBonusSkillsFoodAndMounts()
+    {
+        Play play = Run();
+        Meet(play, SceneItemType.SIT_Gold);
+        Meet(play, SceneItemType.SIT_Gold_Big);
+        Assert.Equal(11, G.goldNum);
+        Meet(play, SceneItemType.SIT_FireCircle);
+        Assert.Equal(1, G.crashFireRing);
+        Assert.Equal("1000", Play.Text("UI/HUD/Bonus/Label"));
+        Meet(play, SceneItemType.SIT_SKILL_Slow);
+        Assert.Equal(0.5f, M.mRole.mVelocityScale);
+        play.host.Frames(30 * 5);
+        Assert.Equal(1f, M.mRole.mVelocityScale);
+        int food = Play.User.GetItemCount((int)EItemType.ET_Food_1);
+        Meet(play, SceneItemType.SIT_Food_1);
+        Assert.Equal(food + 1, Play.User.GetItemCount((int)EItemType.ET_Food_1));
+        Meet(play, SceneItemType.SIT_Mount_Banana);
+        play.Do("click UI/Tutorial/Unlock/Close\nframes 40");
+        Assert.IsType<CMMonkey>(M.mRole.Mount);
+        Assert.True(CGameData.instance.isUnlockByBuddie());
+    }
+
+    [Fact]
+    public void J16_AHitOnAMountFallsBackToTheRocketAndOnTheRocketKills()
+    {
+        Play play = Run();
+        M.ChangeMount(EMountType.EMT_Beehive, false);
+        play.host.Frames(40);
+        Meet(play, SceneItemType.SIT_Flaming);
+        Assert.IsType<CSRocket>(M.mRole.Mount);
+        Assert.Equal(EPlayState.PS_Running, G.gameState);
+        play.host.Frames(40);
+        Die(play);
+        Assert.False(M.mRole.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnInvincibleRiderOnlyClearsTheObstacle()
+    {
+        Play play = Run();
+        Meet(play, SceneItemType.SIT_SKILL_Invincible);
+        GameObject stick = Meet(play, SceneItemType.SIT_FireStick);
+        Assert.Equal(EPlayState.PS_Running, G.gameState);
+        Assert.True(stick == null);
+    }
+
+    [Fact]
+    public void J17_ShortDashWaitsForItsCooldownAndHeadStartSpurts()
+    {
+        Play play = Run();
+        float x = M.mRole.Mount.transform.position.x;
+        play.Do("key Space down\nframes 1\nkey Space up\nframes 5");
+        Assert.True(M.mRole.Mount.transform.position.x > x + 1);
+        Assert.Equal(G.dashCoolingTimeMax, G.dashCoolingTime, 1);
+        play.Do("frames 20\nkey Space down\nframes 1\nkey Space up");
+        Assert.True(G.dashCoolingTime > 2);
+        Play.User.AddItemCount(0, 1);
+        play.Do("frames 1\nclick UI/HUD/HeadStart\nframes 2");
+        Assert.NotNull(M.mRole.GetComponent<CSSpurt>());
+        Assert.Equal(0, Play.User.GetItemCount(0));
+    }
+
+    [Fact]
+    public void J18_PauseCountsDownBeforeTheRunResumes()
+    {
+        Play play = Run();
+        play.Do("click UI/HUD/Pause\nframes 10");
+        Assert.Equal(EPlayState.PS_Pause, G.gameState);
+        Assert.Equal(0f, Time.timeScale);
+        float distance = G.distance;
+        play.Do("click UI/Panels/Pause/Panel/Resume\nframes 10");
+        Assert.Equal("3", Play.Text("UI/Panels/Pause/CountDown"));
+        Assert.Equal(distance, G.distance);
+        play.host.Frames(90);
+        Assert.Equal(EPlayState.PS_Running, G.gameState);
+        Assert.False(Play.Active("UI/Panels/Pause"));
+        Assert.Equal(1f, Time.timeScale);
+        play.Do("apppause on\nframes 2");
+        Assert.Equal(EPlayState.PS_Pause, G.gameState);
+    }
+
+    [Fact]
+    public void J19_ARevivalItemRevivesTheRider()
+    {
+        Play play = Run();
+        Play.User.AddItemCount(1, 1);
+        Die(play);
+        play.host.Frames(2);
+        Assert.True(Play.Active("UI/HUD/HeartBox"));
+        Assert.Equal("X1", Play.Text("UI/HUD/HeartBox/Number"));
+        play.Do("click UI/HUD/HeartBox/Use\nframes 40");
+        Assert.Equal(0, Play.User.GetItemCount(1));
+        Assert.Equal(EPlayState.PS_Running, G.gameState);
+        Assert.True(M.mRole.gameObject.activeSelf);
+        Assert.IsType<CSRocket>(M.mRole.Mount);
+    }
+
+    [Fact]
+    public void J20_GivingUpClearsTheRunShowsTheResultAndRetries()
+    {
+        Play play = Run();
+        play.Do("key W down\nframes 60\nkey W up");
+        M.AddGold(7);
+        Die(play);
+        Play.User.coin_Diamond = 100;
+        play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 90");
+        int score = G.GetScore();
+        Assert.True(Play.Active("UI/Panels/Result"));
+        Assert.Equal("7", Play.Text("UI/Panels/Result/Coin"));
+        Assert.Equal(((int)CGameData.GetShowDistance(G.distance)) + "M", Play.Text("UI/Panels/Result/Distance"));
+        Assert.Equal(score.ToString(), Play.Text("UI/Panels/Result/Best"));
+        Assert.Equal(score, Play.User.rankingList[0].score);
+        Assert.Single(Play.User.deathPoint);
+        float fuel = Play.User.fuel;
+        play.Do("click UI/Panels/Result/Retry\nframes 10");
+        Assert.Equal(fuel - 1, Play.User.fuel);
+        Assert.Equal(EPlayState.PS_Launch, G.gameState);
+        play.host.Frames(30 * 8);
+        Assert.Contains(M.itemList, go => go != null && go.GetComponent<CUTombstone>() != null);
+    }
+
+    [Fact]
+    public void J21_MetMissionsFlyTheirStarsAndTheThirdRaisesTheTitle()
+    {
+        Play play = Run();
+        foreach (EProfile p in new[] { EProfile.PF_ACC_Distance, EProfile.PF_ACC_Coins, EProfile.PF_ACC_Clowns })
+            CGameData.instance.UpdateProfile(p, 5000);
+        int gold = Play.User.coin_Gold;
+        Die(play);
+        play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 10");
+        Assert.True(Play.Active("UI/Panels/LevelUp"));
+        play.host.Frames(30 * 12);
+        Assert.Equal(1, Play.User.rankLv);
+        Assert.True(Play.User.coin_Gold >= gold + CGameData.instance.titlesData[0].awardGold);
+        Assert.True(Play.Active("UI/Panels/Result"));
+    }
+
+    [Fact]
+    public void J22_TheTutorialZoneHoldsTheRiderAndShowsItsHint()
+    {
+        Play play = new Play();
+        play.Do("click UI/Panels/Launch/Start\nframes 200");
+        Assert.True(Play.Active("UI/Tutorial/Touch"));
+        Assert.Equal(0f, Time.timeScale);
+        float y = M.mRole.transform.position.y;
+        play.Do("frames 30");
+        Assert.Equal(y, M.mRole.transform.position.y);
+        play.Do("click UI/Tutorial/Touch/Close\nframes 10");
+        Assert.False(Play.Active("UI/Tutorial"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(M.mRole.transform.position.y > y);
+    }
+}
