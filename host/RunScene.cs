@@ -10,7 +10,7 @@ public static partial class Scenes
         Go("Scene/Rig");
         Anim("Scene/Rig", "shake:0.3").wrapMode = WrapMode.Loop;
         Add<Camera>("Scene/Rig/Main Camera").gameObject.tag = "MainCamera";
-        Go("Scene/Rig/Main Camera").transform.position = new Vector3(0, 0, -10);
+        Go("Scene/Rig/Main Camera").transform.position = new Vector3(5, 0, -10);
         Add<CGameConsole>("Scene/Console");
         Box("Scene/Bounds/bianjie_bottom", 400, 2, false).transform.position = new Vector3(0, -4.2f, 0);
         Box("Scene/Bounds/bianjie_top", 400, 2, false).transform.position = new Vector3(0, 4.7f, 0);
@@ -20,7 +20,7 @@ public static partial class Scenes
         m.mObjDistanceBuffer = 12;
         m.roleAccelerated = 0.01f;
         m.clownSpaceTimeMin = 20; m.clownSpaceTimeMax = 40;
-        m.cannonTargetPoint = new Vector2(-5, 1);
+        m.cannonTargetPoint = new Vector2(0, 1);
         m.cannonJettingTime = 0.5f;
         m._fixedLayer = Go("Scene/Fixed").transform;
         foreach (string s in new[] { "cannon", "dash", "revive", "change_mount", "short_dash" }) Clip(s);
@@ -30,11 +30,11 @@ public static partial class Scenes
         m.cannoEffect = Fx("FxCanno");
         m.cannoEffectPoint = Go("Scene/Cannon/Mouth").transform;
         m.mCannon = Sprite2D("Scene/Cannon", "fire:6:12:0:3=launch");
-        m.mCannon.transform.position = new Vector3(-6, -2.5f, 0);
+        m.mCannon.transform.position = new Vector3(-1, -2.5f, 0);
         m.mCannon.gameObject.SetActive(false);
 
         CSRole role = Add<CSRole>("Scene/Role", false);
-        role.transform.position = new Vector3(-5, -2, 0);
+        role.transform.position = new Vector3(0, -2, 0);
         Box("Scene/Role", 0.8f, 0.8f, true);
         Add<Rigidbody>("Scene/Role").isKinematic = true;
         Sprite2D("Scene/Role/Body", "skin:15:0:0").spriteAnimation.playAutomatically = false;
@@ -228,7 +228,7 @@ public static partial class Scenes
     static CSMount Rocket()
     {
         CSRocket r = Mount<CSRocket>("Rocket", EMountType.EMT_Rocket, 6, 8);
-        r.mUpForce = 600;
+        r.mUpForce = 900;
         r.mFire = Sprite2D("Rocket/Fire", "up:2:12:1", "down:2:12:1");
         r._sprite = Sprite2D("Rocket/Missile", "missiles:15:0:0");
         r._sprite.spriteAnimation.playAutomatically = false;

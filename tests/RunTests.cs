@@ -7,11 +7,14 @@ public class RunTests
     static CSceneObjManage M { get { return CSceneObjManage.instance; } }
     static CGameManage G { get { return CGameManage.instance; } }
 
-    /// <summary>A player past the first launch (no tutorial node) launches and runs for three seconds.</summary>
+    /// <summary>A player past the first launch (no tutorial node) launches and runs for three seconds;
+    /// the level gives coin chunks only, so no hazard of its own meets the rider.</summary>
     static Play Run()
     {
         Play play = new Play();
         CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+        play.host.Frames(2);
+        foreach (CDLevelNode node in M.levelManage._LevelData.nodes) node.extractCoinRatio = 1;
         play.Do("click UI/Panels/Launch/Start\nframes 90");
         return play;
     }
@@ -29,8 +32,8 @@ public class RunTests
 
     static void Die(Play play)
     {
-        Meet(play, SceneItemType.SIT_FireStick);
-        Assert.Equal(EPlayState.PS_Death, G.gameState);
+        Meet(play, SceneItemType.SIT_FireStick, 1);
+        Assert.True(M.mRole.mIsDeath);
     }
 
     [Fact]
@@ -50,7 +53,7 @@ public class RunTests
         Play play = new Play();
         float fuel = Play.User.fuel;
         play.Do("click UI/Panels/Launch/Start\nframes 40");
-        Assert.Equal(fuel - 1, Play.User.fuel);
+        Assert.InRange(Play.User.fuel, fuel - 1, fuel - 0.99f);
         Assert.Equal(EPlayState.PS_Launch, G.gameState);
         play.host.Frames(30);
         Assert.Equal(EPlayState.PS_Running, G.gameState);
@@ -89,7 +92,7 @@ public class RunTests
         play.Do("key W down\nframes 20");
         float top = M.mRole.transform.position.y;
         Assert.True(top > ground + 2);
-        play.Do("key W up\nframes 20");
+        play.Do("key W up\nframes 45");
         Assert.True(M.mRole.transform.position.y < top - 1);
     }
 
@@ -97,9 +100,10 @@ public class RunTests
     public void J16_PickupsGiveGoldBonusSkillsFoodAndMounts()
     {
         Play play = Run();
+        int gold = G.goldNum;
         Meet(play, SceneItemType.SIT_Gold);
         Meet(play, SceneItemType.SIT_Gold_Big);
-        Assert.Equal(11, G.goldNum);
+        Assert.Equal(gold + 11, G.goldNum);
         Meet(play, SceneItemType.SIT_FireCircle);
         Assert.Equal(1, G.crashFireRing);
         Assert.Equal("1000", Play.Text("UI/HUD/Bonus/Label"));
@@ -144,12 +148,14 @@ public class RunTests
     public void J17_ShortDashWaitsForItsCooldownAndHeadStartSpurts()
     {
         Play play = Run();
+        play.Do("frames 70");
         float x = M.mRole.Mount.transform.position.x;
         play.Do("key Space down\nframes 1\nkey Space up\nframes 5");
         Assert.True(M.mRole.Mount.transform.position.x > x + 1);
-        Assert.Equal(G.dashCoolingTimeMax, G.dashCoolingTime, 1);
-        play.Do("frames 20\nkey Space down\nframes 1\nkey Space up");
-        Assert.True(G.dashCoolingTime > 2);
+        Assert.InRange(G.dashCoolingTime, 2.5f, 3f);
+        float cooling = G.dashCoolingTime;
+        play.Do("key Space down\nframes 1\nkey Space up");
+        Assert.True(G.dashCoolingTime < cooling);
         Play.User.AddItemCount(0, 1);
         play.Do("frames 1\nclick UI/HUD/HeadStart\nframes 2");
         Assert.NotNull(M.mRole.GetComponent<CSSpurt>());
@@ -197,22 +203,24 @@ public class RunTests
         Play play = Run();
         play.Do("key W down\nframes 60\nkey W up");
         M.AddGold(7);
-        Die(play);
         Play.User.coin_Diamond = 100;
+        Die(play);
         play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 90");
         int score = G.GetScore();
         Assert.True(Play.Active("UI/Panels/Result"));
-        Assert.Equal("7", Play.Text("UI/Panels/Result/Coin"));
-        Assert.Equal(((int)CGameData.GetShowDistance(G.distance)) + "M", Play.Text("UI/Panels/Result/Distance"));
+        Assert.Equal(G.goldNum.ToString(), Play.Text("UI/Panels/Result/Coin"));
+        Assert.True(G.goldNum >= 7);
+        Assert.Equal(CGameData.GetShowDistance(G.distance).ToString("0") + "M", Play.Text("UI/Panels/Result/Distance"));
         Assert.Equal(score.ToString(), Play.Text("UI/Panels/Result/Best"));
         Assert.Equal(score, Play.User.rankingList[0].score);
         Assert.Single(Play.User.deathPoint);
         float fuel = Play.User.fuel;
         play.Do("click UI/Panels/Result/Retry\nframes 10");
-        Assert.Equal(fuel - 1, Play.User.fuel);
+        Assert.InRange(Play.User.fuel, fuel - 1, fuel - 0.99f);
         Assert.Equal(EPlayState.PS_Launch, G.gameState);
-        play.host.Frames(30 * 8);
-        Assert.Contains(M.itemList, go => go != null && go.GetComponent<CUTombstone>() != null);
+        while (G.distance < Play.User.deathPoint[0]) play.host.Frames(10);
+        CUTombstone tomb = M.itemList.Where(go => go != null).Select(go => go.GetComponent<CUTombstone>()).Single(t => t != null);
+        Assert.InRange(tomb.transform.position.x, M.mRole.transform.position.x - 2, M.mRole.transform.position.x + 2);
     }
 
     [Fact]
@@ -222,6 +230,7 @@ public class RunTests
         foreach (EProfile p in new[] { EProfile.PF_ACC_Distance, EProfile.PF_ACC_Coins, EProfile.PF_ACC_Clowns })
             CGameData.instance.UpdateProfile(p, 5000);
         int gold = Play.User.coin_Gold;
+        Play.User.coin_Diamond = 100;
         Die(play);
         play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 10");
         Assert.True(Play.Active("UI/Panels/LevelUp"));

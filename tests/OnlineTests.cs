@@ -1,0 +1,136 @@
+// The online jobs (J23-J25) against the game server stand-in, started in-process on a free port of 127.0.0.1.
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using Kogarasi.WebView;
+using UnityEngine;
+using Xunit;
+
+public class OnlineTests : IDisposable
+{
+    const string A = "UI/Activity/Panel/", R = "UI/Panels/Result/", H = "UI/Panels/HighScores/";
+    readonly GameServer server;
+    readonly int port;
+
+    public OnlineTests()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        server = new GameServer(port);
+        server.Start();
+    }
+
+    public void Dispose() { server.Stop(); }
+
+    Play Online() { Play play = new Play(online: true, server: "127.0.0.1:" + port); play.Do("frames 3"); return play; }
+
+    /// <summary>What another client (a player, the top-up system) tells the server.</summary>
+    string Server(string call) { using (HttpClient http = new HttpClient()) return http.GetStringAsync("http://127.0.0.1:" + port + "/" + call).Result; }
+
+    /// <summary>Runs three seconds, meets a fire stick and gives up: the run is cleared and the result panel opens.</summary>
+    static void RunAndGiveUp(Play play)
+    {
+        CSceneObjManage m = CSceneObjManage.instance;
+        play.Do("frames 90");
+        GameObject go = UnityEngine.Object.Instantiate(m.mSceneItemTemplate[SceneItemType.SIT_FireStick]) as GameObject;
+        go.transform.position = m.mRole.transform.position;
+        go.GetComponent<CSceneItem>().triggerEvent = m.SceneItemTiggerEvent;
+        m.itemList.Add(go);
+        play.Do("frames 5\nclick UI/HUD/HeartBox/GiveUp\nframes 60");
+    }
+
+    [Fact]
+    public void J23_EachRunIsUploadedAndRankedAndTheHighScoresListTheServer()
+    {
+        for (int i = 1; i <= 12; i++) Server("paihang/UploadScore?phone_id=other" + i + "&name=p" + i + "&score=" + (100000 * i));
+        Play play = Online();
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+        play.Do("click UI/Panels/Launch/Start");
+        RunAndGiveUp(play);
+        Assert.Equal("13", Play.Text(R + "Rank"));
+        play.Do("click UI/Tooltip/Button0\nclick " + R + "Retry\nframes 10");
+        RunAndGiveUp(play);
+        Assert.Equal("13", Play.Text(R + "Rank"));
+        // the high scores first show the rows around this player, then (opened again) the top ten
+        play.Do("click UI/Tooltip/Button0\nclick " + R + "Menu\nframes 5\nclick UI/Panels/Main/HighScores\nframes 5");
+        Assert.Equal(new[] { "9.p4", "10.p3", "11.p2", "12.p1", "13." }, Ranks());
+        Assert.Equal(Play.User.rankingList[0].score.ToString(), GameObject.Find(H + "Grid").GetComponentsInChildren<SYDEDEXPlayerInfoItem>().Last().scoreLabel.text);
+        play.Do("click " + H + "Back\nframes 3\nclick UI/Panels/Main/HighScores\nframes 5");
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i + ".p" + (13 - i)), Ranks());
+    }
+
+    static string[] Ranks() { return GameObject.Find(H + "Grid").GetComponentsInChildren<SYDEDEXPlayerInfoItem>().Select(r => r.rankLabel.text).ToArray(); }
+
+    [Fact]
+    public void J24_LoginSignTopUpGiftBagsLuckyDrawCdKeyAndDistance()
+    {
+        Play play = Online();
+        CUserData u = Play.User;
+        Server("webservice_rox.asmx/ARecharge?phone_id=" + u.deviceID + "&recharge=30");
+        int gold = u.coin_Gold, diamond = u.coin_Diamond;
+        play.Do("click UI/Panels/Launch/Menu\nframes 2\nclick UI/Panels/Main/Activity\nframes 5");
+        Assert.Equal(gold += 500, u.coin_Gold);
+        play.Do("click UI/Tooltip/Button0\nclick UI/Panels/Main/Activity\nframes 5");
+        Assert.Equal(gold, u.coin_Gold);
+        Assert.True(Play.Active(A + "Sign/SignButton"));
+        GameObject today = GameObject.Find(A + "Sign/Days").transform.GetChild(DateTime.Now.Day - 1).gameObject;
+        Assert.False(today.transform.FindChild("mark").gameObject.activeSelf);
+        play.Do("click " + A + "Sign/SignButton\nframes 5\nclick UI/Tooltip/Button0\nsend " + A + "Sign RequestSign\nframes 5");
+        Assert.Equal(gold += DateTime.Now.Day % 2 == 1 ? 200 : 300, u.coin_Gold);
+        Assert.True(today.transform.FindChild("mark").gameObject.activeSelf);
+        Assert.False(Play.Active(A + "Sign/SignButton"));
+        Assert.Equal("您一共累计签到了1次", Play.Text(A + "Sign/Total"));
+        // top-up: 30 yuan reach the first two nodes; the first is received
+        Assert.True(Play.Active(A + "TopUp/Reward1/Receive") && Play.Active(A + "TopUp/Reward2/Locked"));
+        play.Do("click " + A + "TopUp/Reward0\nframes 3\nclick UI/Tooltip/Button0");
+        Assert.Equal(diamond += 20, u.coin_Diamond);
+        Assert.True(Play.Active(A + "TopUp/Reward0/Received"));
+        // a gift bag goes to the billing, which answers unpaid
+        play.Do("click " + A + "TopUp/GiftBag1\nframes 2\nclick UI/Tooltip/Button0\nframes 5");
+        Assert.StartsWith("发送失败", Play.Text("UI/Tooltip/Message"));
+        Assert.Equal(0, u.giftBagCount[1]);
+        Assert.Equal("金币 x 1000", Play.Text(A + "LuckyDraw/Prize0/Label"));
+        // CD keys
+        play.Do("click UI/Tooltip/Button0\nsend UI/Activity RequestCDkey rox2014\nframes 3");
+        Assert.Equal(gold += 5000, u.coin_Gold);
+        play.Do("click UI/Tooltip/Button0\nsend UI/Activity RequestCDkey NOKEY\nframes 3");
+        Assert.StartsWith("无效的激活码", Play.Text("UI/Tooltip/Message"));
+        Assert.Equal(gold, u.coin_Gold);
+        // a run of 1000 m reaches the first two distance nodes
+        Assert.True(Play.Active(A + "Fly/Reward0/Locked"));
+        CGameManage.instance.distance = 400;
+        CGameData.instance.GameClearing();
+        play.Do("frames 5");
+        Assert.Equal(gold + 1500, u.coin_Gold);
+        Assert.True(Play.Active(A + "Fly/Reward1/Received") && Play.Active(A + "Fly/Reward2/Locked"));
+    }
+
+    [Fact]
+    public void J25_AfterLoginTheWebViewShowsTheActivityPage()
+    {
+        Play play = Online();
+        WebViewBehavior view = Play.Find<WebViewBehavior>("UI/WebView");
+        play.Do("frames 5");
+        Assert.Null(view.page);
+        play.Do("click UI/Panels/Launch/Menu\nframes 2\nclick UI/Panels/Main/Activity\nframes 5");
+        for (int i = 0; i < 100 && view.page == null; i++) { System.Threading.Thread.Sleep(10); play.Do("frames 1"); }
+        Assert.Contains("活动需要手机号码", view.page);
+        Assert.True(view.visible);
+    }
+
+    [Fact]
+    public void WithTheServerStoppedTheRankingUpdateFails()
+    {
+        Play play = Online();
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+        play.Do("click UI/Panels/Launch/Start");
+        server.Stop();
+        RunAndGiveUp(play);
+        Assert.Equal("更新排名失败，请确认网络是否连接!", Play.Text("UI/Tooltip/Message"));
+        Assert.Equal("-", Play.Text(R + "Rank"));
+    }
+}
