@@ -80,7 +80,7 @@ public static partial class Scenes
         CITGunpowderInfo top = Add<CITGunpowderInfo>(path);
         top.powerObj = Go(path + "/Fuel");
         top.timeLabel = Label(path + "/Fuel/Time/Label");
-        top.fules = Enumerable.Range(0, 5).Select(i => { Sprite(path + "/Fuel/Icon" + i, "fuel"); Anim(path + "/Fuel/Icon" + i, "fuel_use:0.5"); return Go(path + "/Fuel/Icon" + i); }).ToArray();
+        top.fules = Enumerable.Range(0, 5).Select(i => { Sprite(path + "/Fuel/Icon" + i, "fuel"); Anim(path + "/Fuel/Icon" + i, "fuel_use:0.3"); return Go(path + "/Fuel/Icon" + i); }).ToArray();
         top.fuleTipsAnima = Anim(path + "/Fuel/Tips", "fuel_tips:1");
         top.coin_gold = Add<SYDEDEXNumberGradient>(path + "/Gold");
         Label(path + "/Gold", "0");
@@ -109,10 +109,16 @@ public static partial class Scenes
         launch.missilesSprite = Sprite(path + "/Missiles");
         launch.fuelTopView = Go(path + "/FuelView").transform;
         launch.fuelAnimationSprite = Sprite(path + "/FuelAnimation", "fuel", false);
-        Add<TweenPosition>(path + "/FuelAnimation", false);
+        TweenPosition fuelTween = Add<TweenPosition>(path + "/FuelAnimation", false);
+        fuelTween.enabled = false;
+        fuelTween.duration = 0.3f;
+        fuelTween.eventReceiver = launch.gameObject;
+        fuelTween.callWhenFinished = "OnFuelToCharge";
         launch.launchWaitVelocity = 1f;
-        launch.goEffect = Go(path + "/GoEffect", false);
+        Anim(path + "/GoEffect", "charge:0.5");
+        launch.goEffect = Template(path + "/GoEffect");
         launch.startAnimationGO = Go(path + "/StartAnimation");
+        Add<UIButtonPlayAnimation>(path + "/StartAnimation").target = Anim(path + "/StartAnimation", "start:0.5");
         launch.kidHint = Go(path + "/KidHint", false);
         launch.setupAudioClip = Clip("setup");
         launch.pingbi = Go(path + "/Pingbi", false);

@@ -135,7 +135,7 @@ namespace UnityEngine
             bool found = false;
             foreach (Component c in go.components.ToList())
             {
-                if (c.destroyed || (c is Behaviour && !((Behaviour)c).enabled) || Method(c.GetType(), name) == null) continue;
+                if (c.destroyed || Method(c.GetType(), name) == null) continue;
                 found = true;
                 Call(c, name, arg);
             }
