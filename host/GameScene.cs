@@ -9,6 +9,7 @@ public static partial class Scenes
     static partial void BuildMenus(GameObject ui, CGameUI gameUI);
     static partial void BuildRun(GameObject ui, CGameUI gameUI);
     static partial void BuildOnline(GameObject ui, CGameUI gameUI);
+    static partial void BuildHelpers(GameObject ui, CGameUI gameUI);
 
     static void BuildGame()
     {
@@ -57,6 +58,7 @@ public static partial class Scenes
         BuildMenus(ui, gameUI);
         BuildRun(ui, gameUI);
         BuildOnline(ui, gameUI);
+        BuildHelpers(ui, gameUI);
     }
 
     public static T MessageBox<T>(string path) where T : CUIMessageBox

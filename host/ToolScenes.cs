@@ -25,7 +25,6 @@ public static partial class Scenes
     }
 
     // In the game scene: the HUD's decorations for each mount, in EMountType order; the run's role mount picks them.
-    static partial void BuildHelpers(GameObject ui, CGameUI gameUI);
     static partial void BuildHelpers(GameObject ui, CGameUI gameUI)
     {
         Add<SYDEDEXConsole>("UI/HUD/Console").mountObjs = Enumerable.Range(0, (int)EMountType.EMT_NONE)

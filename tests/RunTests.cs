@@ -58,6 +58,7 @@ public class RunTests
         play.host.Frames(30);
         Assert.Equal(EPlayState.PS_Running, G.gameState);
         Assert.IsType<CSRocket>(M.mRole.Mount);
+        Assert.True(Play.Active("UI/HUD/Console/EMT_Rocket"));
         Assert.True(Play.Active("UI/HUD") && !Play.Active("UI/Panels/Launch"));
     }
 
