@@ -87,7 +87,7 @@ public static partial class Scenes
             foreach (float depth in new[] { 0.2f, 1f })
             {
                 CBGLayer layer = Add<CBGLayer>("Scene/Background/" + g + "/Layer" + depth);
-                layer.depth = depth;
+                layer.depth = depth; layer.layerMinWidth = 20;
                 layer.bgItemTemplates = new[] { BgItem(g + depth + "a", 10), BgItem(g + depth + "b", 8) };
             }
             return Go("Scene/Background/" + g, g == "Circus");
@@ -212,7 +212,7 @@ public static partial class Scenes
     {
         T mount = Add<T>(name);
         mount.mountType = type;
-        Sprite2D(name, "transform:6:12:0", "fly:4:12:1:0=jet").spriteAnimation.playAutomatically = false;
+        Sprite2D(name, "transform:6:12:0", "fly:4:12:1:0=jet");
         Box(name, 1.2f, 0.5f, false);
         Add<Rigidbody>(name);
         mount.roleLinkPoint = Go(name + "/Link").transform;

@@ -6,6 +6,7 @@ public class RunTests
 {
     static CSceneObjManage M { get { return CSceneObjManage.instance; } }
     static CGameManage G { get { return CGameManage.instance; } }
+    static float Y { get { return M.mRole.transform.position.y; } }
 
     /// <summary>A player past the first launch (no tutorial node) launches and runs for three seconds;
     /// the level gives coin chunks only, so no hazard of its own meets the rider.</summary>
@@ -86,6 +87,47 @@ public class RunTests
     }
 
     [Fact]
+    public void J14_ClownsFlyDogsGiftBoxesComeAndAHoorayChunkSwitchesTheBackground()
+    {
+        Play play = Run();
+        foreach (CDLevelNode node in M.levelManage._LevelData.nodes) node.hoorayProbability = 1;
+        M.mRole.gameObject.AddComponent<CSInvincible>().SetDuration(1000);
+        bool dog = false, gift = false, hooray = false;
+        for (int f = 0; f < 3000 && !(dog && gift && Play.Active("Scene/Background/Night")); f += 10)
+        {
+            play.host.Frames(10);
+            dog |= Play.Active("Scene/Fixed/FlyDog(Clone)") && Play.Active("Scene/Fixed/DogWarning(Clone)");
+            GameObject box = GameObject.Find("Scene/Fixed/GiftBox(Clone)");
+            gift |= box != null && box.GetComponentInChildren<CSceneItem>() != null;
+            hooray |= G.levelNodeCount == -1 && Play.Active("Scene/Background/Join");
+        }
+        Assert.True(dog && gift && hooray && G.crashClowns > 0);
+        Assert.False(Play.Active("Scene/Background/Circus"));
+        Assert.True(GameObject.Find("Scene/Background/Night/Layer1").transform.childCount >= 2);
+    }
+
+    [Fact]
+    public void J14_TheLadderEventThrowsFrisbeesThenLeaves()
+    {
+        Play play = Run();
+        foreach (CDLevelNode node in M.levelManage._LevelData.nodes)
+        {
+            node.extractCoinRatio = 0;
+            node.chunks.RemoveAll(c => c.type != EChunkType.Event && c.type != EChunkType.Coin);
+        }
+        play.host.Frames(40);
+        Assert.Equal(0, GameObject.Find("Scene/Fixed/Ladder(Clone)").transform.position.y, 2);
+        play.host.Frames(70);
+        Transform frisbee = GameObject.Find("Scene/Fixed/Frisbee(Clone)").transform;
+        float x = frisbee.position.x;
+        play.host.Frames(60);
+        Assert.True(frisbee.position.x < x - 5);
+        Assert.True(M.mRole.mIsDeath);
+        play.host.Frames(150);
+        Assert.Equal(0, GameObject.Find("Scene/Fixed").transform.childCount);
+    }
+
+    [Fact]
     public void J15_HoldingWThrustsTheRocketUpAndReleasingLetsItFall()
     {
         Play play = Run();
@@ -95,6 +137,40 @@ public class RunTests
         Assert.True(top > ground + 2);
         play.Do("key W up\nframes 45");
         Assert.True(M.mRole.transform.position.y < top - 1);
+    }
+
+    [Fact]
+    public void J15_WJumpsTheMonkeyLiftsTheBeehiveDivesThePinkyAndBlinksTheSliver()
+    {
+        Play play = Run();
+        float ground = Y;
+        Meet(play, SceneItemType.SIT_Mount_Banana);
+        play.Do("click UI/Tutorial/Unlock/Close\nframes 40\nkey W down\nframes 15\nkey W up");
+        Assert.True(Y > ground + 2);
+        play.Do("frames 60");
+        Assert.Equal(ground, Y, 1);
+        Meet(play, SceneItemType.SIT_Mount_Beehive, 40);
+        play.Do("key W down\nframes 10\nkey W up");
+        Assert.True(Y > ground + 1);
+        play.Do("frames 40");
+        Assert.Equal(ground, Y, 1);
+        Meet(play, SceneItemType.SIT_Mount_PinkyBalloon, 70);
+        float top = Y;
+        Assert.True(top > 2);
+        play.Do("key W down\nframes 15");
+        Assert.True(Y < top - 2);
+        play.Do("key W up\nframes 30");
+        Assert.Equal(top, Y, 1);
+        Meet(play, SceneItemType.SIT_Mount_Sliver, 40);
+        CMSliver s = (CMSliver)M.mRole.Mount;
+        Assert.True(s.arrow.width > s.forwardDistance);
+        Assert.Equal(s.arrow.width, s.arrow.endObject.transform.localPosition.x, 1);
+        float y = Y + s.arrow.arrowVector.y;
+        play.Do("key W down\nframes 1\nkey W up");
+        Assert.True(s.transform.position.z > 500);
+        Assert.InRange(Y, y - 0.4f, y + 0.4f);
+        play.Do("frames 16\nkey W down\nframes 1\nkey W up");
+        Assert.True(s.transform.position.x > 2 && s.transform.position.z < 500);
     }
 
     [Fact]
@@ -119,6 +195,34 @@ public class RunTests
         play.Do("click UI/Tutorial/Unlock/Close\nframes 40");
         Assert.IsType<CMMonkey>(M.mRole.Mount);
         Assert.True(CGameData.instance.isUnlockByBuddie());
+    }
+
+    [Fact]
+    public void J16_SpurtInvincibleAndMagnetActAndEnd()
+    {
+        Play play = Run();
+        Meet(play, SceneItemType.SIT_SKILL_Spurt);
+        Assert.Equal(4.6f, M.mRole.mVelocityScale, 3);
+        Assert.True(M.mRole.mIsInvincible && GameObject.Find("Scene/Rig").animation.isPlaying);
+        play.host.Frames((int)(G.skillTime[0] * 30));
+        Assert.Equal(1f, M.mRole.mVelocityScale, 3);
+        Assert.False(GameObject.Find("Scene/Rig").animation.isPlaying);
+        Assert.True(M.mRole.mIsInvincible);
+        play.host.Frames(40);
+        Assert.False(M.mRole.mIsInvincible);
+        Meet(play, SceneItemType.SIT_SKILL_Invincible);
+        Assert.True(M.mRole.mIsInvincible);
+        play.host.Frames((int)(G.skillTime[2] * 30));
+        Assert.False(M.mRole.mIsInvincible);
+        Meet(play, SceneItemType.SIT_SKILL_AbsoGold);
+        foreach (int end in new[] { 0, 1 })
+        {
+            CSceneItem gold = Meet(play, SceneItemType.SIT_Gold, 0).GetComponent<CSceneItem>();
+            gold.transform.position += new Vector3(2, 3, 0);
+            play.host.Frames(10);
+            Assert.Equal(end == 1, gold.isValid);
+            play.host.Frames(end == 0 ? (int)(G.skillTime[3] * 30) : 0);
+        }
     }
 
     [Fact]
