@@ -75,12 +75,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal static List<Behaviour> LiveBehaviours(GameObject root)
-        {
-            return root.transform.Walk().SelectMany(g => g.components.OfType<Behaviour>()).Where(b => b.live).ToList();
-        }
-
-        internal static void ActiveChanged(GameObject root, List<Behaviour> before)
+        internal static void ActiveChanged(GameObject root)
         {
             foreach (GameObject g in root.transform.Walk())
                 foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Refresh(b);
@@ -130,7 +125,7 @@ namespace UnityEngine
             return r;
         }
 
-        internal static void Send(GameObject go, string name, object arg, SendMessageOptions options, bool dummy)
+        internal static void Send(GameObject go, string name, object arg, SendMessageOptions options)
         {
             bool found = false;
             foreach (Component c in go.components.ToList())

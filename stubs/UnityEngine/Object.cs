@@ -57,9 +57,8 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfFlag == value) return;
-            List<Behaviour> before = Engine.LiveBehaviours(this);
             activeSelfFlag = value;
-            Engine.ActiveChanged(this, before);
+            Engine.ActiveChanged(this);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -84,11 +83,11 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, value, options, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, options, false); }
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, options); }
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            foreach (GameObject go in transform.Walk()) if (go.activeInHierarchy) Engine.Send(go, methodName, value, SendMessageOptions.DontRequireReceiver, false);
+            foreach (GameObject go in transform.Walk()) if (go.activeInHierarchy) Engine.Send(go, methodName, value, SendMessageOptions.DontRequireReceiver);
         }
         public static GameObject Find(string path) { return Engine.Find(path); }
     }
@@ -170,11 +169,10 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays = true) { if (worldPositionStays) parent = p; else SetParentRaw(p); }
         internal void SetParentRaw(Transform value)
         {
-            List<Behaviour> before = go == null ? null : Engine.LiveBehaviours(go);
             if (_parent != null) _parent.children.Remove(this);
             _parent = value;
             if (value != null) value.children.Add(this);
-            if (before != null) Engine.ActiveChanged(go, before);
+            if (go != null) Engine.ActiveChanged(go);
         }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
