@@ -10,10 +10,11 @@ public class RunTests
 
     /// <summary>A player past the first launch (no tutorial node) launches and runs for three seconds;
     /// the level gives coin chunks only, so no hazard of its own meets the rider.</summary>
-    static Play Run()
+    static Play Run(System.Action<Play> menu = null)
     {
         Play play = new Play();
         CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+        if (menu != null) menu(play);
         play.host.Frames(2);
         foreach (CDLevelNode node in M.levelManage._LevelData.nodes) node.extractCoinRatio = 1;
         play.Do("click UI/Panels/Launch/Start\nframes 90");
@@ -221,8 +222,26 @@ public class RunTests
             gold.transform.position += new Vector3(2, 3, 0);
             play.host.Frames(10);
             Assert.Equal(end == 1, gold.isValid);
-            play.host.Frames(end == 0 ? (int)(G.skillTime[3] * 30) : 0);
+            play.host.Frames(end == 0 ? (int)(G.skillTime[1] * 30) : 0);
         }
+    }
+
+    [Fact]
+    public void J5_TheMagnetUpgradeLengthensTheMagnetAndNotTheSlow()
+    {
+        const string P = "UI/Panels/";
+        Play play = Run(p =>
+        {
+            Play.User.coin_Gold = 1000;
+            p.Do("click " + P + "Launch/Menu\nframes 2\nclick " + P + "Main/Upgrade\nframes 2\nclick " + P + "Upgrade/UT_Magnet/Buy\nframes 2\nclick " + P + "Upgrade/Back\nclick " + P + "Main/Play");
+        });
+        Assert.Equal(1, Play.User.upgradeItem[(int)EUpgradeType.UT_Magnet]);
+        Meet(play, SceneItemType.SIT_SKILL_AbsoGold, 0);
+        Meet(play, SceneItemType.SIT_SKILL_Slow, 30 * 4);
+        Assert.Equal(1f, M.mRole.mVelocityScale);
+        Assert.NotNull(M.mRole.GetComponent<CSAbsorbGold>());
+        play.host.Frames(30 * 3);
+        Assert.Null(M.mRole.GetComponent<CSAbsorbGold>());
     }
 
     [Fact]
@@ -309,12 +328,13 @@ public class RunTests
         play.Do("key W down\nframes 60\nkey W up");
         M.AddGold(7);
         Play.User.coin_Diamond = 100;
+        int coins = Play.User.coin_Gold;
         Die(play);
         play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 90");
         int score = G.GetScore();
         Assert.True(Play.Active("UI/Panels/Result"));
         Assert.Equal(G.goldNum.ToString(), Play.Text("UI/Panels/Result/Coin"));
-        Assert.True(G.goldNum >= 7);
+        Assert.Equal(coins + G.goldNum, Play.User.coin_Gold);
         Assert.Equal(CGameData.GetShowDistance(G.distance).ToString("0") + "M", Play.Text("UI/Panels/Result/Distance"));
         Assert.Equal(score.ToString(), Play.Text("UI/Panels/Result/Best"));
         Assert.Equal(score, Play.User.rankingList[0].score);
@@ -324,16 +344,33 @@ public class RunTests
         Assert.InRange(Play.User.fuel, fuel - 1, fuel - 0.99f);
         Assert.Equal(EPlayState.PS_Launch, G.gameState);
         while (G.distance < Play.User.deathPoint[0]) play.host.Frames(10);
-        CUTombstone tomb = M.itemList.Where(go => go != null).Select(go => go.GetComponent<CUTombstone>()).Single(t => t != null);
+        CUTombstone tomb = Tombstones().Single();
         Assert.InRange(tomb.transform.position.x, M.mRole.transform.position.x - 2, M.mRole.transform.position.x + 2);
+    }
+
+    static CUTombstone[] Tombstones() { return M.itemList.Where(go => go != null).Select(go => go.GetComponent<CUTombstone>()).Where(t => t != null).ToArray(); }
+
+    [Fact]
+    public void EveryRunShowsATombstoneAtEachSavedDeath()
+    {
+        Play play = Run();
+        for (int run = 1; run <= 3; run++)
+        {
+            while (G.distance < Play.User.deathPoint.DefaultIfEmpty(30).Max()) play.host.Frames(10);
+            Assert.Equal(run - 1, Tombstones().Length);
+            Die(play);
+            play.Do("frames 92\nclick UI/Panels/Result/Retry\nframes 10");
+        }
     }
 
     [Fact]
     public void J21_MetMissionsFlyTheirStarsAndTheThirdRaisesTheTitle()
     {
         Play play = Run();
-        foreach (EProfile p in new[] { EProfile.PF_ACC_Distance, EProfile.PF_ACC_Coins, EProfile.PF_ACC_Clowns })
-            CGameData.instance.UpdateProfile(p, 5000);
+        CTitleData title = CGameData.instance.titlesData[0];
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_Distance, title.distance);
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_Coins, title.gold);
+        CGameData.instance.UpdateProfile(EProfile.PF_ACC_Clowns, title.clown);
         int gold = Play.User.coin_Gold;
         Play.User.coin_Diamond = 100;
         Die(play);
@@ -341,8 +378,9 @@ public class RunTests
         Assert.True(Play.Active("UI/Panels/LevelUp"));
         play.host.Frames(30 * 12);
         Assert.Equal(1, Play.User.rankLv);
-        Assert.True(Play.User.coin_Gold >= gold + CGameData.instance.titlesData[0].awardGold);
+        Assert.Equal(gold + G.goldNum + title.awardGold, Play.User.coin_Gold);
         Assert.True(Play.Active("UI/Panels/Result"));
+        Assert.DoesNotContain(new[] { 0, 1, 2 }, CGameData.instance.CheckIsMissionIsDone);
     }
 
     [Fact]

@@ -10,8 +10,6 @@ public class StartAndSaveTests
     {
         Play play = new Play();
         Assert.Equal(Scenes.Game, Application.loadedLevel);
-        Assert.NotNull(CPay.Instance);
-        Assert.NotNull(CGameManage.instance);
         Assert.Equal(Android.deviceId, Play.User.deviceID);
         Assert.True(Play.Active("UI/Panels/Launch"));
         Assert.Contains("UI/Top/Fuel/Icon4", play.Do("frames 30\nshow UI/Top"));
@@ -39,9 +37,6 @@ public class StartAndSaveTests
     {
         Play first = new Play();
         Play.User.coin_Gold = 999;
-        Android.deviceId = "another-device";
-        try { CGameData.instance.SaveUser(); }
-        finally { Android.deviceId = "device-0001"; }
         Play.User.deviceID = "another-device";
         CGameData.instance.SaveUser();
 

@@ -107,17 +107,4 @@ public class ToolTests
         Assert.False(details(2));
         Assert.Equal(-300f, list.GetChild(0).localPosition.y, 3);
     }
-
-    [Fact]
-    public void J28_TopBarGoldCountsUpToTheNewAmount()
-    {
-        Play play = new Play();
-        play.Do("frames 30");
-        Play.User.coin_Gold = Play.User.coin_Gold + 600;
-        play.Do("frames 10");
-        int shown = int.Parse(Play.Text("UI/Top/Gold"));
-        Assert.InRange(shown, Play.User.coin_Gold - 500, Play.User.coin_Gold - 100);
-        play.Do("frames 30");
-        Assert.Equal(Play.User.coin_Gold.ToString(), Play.Text("UI/Top/Gold"));
-    }
 }

@@ -224,7 +224,7 @@ public class CGameData : MonoBehaviour
 
     public CTitleData GetTitleData(int lv)
     {
-        if (lv >= titlesData.Length)
+        if (userData.rankLv >= titlesData.Length)
         {
             return new CTitleData()
             {
@@ -238,7 +238,7 @@ public class CGameData : MonoBehaviour
                 titleName = titlesData[titlesData.Length - 1].titleName
             };
         }
-        return titlesData[lv];
+        return titlesData[userData.rankLv];
 
     }
 

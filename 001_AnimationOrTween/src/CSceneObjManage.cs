@@ -216,6 +216,7 @@ public class CSceneObjManage : MonoBehaviour
 			CSceneBackground.instance.Init();
 		}
 		_objBeDistance = 0;
+		_tombstoneNextIndex = 0;
 		Uni2DSprite go = Instantiate(mCannon) as Uni2DSprite;
 		go.gameObject.SetActive(true);
 		go.transform.parent = mCannon.transform.parent;
@@ -822,7 +823,7 @@ public class CSceneObjManage : MonoBehaviour
 						_slow.DestrotyThis();
 					}
 					_slow = role.gameObject.AddComponent<CSSlow>();
-					_slow.SetDuration(CGameManage.instance.skillTime[1]);
+					_slow.SetDuration(CGameManage.instance.skillTime[3]);
 					GetSkill(EEffectType.SlowSpeed, _slow);
 				}
 				break;
@@ -848,7 +849,7 @@ public class CSceneObjManage : MonoBehaviour
 						_abso.DestrotyThis();
 					}
 					_abso = role.gameObject.AddComponent<CSAbsorbGold>();
-					_abso.SetDuration(CGameManage.instance.skillTime[3]);
+					_abso.SetDuration(CGameManage.instance.skillTime[1]);
 					GetSkill(EEffectType.AbsoGold , _abso);
 				}
 				break;
