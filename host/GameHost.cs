@@ -14,6 +14,7 @@ public class HostSettings
     public bool online;
     public int seed = 1;
     public int firstScene;
+    public string device = "device-0001", phone;
     public string projectPath = FindProject();
 
     static string FindProject()
@@ -34,6 +35,8 @@ public class HostSettings
                 case "--online": s.online = true; break;
                 case "--seed": s.seed = int.Parse(args[++i]); break;
                 case "--scene": s.firstScene = int.Parse(args[++i]); break;
+                case "--device": s.device = args[++i]; break;
+                case "--phone": s.phone = args[++i]; break;
                 default: throw new ArgumentException("unknown option " + args[i]);
             }
         return s;
@@ -52,6 +55,8 @@ public class GameHost
         Application.dataPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "src");
         Application.streamingAssetsPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "StreamingAssets");
         UnityEngine.Random.seed = settings.seed;
+        Android.deviceId = settings.device;
+        Android.phoneNumber = settings.phone;
         Scenes.Register(this);
     }
 
@@ -66,7 +71,7 @@ public class GameHost
         {
             case "frames": Frames(int.Parse(a[1])); return string.Empty;
             case "click": Target(a[1]).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
-            case "send": Target(a[1]).SendMessage(a[2], a.Length > 3 ? Arg(string.Join(" ", a.Skip(3))) : null); break;
+            case "type": Type(a[1], string.Join(" ", a.Skip(2))); break;
             case "key": Input.Set(a[1], a[2] == "down"); break;
             case "button": Input.Set(a[1], a[2] == "down"); break;
             case "mouse": Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0); break;
@@ -85,13 +90,22 @@ public class GameHost
     public void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-    static object Arg(string s) { int i; return int.TryParse(s, out i) ? (object)i : s; }
 
-    static GameObject Target(string path)
+    /// <summary>The object at a path; a player reaches only what is shown.</summary>
+    static GameObject Target(string path, bool shown = true)
     {
         GameObject go = GameObject.Find(path);
-        if (go == null) throw new ArgumentException("no object " + path);
+        if (go == null || shown && !go.activeInHierarchy) throw new ArgumentException((go == null ? "no object " : "not shown: ") + path);
         return go;
+    }
+
+    /// <summary>The player types the text into the input at path and ends it.</summary>
+    static void Type(string path, string text)
+    {
+        UIInput input = Target(path).GetComponent<UIInput>();
+        if (input == null) throw new ArgumentException("no input at " + path);
+        input.text = text;
+        input.Submit();
     }
 
     static void Touch(string path, Vector2 delta)
@@ -104,9 +118,10 @@ public class GameHost
     public string Show(string path)
     {
         StringBuilder sb = new StringBuilder();
-        foreach (GameObject root in path == null ? Engine.Roots : new[] { Target(path) })
+        foreach (GameObject root in path == null ? Engine.Roots : new[] { Target(path, false) })
             Show(root.transform, PathOf(root.transform), sb);
         foreach (string l in GUI.labels) sb.Append("GUI: ").Append(l).Append('\n');
+        foreach (Vector3[] l in Debug.lines) sb.Append("line: ").Append(l[0]).Append(" - ").Append(l[1]).Append('\n');
         return sb.ToString();
     }
 

@@ -45,6 +45,7 @@ public static partial class Scenes
         gameUI.mJuhua = Sprite("UI/Juhua", "juhua", false);
         gameUI.pTooltip = MessageBox<CUIMessageBox>("UI/Tooltip");
         SYDEDEXTooltipBox pop = MessageBox<SYDEDEXTooltipBox>("UI/PopBox");
+        Add<UILocalize>("UI/PopBox/Message");
         pop.price = Coin("UI/PopBox/Price");
         pop.itemIcon = Sprite("UI/PopBox/Icon");
         pop.plock = Go("UI/PopBox/Lock");

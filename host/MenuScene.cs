@@ -73,7 +73,7 @@ public static partial class Scenes
             { lvTag = Go(u + "/Lv" + i), lvDescribe = t + "_" + i, price = 1000 * (i + 1) }).ToArray();
         }
 
-        // Buddies: a page per pet (stats, diamonds, feeding by tap or by dropping a food on it), the foods.
+        // Buddies: a page per pet (stats, diamonds, feeding by tap or by dropping a food on it), one shown at a time by its tab; the foods.
         panels.Add(Panel<CUIPanel>(EPanel.PT_Buddies));
         GameObject foods = Go(P + "Buddies/Foods", false);
         for (int k = 0; k < 3; k++)
@@ -89,9 +89,10 @@ public static partial class Scenes
         foreach (EBuddiesType b in new[] { EBuddiesType.BT_JULIA, EBuddiesType.BT_BENE, EBuddiesType.BT_DUMBY, EBuddiesType.BT_RONAL })
         {
             string g = P + "Buddies/Pages/" + b;
-            SYDEDEXBuddiePage page = Add<SYDEDEXBuddiePage>(g);
+            SYDEDEXBuddiePage page = Add<SYDEDEXBuddiePage>(g, b == EBuddiesType.BT_JULIA);
             page.type = b;
-            page.transform.localPosition = new Vector3(-300 + 200 * (int)b, 0, -5);
+            page.transform.localPosition = new Vector3(0, 0, -5);
+            Tab(P + "Buddies/Tabs/" + b, P + "Buddies/Tabs", null, null, b == EBuddiesType.BT_JULIA).AddComponent<UICheckboxControlledObject>().target = page.gameObject;
             Add<BoxCollider>(g).size = new Vector3(180, 300, 1);
             page.foodPanel = foods;
             page.lvLabel = Label(g + "/Lv");
@@ -152,6 +153,8 @@ public static partial class Scenes
         SYDEDEXInputName name = Add<SYDEDEXInputName>(P + "Profile/Name");
         name.input = Add<UIInput>(P + "Profile/Name/Input");
         name.input.label = Label(P + "Profile/Name/Input/Label");
+        name.input.eventReceiver = name.gameObject;
+        name.input.functionName = "OnSubmitName";
         name.text = TextAsset.FromFile(ProjectFile("001_AnimationOrTween/Languages/names.txt"));
         Button(P + "Profile/Name/Random", name.gameObject, "RandomName");
 
@@ -183,7 +186,7 @@ public static partial class Scenes
         high.friendBtn = Go(h + "Friends");
         high.missionBtn = Go(h + "Missions");
         high.optionBtn = Go(h + "Options");
-        high.tags = new[] { Go(h + "WorldTag"), Go(h + "AroundTag") };
+        high.tags = new[] { Tab(h + "WorldTag", P + "HighScores", high.gameObject, "ChanageToNetWork", false), Tab(h + "AroundTag", P + "HighScores", high.gameObject, "ChanageToSelf", true) };
         high.pahangbangText = Go(h + "LocalTitle");
 
         gameUI.panels = gameUI.panels.Concat(panels).ToArray();
@@ -192,6 +195,17 @@ public static partial class Scenes
     static readonly string[] launchBuddySprite = { "rider/banana_rider", "rider/beehive_rocket", "rider/pink_balloon", "rider/sliver_jumper" };
 
     static string Name(EPanel t) { return t.ToString().Substring(3); }
+
+    /// <summary>A tab: a checkbox of the radio group under root that sends function(bool) to receiver (its own object when null).</summary>
+    static GameObject Tab(string path, string root, GameObject receiver, string function, bool isChecked)
+    {
+        UICheckbox tab = Add<UICheckbox>(path);
+        tab.radioButtonRoot = Go(root).transform;
+        tab.eventReceiver = receiver;
+        if (function != null) tab.functionName = function;
+        Set(tab, "mChecked", isChecked);
+        return tab.gameObject;
+    }
 
     static void GoTo(string path, EPanel type) { Add<SYDEDEXGoToPanel>(path).type = type; }
 

@@ -41,6 +41,10 @@ public static partial class Scenes
         CATopUpToRewared topUp = act.topUpToRewared = Add<CATopUpToRewared>(A + "Panel/TopUp");
         topUp.rewardItems = Rewards(A + "Panel/TopUp/Reward", 4);
         topUp.giftBagItems = Rewards(A + "Panel/TopUp/GiftBag", 5);
+        UIInput cdKey = Add<UIInput>(A + "Panel/CDKey");
+        cdKey.label = Label(A + "Panel/CDKey/Label");
+        cdKey.eventReceiver = act.gameObject;
+        cdKey.functionName = "RequestCDkey";
 
         CWebView view = Add<CWebView>("UI/WebView");
         view.webview = Add<WebViewBehavior>("UI/WebView");

@@ -11,6 +11,7 @@ public static partial class Scenes
         Anim("Scene/Rig", "shake:0.3").wrapMode = WrapMode.Loop;
         Add<Camera>("Scene/Rig/Main Camera").gameObject.tag = "MainCamera";
         Go("Scene/Rig/Main Camera").transform.position = new Vector3(5, 0, -10);
+        Add<CCameraAutoLeft>("Scene/Rig/Main Camera");
         Add<CGameConsole>("Scene/Console");
         Box("Scene/Bounds/bianjie_bottom", 400, 2, false).transform.position = new Vector3(0, -4.2f, 0);
         Box("Scene/Bounds/bianjie_top", 400, 2, false).transform.position = new Vector3(0, 4.7f, 0);
@@ -41,15 +42,19 @@ public static partial class Scenes
         Anim("Scene/Role/Body", "up_down:0.3");
         Set(role, "_roleSprite", Go("Scene/Role/Body").GetComponent<Uni2DSprite>());
         role.explodeSound = Clip("explode");
+        CEBlink blink = Add<CEBlink>("Scene/Role");
+        blink.enabled = false;
+        blink.style = UITweener.Style.PingPong;
+        blink.duration = 0.5f;
         m.mRole = role;
 
         m.siTemplate = new CSceneItem[] {
             Gold("Gold", SceneItemType.SIT_Gold), Gold("GoldBig", SceneItemType.SIT_Gold_Big),
-            FireCircle(), Item<CSceneItem>("FireStick", SceneItemType.SIT_FireStick, 0.4f, 2),
-            Item<CSceneItem>("Flaming", SceneItemType.SIT_Flaming, 0.8f, 1),
-            Item<CSceneItem>("Food1", SceneItemType.SIT_Food_1, 0.6f, 0.6f), Item<CSceneItem>("Food2", SceneItemType.SIT_Food_2, 0.6f, 0.6f),
-            Item<CSceneItem>("ChallengeBegin", SceneItemType.SIT_Trigger_ChallengeBegin, 0.5f, 20),
-            Item<CSceneItem>("ChallengeEnd", SceneItemType.SIT_Trigger_ChallengeEnd, 0.5f, 20),
+            FireCircle(), Tpl(Item<CSceneItem>("FireStick", SceneItemType.SIT_FireStick, 0.4f, 2)),
+            Tpl(Item<CSceneItem>("Flaming", SceneItemType.SIT_Flaming, 0.8f, 1)),
+            Tpl(Item<CSceneItem>("Food1", SceneItemType.SIT_Food_1, 0.6f, 0.6f)), Tpl(Item<CSceneItem>("Food2", SceneItemType.SIT_Food_2, 0.6f, 0.6f)),
+            Tpl(Item<CSceneItem>("ChallengeBegin", SceneItemType.SIT_Trigger_ChallengeBegin, 0.5f, 20)),
+            Tpl(Item<CSceneItem>("ChallengeEnd", SceneItemType.SIT_Trigger_ChallengeEnd, 0.5f, 20)),
             Tutorial("TutorialTouch", SceneItemType.SIT_Tutorial_Touch), Tutorial("TutorialDash", SceneItemType.SIT_Tutorial_ShortDash),
             Skill("Spurt", SceneItemType.SIT_SKILL_Spurt), Skill("Slow", SceneItemType.SIT_SKILL_Slow),
             Skill("Invincible", SceneItemType.SIT_SKILL_Invincible), Skill("AbsoGold", SceneItemType.SIT_SKILL_AbsoGold),
@@ -412,6 +417,7 @@ public static partial class Scenes
         tag.stars = Enumerable.Range(0, 3).Select(i => Sprite(p + "/Tag/Star" + i, "star")).ToArray();
         tag.title = Add<SYDEDEXPlayerTitle>(p + "/Tag/Title");
         tag.title.titleIcon = Sprite(p + "/Tag/Title/Icon"); tag.title.titleLv = Label(p + "/Tag/Title/Lv"); tag.title.titleName = Label(p + "/Tag/Title/Name");
+        Add<UILocalize>(p + "/Tag/Title/Name");
         tag.levelEffect = Fx("FxLevel");
         l.playerTag = tag;
         SYDEDEXMissionPanel mission = Add<SYDEDEXMissionPanel>(p + "/Mission");

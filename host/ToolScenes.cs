@@ -43,33 +43,16 @@ public static partial class Scenes
         circle.lenght = 30;
         circle.transform.position = new Vector3(1, 1, 0);
 
-        // An effect that removes itself when its animation ends; a cloud drifting left.
-        Anim("Helpers/Explosion", "explode:0.5").playAutomatically = true;
-        Add<CAutoDestroy>("Helpers/Explosion");
-        Add<MOVEFOWARE>("Helpers/Cloud").velocity = new Vector3(-3, 0, 0);
-        // A jet trail: each call spawns a puff that drifts, spins and expires.
-        CJetObject jet = Add<CJetObject>("Helpers/Jet");
-        Go("Helpers/Jet/Smoke", false);
-        jet.objects = new[] { Template("Helpers/Jet/Smoke") };
-        jet.translate = new Vector3(0, 2, 0);
-        jet.rotation = new Vector3(0, 0, 90);
-        jet.duration = 0.5f;
-        // A hurt number floating for its animation's length.
+        // A cloud drifting left; a hurt number floating for its animation's length; a suit frozen on one frame.
+        MOVEFOWARE cloud = Add<MOVEFOWARE>("Helpers/Cloud");
+        cloud.velocity = new Vector3(-3, 0, 0);
         SYDEDEXFloatNumber hurt = Add<SYDEDEXFloatNumber>("Helpers/Hurt");
         hurt.number = Label("Helpers/Hurt/Number");
         Anim("Helpers/Hurt/Number", "float:1").playAutomatically = true;
-        // A skill holder that blinks through its last second.
-        Add<CSSkill>("Helpers/Shield");
-        CEBlink blink = Add<CEBlink>("Helpers/Shield");
-        blink.enabled = false;
-        blink.style = UITweener.Style.PingPong;
-        blink.duration = 0.5f;
-        Add<MeshRenderer>("Helpers/Shield/Body");
-        // Multi-part sprites frozen on one frame: a suit and a clown's clothing.
-        Add<CUni2dSuit>("Helpers/Suit");
-        Add<CChangeClothin>("Helpers/Clown");
-        foreach (string part in new[] { "Suit/Head", "Suit/Body", "Clown/Head", "Clown/Body" })
-            Add<Uni2DSprite>("Helpers/" + part).spriteAnimation.Clips = new[] { new Uni2DAnimationClip { name = "wear", frames = Enumerable.Range(0, 3).Select(i => new Uni2DAnimationFrame { name = "wear" + i }).ToArray() } };
+        CUni2dSuit suit = Add<CUni2dSuit>("Helpers/Suit");
+        foreach (string part in new[] { "Head", "Body" })
+            Add<Uni2DSprite>("Helpers/Suit/" + part).spriteAnimation.Clips = new[] { new Uni2DAnimationClip { name = "wear", frames = Enumerable.Range(0, 3).Select(i => new Uni2DAnimationFrame { name = "wear" + i }).ToArray() } };
+        Add<SceneStart>("Helpers").call = () => { hurt.ShowHurt(cloud.transform, 25); suit.index = 2; };
 
         // A looping world list under a pointer: the item under the pointer shows its details.
         Add<UIDraggablePanel>("World/Panel");

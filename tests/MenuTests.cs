@@ -44,7 +44,9 @@ public class MenuTests
         play.Do("click " + c + "/Buy" + ok);
         Assert.Equal(40, Play.User.coin_Diamond);
         Assert.Equal(Localization.instance.Get("buy"), Play.Text(c + "/Buy/Label"));
-        play.Do("click " + c + "/Buy" + ok);
+        play.Do("click " + c + "/Buy\nframes 1");
+        Assert.Equal(Localization.instance.Get("check_desc"), Play.Text("UI/PopBox/Message"));
+        play.Do(ok);
         Assert.Equal(8000, Play.User.coin_Gold);
         Assert.True(Play.Active(c + "/Equip") && !Play.Active(c + "/Buy"));
         play.Do("click " + c + "/Equip\nframes 2");
@@ -97,17 +99,16 @@ public class MenuTests
         Play play = Menu("Buddies");
         Play.User.coin_Diamond = 30;
         string b = P + "Buddies/Pages/BT_DUMBY/", food = P + "Buddies/Foods/GT_SIG_Food_2";
-        play.Do("click " + b + "GT_Buddies_DUMBY/Buy\nclick UI/PopBox/Button0\nframes 2");
+        play.Do("click " + P + "Buddies/Tabs/BT_DUMBY\nframes 1\nclick " + b + "GT_Buddies_DUMBY/Buy\nclick UI/PopBox/Button0\nframes 2");
+        Assert.False(Play.Active(P + "Buddies/Pages/BT_JULIA"));
         Assert.Equal(1, Play.User.buddiesLv[2]);
         Assert.Equal("120/ 120", Play.Text(b + "Hunger"));
         Play.User.cultivateData.pets[2].hunger = 50;
         Play.User.AddItemCount((int)EItemType.ET_Food_2, 2);
-        play.Do("click " + b + "Feed\nframes 1\nmouse 500 240\npress " + food + "\ndrag " + food + " 20 0\nrelease " + food + "\nframes 2");
+        play.Do("click " + b + "Feed\nframes 1\nmouse 400 240\npress " + food + "\ndrag " + food + " 20 0\nrelease " + food + "\nframes 2");
         Assert.Equal(60, Play.User.cultivateData.pets[2].hunger, 0);
-        int pet = (int)SYDEDEXBuddiePage.current.type;
-        float hunger = Play.User.cultivateData.pets[pet].hunger;
         play.Do("click " + food + "\nframes 1");
-        Assert.Equal(Math.Min(120, hunger + 10), Play.User.cultivateData.pets[pet].hunger, 0);
+        Assert.Equal(70, Play.User.cultivateData.pets[2].hunger, 0);
         Assert.Equal(0, Play.User.GetItemCount((int)EItemType.ET_Food_2));
         play.Do("click " + b + "Gems\nframes 1\nclick " + b + "Gems\nframes 1");
         Assert.Equal(2, Play.User.coin_Diamond);
@@ -125,7 +126,7 @@ public class MenuTests
         Play.User.cultivateData.pets[0].hunger = 50;
         Play.User.coin_Gold = 150;
         string food = P + "Buddies/Foods/GT_SIG_Food_1";
-        play.Do("click " + P + "Buddies/Pages/BT_JULIA/Feed\nframes 1\nmouse 100 240\npress " + food + "\nrelease " + food + "\nclick UI/PopBox/Button0\nframes 2");
+        play.Do("click " + P + "Buddies/Pages/BT_JULIA/Feed\nframes 1\nmouse 400 240\npress " + food + "\nrelease " + food + "\nclick UI/PopBox/Button0\nframes 2");
         Assert.Equal(50, Play.User.coin_Gold);
         Assert.Equal(55, Play.User.cultivateData.pets[0].hunger, 0);
         Assert.Equal(0, Play.User.GetItemCount((int)EItemType.ET_Food_1));
@@ -207,7 +208,9 @@ public class MenuTests
         string name = Play.Find<UIInput>(P + "Profile/Name/Input").text;
         Assert.False(string.IsNullOrEmpty(name));
         Assert.Equal(name, Play.Text(P + "Profile/Name/Input/Label"));
-        play.Do("send " + P + "Profile/Name OnSubmitName Rox2");
+        play.Do("type " + P + "Profile/Name/Input 2014");
+        Assert.Equal("2014", Play.User.nickname);
+        play.Do("type " + P + "Profile/Name/Input Rox2");
         Assert.Equal("Rox2", Play.User.nickname);
         new Play(play.data);
         Assert.Equal("Rox2", Play.User.nickname);
@@ -217,10 +220,19 @@ public class MenuTests
     public void NameWithIllegalCharactersIsRefused()
     {
         Play play = Menu("Profile");
-        play.Do("send " + P + "Profile/Name OnSubmitName Rox<b>");
+        play.Do("type " + P + "Profile/Name/Input Rox<b>");
         Assert.Null(Play.User.nickname);
         Assert.True(Play.Active("UI/Tooltip"));
         Assert.Contains("非法", Play.Text("UI/Tooltip/Message"));
+    }
+
+    [Fact]
+    public void AHiddenButtonCannotBeTapped()
+    {
+        Play play = Menu(null);
+        Assert.Throws<ArgumentException>(() => play.Do("click UI/Tutorial/Touch/Close"));
+        Assert.Throws<ArgumentException>(() => play.Do("type " + P + "Profile/Name/Input Rox"));
+        Assert.False(Play.Active("UI/Tutorial"));
     }
 
     [Fact]

@@ -26,12 +26,12 @@ public class OnlineTests : IDisposable
 
     public void Dispose() { server.Stop(); }
 
-    Play Online() { Play play = new Play(online: true, server: "127.0.0.1:" + port); play.Do("frames 3"); return play; }
+    Play Online(string device = "device-0001", string phone = null) { Play play = new Play(online: true, server: "127.0.0.1:" + port, device: device, phone: phone); play.Do("frames 3"); return play; }
 
     /// <summary>What another client (a player, the top-up system) tells the server.</summary>
     string Server(string call) { using (HttpClient http = new HttpClient()) return http.GetStringAsync("http://127.0.0.1:" + port + "/" + call).Result; }
 
-    /// <summary>Runs three seconds, meets a fire stick and gives up: the run is cleared and the result panel opens.</summary>
+    /// <summary>Runs three seconds and meets a fire stick; with nothing to revive with, the run is cleared and the result panel opens.</summary>
     static void RunAndGiveUp(Play play)
     {
         CSceneObjManage m = CSceneObjManage.instance;
@@ -40,7 +40,7 @@ public class OnlineTests : IDisposable
         go.transform.position = m.mRole.transform.position;
         go.GetComponent<CSceneItem>().triggerEvent = m.SceneItemTiggerEvent;
         m.itemList.Add(go);
-        play.Do("frames 5\nclick UI/HUD/HeartBox/GiveUp\nframes 60");
+        play.Do("frames 65");
     }
 
     [Fact]
@@ -52,15 +52,16 @@ public class OnlineTests : IDisposable
         play.Do("click UI/Panels/Launch/Start");
         RunAndGiveUp(play);
         Assert.Equal("13", Play.Text(R + "Rank"));
-        play.Do("click UI/Tooltip/Button0\nclick " + R + "Retry\nframes 10");
+        play.Do("click " + R + "Retry\nframes 10");
         RunAndGiveUp(play);
         Assert.Equal("13", Play.Text(R + "Rank"));
-        // the high scores first show the rows around this player, then (opened again) the top ten
-        play.Do("click UI/Tooltip/Button0\nclick " + R + "Menu\nframes 5\nclick UI/Panels/Main/HighScores\nframes 5");
+        // the high scores' tags switch between the top ten and the rows around this player
+        play.Do("click " + R + "Menu\nframes 5\nclick UI/Panels/Launch/Menu\nframes 2\nclick UI/Panels/Main/HighScores\nframes 5");
+        play.Do("click " + H + "WorldTag\nframes 5");
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i + ".p" + (13 - i)), Ranks());
+        play.Do("click " + H + "AroundTag\nframes 5");
         Assert.Equal(new[] { "9.p4", "10.p3", "11.p2", "12.p1", "13." }, Ranks());
         Assert.Equal(Play.User.rankingList[0].score.ToString(), GameObject.Find(H + "Grid").GetComponentsInChildren<SYDEDEXPlayerInfoItem>().Last().scoreLabel.text);
-        play.Do("click " + H + "Back\nframes 3\nclick UI/Panels/Main/HighScores\nframes 5");
-        Assert.Equal(Enumerable.Range(1, 10).Select(i => i + ".p" + (13 - i)), Ranks());
     }
 
     static string[] Ranks() { return GameObject.Find(H + "Grid").GetComponentsInChildren<SYDEDEXPlayerInfoItem>().Select(r => r.rankLabel.text).ToArray(); }
@@ -79,7 +80,7 @@ public class OnlineTests : IDisposable
         Assert.True(Play.Active(A + "Sign/SignButton"));
         GameObject today = GameObject.Find(A + "Sign/Days").transform.GetChild(DateTime.Now.Day - 1).gameObject;
         Assert.False(today.transform.FindChild("mark").gameObject.activeSelf);
-        play.Do("click " + A + "Sign/SignButton\nframes 5\nclick UI/Tooltip/Button0\nsend " + A + "Sign RequestSign\nframes 5");
+        play.Do("click " + A + "Sign/SignButton\nframes 5\nclick UI/Tooltip/Button0\nframes 5");
         Assert.Equal(gold += DateTime.Now.Day % 2 == 1 ? 200 : 300, u.coin_Gold);
         Assert.True(today.transform.FindChild("mark").gameObject.activeSelf);
         Assert.False(Play.Active(A + "Sign/SignButton"));
@@ -89,15 +90,21 @@ public class OnlineTests : IDisposable
         play.Do("click " + A + "TopUp/Reward0\nframes 3\nclick UI/Tooltip/Button0");
         Assert.Equal(diamond += 20, u.coin_Diamond);
         Assert.True(Play.Active(A + "TopUp/Reward0/Received"));
-        // a gift bag goes to the billing, which answers unpaid
+        // the server's gift bags are the billing's packs, at its prices; one goes to the billing, which answers unpaid
+        for (int i = 0; i < 5; i++)
+        {
+            CPay.ItemInfo pack = CPay.Instance.itemInfos[EPayType.FirstTopUpPacks + i];
+            Assert.Equal(pack.name, Play.Text(A + "TopUp/GiftBag" + i + "/Label"));
+            Assert.Equal(pack.price, CActivityManage.instance.topUpToRewared.giftBagList[i].condition);
+        }
         play.Do("click " + A + "TopUp/GiftBag1\nframes 2\nclick UI/Tooltip/Button0\nframes 5");
         Assert.StartsWith("发送失败", Play.Text("UI/Tooltip/Message"));
         Assert.Equal(0, u.giftBagCount[1]);
         Assert.Equal("金币 x 1000", Play.Text(A + "LuckyDraw/Prize0/Label"));
         // CD keys
-        play.Do("click UI/Tooltip/Button0\nsend UI/Activity RequestCDkey rox2014\nframes 3");
+        play.Do("click UI/Tooltip/Button0\ntype " + A + "CDKey rox2014\nframes 3");
         Assert.Equal(gold += 5000, u.coin_Gold);
-        play.Do("click UI/Tooltip/Button0\nsend UI/Activity RequestCDkey NOKEY\nframes 3");
+        play.Do("click UI/Tooltip/Button0\ntype " + A + "CDKey NOKEY\nframes 3");
         Assert.StartsWith("无效的激活码", Play.Text("UI/Tooltip/Message"));
         Assert.Equal(gold, u.coin_Gold);
         // a run of 1000 m reaches the first two distance nodes
@@ -110,16 +117,35 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void TwoDevicesAreRankedApart()
+    {
+        foreach (string device in new[] { "device-a", "device-b" })
+        {
+            Play play = Online(device);
+            Play.User.nickname = device;
+            CGameData.instance.UpdateProfile(EProfile.PF_ACC_LaunchingCount, 1);
+            play.Do("click UI/Panels/Launch/Start");
+            RunAndGiveUp(play);
+        }
+        string rows = Server("paihang/GetRanking?phone_id=device-a&start=1&count=10");
+        Assert.Contains("#device-a#device-a#", rows);
+        Assert.Contains("#device-b#device-b#", rows);
+    }
+
+    [Fact]
     public void J25_AfterLoginTheWebViewShowsTheActivityPage()
     {
-        Play play = Online();
-        WebViewBehavior view = Play.Find<WebViewBehavior>("UI/WebView");
-        play.Do("frames 5");
-        Assert.Null(view.page);
-        play.Do("click UI/Panels/Launch/Menu\nframes 2\nclick UI/Panels/Main/Activity\nframes 5");
-        for (int i = 0; i < 100 && view.page == null; i++) { System.Threading.Thread.Sleep(10); play.Do("frames 1"); }
-        Assert.Contains("活动需要手机号码", view.page);
-        Assert.True(view.visible);
+        foreach (string phone in new[] { null, "13800000000" })
+        {
+            Play play = Online(phone: phone);
+            WebViewBehavior view = Play.Find<WebViewBehavior>("UI/WebView");
+            play.Do("frames 5");
+            Assert.Null(view.page);
+            play.Do("click UI/Panels/Launch/Menu\nframes 2\nclick UI/Panels/Main/Activity\nframes 5");
+            for (int i = 0; i < 100 && view.page == null; i++) { System.Threading.Thread.Sleep(10); play.Do("frames 1"); }
+            Assert.Contains(phone == null ? "活动需要手机号码" : "活动进行中", view.page);
+            Assert.True(view.visible);
+        }
     }
 
     [Fact]

@@ -10,14 +10,14 @@ public class Play
     public readonly GameHost host;
     public readonly string data;
 
-    public Play(string data = null, bool online = false, string server = null, int scene = Scenes.Loader)
+    public Play(string data = null, bool online = false, string server = null, int scene = Scenes.Loader, string device = "device-0001", string phone = null)
     {
         this.data = data ?? Path.Combine(Path.GetTempPath(), "rox-test-" + Guid.NewGuid().ToString("N"));
         Engine.Reset();
         CUIPanel.oldPanels.Clear();
         CUIPanel.currentPanel = null;
         CSecretKey.secretkey = 0;
-        host = new GameHost(new HostSettings { dataPath = this.data, online = online, server = server ?? "127.0.0.1", firstScene = scene });
+        host = new GameHost(new HostSettings { dataPath = this.data, online = online, server = server ?? "127.0.0.1", firstScene = scene, device = device, phone = phone });
         host.Start();
         if (scene == Scenes.Loader) host.Frames(2);
     }

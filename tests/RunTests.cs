@@ -47,6 +47,7 @@ public class RunTests
         Assert.Equal("hooray_a", data.hoorayChunks.Single().name);
         Assert.Equal(new[] { "objects_a", "objects_b", "coins_a", "challenge_a", "ladder_a" }, data.nodes[1].chunks.Select(c => c.name));
         Assert.Equal(SceneItemType.SIT_Tutorial_Touch, data.nodes[0].chunks[0].items[4].type);
+        Assert.DoesNotContain(Engine.Roots, r => r.GetComponent<CSceneItem>() != null);
     }
 
     [Fact]
@@ -85,6 +86,7 @@ public class RunTests
         Assert.True(int.Parse(Play.Text("UI/HUD/Score")) > score);
         Assert.Contains(M.itemList, go => go != null && go.GetComponent<CSceneItem>() != null);
         Assert.True(GameObject.Find("Scene/Background/Circus/Layer1").transform.childCount >= 2);
+        Assert.Equal(Screen.width * 5f / Screen.height, Camera.main.transform.position.x, 3);
     }
 
     [Fact]
@@ -93,16 +95,19 @@ public class RunTests
         Play play = Run();
         foreach (CDLevelNode node in M.levelManage._LevelData.nodes) node.hoorayProbability = 1;
         M.mRole.gameObject.AddComponent<CSInvincible>().SetDuration(1000);
-        bool dog = false, gift = false, hooray = false;
-        for (int f = 0; f < 3000 && !(dog && gift && Play.Active("Scene/Background/Night")); f += 10)
+        M.mSceneItemTemplate[SceneItemType.SIT_Scene_clown].GetComponent<CSClown>().triggerFleeOdds = 1;
+        bool dog = false, gift = false, hooray = false, flee = false;
+        for (int f = 0; f < 3000 && !(dog && gift && flee && Play.Active("Scene/Background/Night")); f += 10)
         {
             play.host.Frames(10);
+            foreach (CSClown c in M.itemList.Where(go => go != null).Select(go => go.GetComponent<CSClown>()).Where(c => c != null && c.transform.FindChild("ClownFlee(Clone)") != null))
+                flee |= c.transform.FindChild("ClownFlee(Clone)/Body").GetComponent<Uni2DSprite>().spriteAnimation.FrameIndex == 1 - c.clownType;
             dog |= Play.Active("Scene/Fixed/FlyDog(Clone)") && Play.Active("Scene/Fixed/DogWarning(Clone)");
             GameObject box = GameObject.Find("Scene/Fixed/GiftBox(Clone)");
             gift |= box != null && box.GetComponentInChildren<CSceneItem>() != null;
             hooray |= G.levelNodeCount == -1 && Play.Active("Scene/Background/Join");
         }
-        Assert.True(dog && gift && hooray && G.crashClowns > 0);
+        Assert.True(dog && gift && hooray && flee && G.crashClowns > 0);
         Assert.False(Play.Active("Scene/Background/Circus"));
         Assert.True(GameObject.Find("Scene/Background/Night/Layer1").transform.childCount >= 2);
     }
@@ -148,6 +153,7 @@ public class RunTests
         Meet(play, SceneItemType.SIT_Mount_Banana);
         play.Do("click UI/Tutorial/Unlock/Close\nframes 40\nkey W down\nframes 15\nkey W up");
         Assert.True(Y > ground + 2);
+        Assert.NotNull(GameObject.Find("FxBanana(Clone)"));
         play.Do("frames 60");
         Assert.Equal(ground, Y, 1);
         Meet(play, SceneItemType.SIT_Mount_Beehive, 40);
@@ -185,6 +191,9 @@ public class RunTests
         Meet(play, SceneItemType.SIT_FireCircle);
         Assert.Equal(1, G.crashFireRing);
         Assert.Equal("1000", Play.Text("UI/HUD/Bonus/Label"));
+        Assert.NotNull(GameObject.Find("FxBonus(Clone)"));
+        play.host.Frames(20);
+        Assert.Null(GameObject.Find("FxBonus(Clone)"));
         Meet(play, SceneItemType.SIT_SKILL_Slow);
         Assert.Equal(0.5f, M.mRole.mVelocityScale);
         play.host.Frames(30 * 5);
@@ -192,6 +201,7 @@ public class RunTests
         int food = Play.User.GetItemCount((int)EItemType.ET_Food_1);
         Meet(play, SceneItemType.SIT_Food_1);
         Assert.Equal(food + 1, Play.User.GetItemCount((int)EItemType.ET_Food_1));
+        play.Do("click UI/Tutorial/Food/Close");
         Meet(play, SceneItemType.SIT_Mount_Banana);
         play.Do("click UI/Tutorial/Unlock/Close\nframes 40");
         Assert.IsType<CMMonkey>(M.mRole.Mount);
@@ -213,8 +223,13 @@ public class RunTests
         Assert.False(M.mRole.mIsInvincible);
         Meet(play, SceneItemType.SIT_SKILL_Invincible);
         Assert.True(M.mRole.mIsInvincible);
-        play.host.Frames((int)(G.skillTime[2] * 30));
-        Assert.False(M.mRole.mIsInvincible);
+        Material body = M.mRole.transform.FindChild("Body").renderer.material;
+        play.host.Frames((int)((G.skillTime[2] - 0.7f) * 30));
+        Assert.True(M.mRole.GetComponent<CEBlink>().enabled);
+        Assert.InRange(body.colors["_TintColor"].a, 0.01f, 0.49f);
+        play.host.Frames(21);
+        Assert.False(M.mRole.mIsInvincible || M.mRole.GetComponent<CEBlink>().enabled);
+        Assert.Equal(0.5f, body.colors["_TintColor"].a);
         Meet(play, SceneItemType.SIT_SKILL_AbsoGold);
         foreach (int end in new[] { 0, 1 })
         {
@@ -271,7 +286,11 @@ public class RunTests
     [Fact]
     public void J17_ShortDashWaitsForItsCooldownAndHeadStartSpurts()
     {
-        Play play = Run();
+        Play play = Run(p => Play.User.AddItemCount(0, 1));
+        play.Do("click UI/HUD/HeadStart\nframes 2");
+        Assert.NotNull(M.mRole.GetComponent<CSSpurt>());
+        Assert.Equal(0, Play.User.GetItemCount(0));
+        play = Run();
         play.Do("frames 70");
         float x = M.mRole.Mount.transform.position.x;
         play.Do("key Space down\nframes 1\nkey Space up\nframes 5");
@@ -280,10 +299,6 @@ public class RunTests
         float cooling = G.dashCoolingTime;
         play.Do("key Space down\nframes 1\nkey Space up");
         Assert.True(G.dashCoolingTime < cooling);
-        Play.User.AddItemCount(0, 1);
-        play.Do("frames 1\nclick UI/HUD/HeadStart\nframes 2");
-        Assert.NotNull(M.mRole.GetComponent<CSSpurt>());
-        Assert.Equal(0, Play.User.GetItemCount(0));
     }
 
     [Fact]
@@ -376,9 +391,14 @@ public class RunTests
         Die(play);
         play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 10");
         Assert.True(Play.Active("UI/Panels/LevelUp"));
-        play.host.Frames(30 * 12);
+        for (int f = 0; f < 30 * 12 && !Play.Active("UI/Panels/LevelUp/Award/Panel"); f++) play.host.Frames(1);
         Assert.Equal(1, Play.User.rankLv);
         Assert.Equal(gold + G.goldNum + title.awardGold, Play.User.coin_Gold);
+        Assert.Equal("2", Play.Text("UI/Panels/LevelUp/Tag/Title/Lv"));
+        Assert.Equal(Localization.instance.Get("title1"), Play.Text("UI/Panels/LevelUp/Tag/Title/Name"));
+        play.host.Frames(50);
+        Assert.True(Play.Active("UI/Panels/LevelUp/Award/Panel") && !Play.Active("UI/Panels/Result"));
+        play.host.Frames(20);
         Assert.True(Play.Active("UI/Panels/Result"));
         Assert.DoesNotContain(new[] { 0, 1, 2 }, CGameData.instance.CheckIsMissionIsDone);
     }

@@ -49,49 +49,21 @@ public class ToolTests
         foreach (int code in new[] { 0, 1, -100 }) Assert.Contains("\n>>>" + code + "\n1over:" + code + "\n2over:" + code, msg);
         Assert.Contains(msg, GUI.labels);
 
-        // CXuanZhuan: twelve chords of the circle of radius 2 around its object.
-        Assert.Equal(12, Debug.lines.Count);
+        // CXuanZhuan: twelve chords of the circle of radius 2 around its object, shown by the host.
+        Assert.Equal(12, play.Do("show").Split('\n').Count(l => l.StartsWith("line: ")));
         Assert.All(Debug.lines, l => Assert.Equal(2f, Vector3.Distance(l[1], new Vector3(1, 1, 0)), 3));
     }
 
     [Fact]
-    public void J28_EffectsMoveSpawnAndExpire()
+    public void J28_CloudDriftsHurtNumberFloatsAndSuitHoldsItsFrame()
     {
         Play play = new Play(scene: Scenes.DevScripts);
-        play.Do("frames 1\nsend Helpers/Jet CreateObject\nframes 3");
-        Assert.True(Play.Active("Helpers/Explosion"));
-        Assert.Equal(-0.4f, Play.Find<Transform>("Helpers/Cloud").position.x, 3);
-        Transform smoke = GameObject.Find("Smoke(Clone)").transform;
-        Assert.Equal(0.2f, smoke.position.y, 3);
-        Assert.Equal(Mathf.Sin(4.5f * Mathf.Deg2Rad), smoke.rotation.z, 3);
-        Play.Find<SYDEDEXFloatNumber>("Helpers/Hurt").ShowHurt(Play.Find<Transform>("Helpers/Cloud"), 25);
+        play.Do("frames 3");
+        Assert.Equal(-0.3f, Play.Find<Transform>("Helpers/Cloud").position.x, 3);
         Assert.Equal("25", Play.Text("Helpers/Hurt/Number"));
-        play.Do("frames 15");
-        Assert.Null(GameObject.Find("Helpers/Explosion"));
-        Assert.Null(GameObject.Find("Smoke(Clone)"));
-        Assert.NotNull(GameObject.Find("Helpers/Hurt"));
-        play.Do("frames 20");
+        foreach (string part in new[] { "Head", "Body" }) Assert.Equal(2, Play.Find<Uni2DSprite>("Helpers/Suit/" + part).spriteAnimation.FrameIndex);
+        play.Do("frames 30");
         Assert.Null(GameObject.Find("Helpers/Hurt"));
-    }
-
-    [Fact]
-    public void J28_SkillBlinksAndSuitsHoldTheirFrame()
-    {
-        Play play = new Play(scene: Scenes.DevScripts);
-        CSSkill skill = Play.Find<CSSkill>("Helpers/Shield");
-        Material body = Play.Find<MeshRenderer>("Helpers/Shield/Body").material;
-        skill.SetDuration(0.5f);
-        play.Do("frames 6");
-        Assert.True(Play.Find<CEBlink>("Helpers/Shield").enabled);
-        Assert.InRange(body.colors["_TintColor"].a, 0.01f, 0.49f);
-        skill.SetDuration(5f);
-        play.Do("frames 1");
-        Assert.Equal(0.5f, body.colors["_TintColor"].a);
-
-        Play.Find<CUni2dSuit>("Helpers/Suit").index = 2;
-        play.Do("send Helpers/Clown SetClothin 1\nframes 5");
-        foreach (string part in new[] { "Suit/Head", "Suit/Body" }) Assert.Equal(2, Play.Find<Uni2DSprite>("Helpers/" + part).spriteAnimation.FrameIndex);
-        foreach (string part in new[] { "Clown/Head", "Clown/Body" }) Assert.Equal(1, Play.Find<Uni2DSprite>("Helpers/" + part).spriteAnimation.FrameIndex);
     }
 
     [Fact]

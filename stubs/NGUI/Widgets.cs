@@ -1,4 +1,4 @@
-// Stand-in for NGUI 2's widgets and text: UIWidget, UILabel, UISprite, UIInput, UIRoot, Localization, UILocalize.
+// Stand-in for NGUI 2's widgets and text: UIWidget, UILabel, UISprite, UIInput, UICheckbox, UICheckboxControlledObject, UIRoot, Localization, UILocalize.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,6 +34,8 @@ public class UISprite : UIWidget
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
 	[SerializeField] string mText = "";
 
 	public string text
@@ -41,6 +43,48 @@ public class UIInput : MonoBehaviour
 		get { return mText; }
 		set { mText = value ?? ""; if (label != null) label.text = mText; }
 	}
+
+	/// <summary>The player ends the input: its text goes to eventReceiver (or its own object) as functionName.</summary>
+	public void Submit()
+	{
+		if (enabled && !string.IsNullOrEmpty(functionName))
+			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, mText, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>A checkbox; with a radio root, checking it unchecks the others under that root. Each change sends functionName(bool).</summary>
+public class UICheckbox : MonoBehaviour
+{
+	public Transform radioButtonRoot;
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+	[SerializeField] bool mChecked;
+
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set
+		{
+			if (mChecked == value) return;
+			if (value && radioButtonRoot != null)
+				foreach (UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+					if (other != this && other.radioButtonRoot == radioButtonRoot) other.isChecked = false;
+			mChecked = value;
+			if (!string.IsNullOrEmpty(functionName))
+				(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	/// <summary>A tap toggles it; a checked radio button stays checked.</summary>
+	void OnClick() { if (enabled && !(mChecked && radioButtonRoot != null)) isChecked = !mChecked; }
+}
+
+/// <summary>Shows target while the checkbox on its object is checked.</summary>
+public class UICheckboxControlledObject : MonoBehaviour
+{
+	public GameObject target;
+
+	void OnActivate(bool isActive) { if (target != null) target.SetActive(isActive); }
 }
 
 public class UIRoot : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Android bridge (AndroidJavaClass/Object): the device and its carrier SMS billing, which answers unpaid.
+// Stand-in for Unity's Android bridge (AndroidJavaClass/Object): the device (id, info, provider, phone number) and its carrier SMS billing, which answers unpaid.
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public static class Android
     {
-        /// <summary>The device's settings: a stable id, its info and provider; it has no phone number.</summary>
-        public static string deviceId = "device-0001", deviceInfo = "stand-in phone, Android 4.0", provider = "stand-in carrier";
+        /// <summary>The device's settings: a stable id, its info and provider, and its phone number (none by default).</summary>
+        public static string deviceId = "device-0001", deviceInfo = "stand-in phone, Android 4.0", provider = "stand-in carrier", phoneNumber;
         /// <summary>The object that the game's SMS billing answers (UnitySendMessage's target).</summary>
         public static string billingReceiver = "CPay";
         /// <summary>The carrier's answer to a billing request (alias, receiver method): "false|alias,reason" here.</summary>
@@ -43,7 +43,7 @@ namespace UnityEngine
         {
             if (method == "PayTest") Android.Answer((string)args[2], (string)args[3], (string)args[0]);
         }
-        public T CallStatic<T>(string method, params object[] args) { return default(T); }
+        public T CallStatic<T>(string method, params object[] args) { return method == "getNativePhoneNumber" ? (T)(object)Android.phoneNumber : default(T); }
         public T GetStatic<T>(string field) { return (T)(object)new AndroidJavaObject(field); }
     }
 

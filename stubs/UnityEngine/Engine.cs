@@ -113,15 +113,15 @@ namespace UnityEngine
             return methods[key] = m;
         }
 
-        /// <summary>Calls a message method by name, private ones too; a returned IEnumerator runs as a coroutine.</summary>
-        internal static object Call(Component c, string name, object arg)
+        /// <summary>Calls a message method by name, private ones too; a returned IEnumerator runs as a coroutine unless run is off.</summary>
+        internal static object Call(Component c, string name, object arg, bool run = true)
         {
             MethodInfo m = Method(c.GetType(), name);
             if (m == null) return null;
             object r;
             try { r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
-            if (r is IEnumerator && c is MonoBehaviour && name != "StartCoroutine") ((MonoBehaviour)c).StartCoroutine((IEnumerator)r);
+            if (run && r is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)r);
             return r;
         }
 

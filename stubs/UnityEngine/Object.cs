@@ -141,7 +141,7 @@ namespace UnityEngine
         [NonSerialized] internal List<Coroutine> routines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName, object value = null) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value)); }
+        public Coroutine StartCoroutine(string methodName, object value = null) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value, false)); }
         public void StopCoroutine(string methodName) { StopAllCoroutines(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public static void print(object message) { Debug.Log(message); }
