@@ -98,7 +98,7 @@ public static partial class Scenes
             page.lvLabel = Label(g + "/Lv");
             page.diamondTimeLabel = Label(g + "/Diamond/Time");
             page.diamondNumLabel = Label(g + "/Diamond/Number");
-            page.gainTag = Go(g + "/Diamond/Gain");
+            page.gainTag = Button(g + "/Diamond/Gain", page.gameObject, "GainDiamond").gameObject;
             page.expGrowLabel = Label(g + "/ExpGrow");
             page.exp = Label(g + "/Exp");
             page.expBar = Sprite(g + "/ExpBar", "bar");
@@ -115,7 +115,6 @@ public static partial class Scenes
             page.needFeedEffect = Anim(g + "/NeedFeed", "need_feed:1");
             page.getGemsEffect = Anim(g + "/GetGems", "get_gems:0.5");
             Button(g + "/Feed", page.gameObject, "ShowFeedPanel");
-            Button(g + "/Gems", page.gameObject, "GainDiamond");
             Goods(g + "/", (EGoodsType)(500 + 10 * (int)b), ECoin.CT_Gold, 2000, new CDCoin(ECoin.CT_Diamond, 10 + 10 * (int)b), "unlock_buddies");
         }
 

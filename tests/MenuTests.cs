@@ -99,6 +99,8 @@ public class MenuTests
         Play play = Menu("Buddies");
         Play.User.coin_Diamond = 30;
         string b = P + "Buddies/Pages/BT_DUMBY/", food = P + "Buddies/Foods/GT_SIG_Food_2";
+        Assert.Throws<ArgumentException>(() => play.Do("click " + P + "Buddies/Pages/BT_JULIA/Diamond/Gain"));
+        Assert.Equal(30, Play.User.coin_Diamond);
         play.Do("click " + P + "Buddies/Tabs/BT_DUMBY\nframes 1\nclick " + b + "GT_Buddies_DUMBY/Buy\nclick UI/PopBox/Button0\nframes 2");
         Assert.False(Play.Active(P + "Buddies/Pages/BT_JULIA"));
         Assert.Equal(1, Play.User.buddiesLv[2]);
@@ -110,8 +112,9 @@ public class MenuTests
         play.Do("click " + food + "\nframes 1");
         Assert.Equal(70, Play.User.cultivateData.pets[2].hunger, 0);
         Assert.Equal(0, Play.User.GetItemCount((int)EItemType.ET_Food_2));
-        play.Do("click " + b + "Gems\nframes 1\nclick " + b + "Gems\nframes 1");
+        play.Do("click " + b + "Diamond/Gain\nframes 1");
         Assert.Equal(2, Play.User.coin_Diamond);
+        Assert.False(Play.Active(b + "Diamond/Gain"));
         play.Do("click " + P + "Buddies/Back\nclick " + P + "Main/Play\nframes 2\nclick " + P + "Launch/SelectBuddy/Choose\nframes 2");
         play.Do("click UI/SelectBuddies/BT_JULIA\nclick UI/SelectBuddies/BT_DUMBY\nclick UI/SelectBuddies/OK\nframes 2");
         Assert.Equal(EBuddiesType.BT_DUMBY, Play.User.selectBuddie);
