@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +32,10 @@ public class MenuTests
         Assert.True(Play.Active(P + "Main"));
         play.Do("click " + P + "Main/Play\nframes 2");
         Assert.True(Play.Active("UI/Top/Fuel") && Play.Find<Animation>("UI/Top").IsPlaying("top_fuel"));
+        Assert.Equal("MAX", Play.Text("UI/Top/Fuel/Time/Label"));
+        // the top tabs record Main twice; going back pops the newest record
+        play.Do("click " + P + "Launch/Menu\nframes 2\nclick " + P + "Main/Store\nframes 2\nclick " + P + "Store/Back\nframes 2");
+        Assert.Equal(new[] { EPanel.PT_Launch, EPanel.PT_Main, EPanel.PT_Launch }, CUIPanel.oldPanels.Select(x => x.panelType));
     }
 
     [Fact]
@@ -91,6 +97,11 @@ public class MenuTests
         Assert.Equal("2000", Play.Text(P + "Upgrade/UT_Magnet/Price/Label"));
         play.Do("click " + P + "Upgrade/UT_Magnet/Buy\nframes 2");
         Assert.Equal(1, Play.User.upgradeItem[1]);
+        // the effects read the same on a device whose decimal mark is a comma
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(3.5f, CGameData.instance.upgradeItemDatas[(int)EUpgradeType.UT_TimeDecrease].effects[1]); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -178,6 +189,14 @@ public class MenuTests
         Assert.DoesNotContain("List/1/Done", s);
         Assert.Equal("100/" + title.gold, Play.Text(P + "Missions/List/1/Target"));
         Assert.Equal(title.awardGold.ToString(), Play.Text(P + "Missions/Award/Gold"));
+        // a prop award shows on the shown icon; missions past the title table
+        title.awards = new[] { EGoodsType.GT_SIG_Diamond20 };
+        play.Do("frames 1");
+        Assert.Equal("bank/gem1", Play.Find<UISprite>(P + "Missions/Award/Number/Icon").spriteName);
+        Play.User.rankLv = CGameData.instance.titlesData.Length;
+        play.Do("frames 1");
+        Assert.Equal("100/" + CGameData.instance.GetCurrentTitleData().gold, Play.Text(P + "Missions/List/1/Target"));
+        Play.User.rankLv = 0;
         Play.User.selectClothing = EClothingType.CT_Clothing_2;
         Play.User.currentStarNum = 2;
         s = play.Do("click " + P + "Missions/Back\nclick " + P + "Main/Profile\nframes 2\nshow " + P + "Profile");
@@ -195,9 +214,10 @@ public class MenuTests
         Play play = Menu(null);
         Play.User.AddScore(new CDGameResult { score = 900, distance = 300 });
         Play.User.AddScore(new CDGameResult { score = 1200, distance = 420 });
+        Play.User.rankingList[9] = null;
         play.Do("click " + P + "Main/HighScores\nframes 2");
         Transform grid = Play.Find<UIGrid>(P + "HighScores/Grid").transform;
-        Assert.Equal(10, grid.childCount);
+        Assert.Equal(9, grid.childCount);
         Assert.Equal("1200", grid.GetChild(0).FindChild("Score").GetComponent<UILabel>().text);
         Assert.Equal("rank/2", grid.GetChild(1).FindChild("RankIcon").GetComponent<UISprite>().spriteName);
         Assert.Equal("900", grid.GetChild(1).FindChild("Score").GetComponent<UILabel>().text);

@@ -107,6 +107,22 @@ public class OnlineTests : IDisposable
         play.Do("click UI/Tooltip/Button0\ntype " + A + "CDKey NOKEY\nframes 3");
         Assert.StartsWith("无效的激活码", Play.Text("UI/Tooltip/Message"));
         Assert.Equal(gold, u.coin_Gold);
+        // a random clothing (315) and a random missile (415): one of each not yet owned
+        play.Do("click UI/Tooltip/Button0\ntype " + A + "CDKey LUCKYSKINS\nframes 3");
+        Assert.Equal(2, u.clothing.Count(s => s >= EGoodsState.GS_UnEquit));
+        Assert.Equal(2, u.missiles.Count(s => s >= EGoodsState.GS_UnEquit));
+        // the calendar and the top-up states are drawn whichever reply comes first
+        CASignToRewared sign = CActivityManage.instance.signToReward;
+        CATopUpToRewared topUp = CActivityManage.instance.topUpToRewared;
+        Play.Find<UILabel>(A + "Sign/Total").text = "";
+        GameObject.Find(A + "TopUp/Reward0/Received").SetActive(false);
+        sign.RequestSignsState();
+        sign.RequestAwardList();
+        topUp.UpdateValue(0);
+        topUp.RequestAwardList();
+        play.Do("frames 3");
+        Assert.Equal("您一共累计签到了1次", Play.Text(A + "Sign/Total"));
+        Assert.True(Play.Active(A + "TopUp/Reward0/Received"));
         // a run of 1000 m reaches the first two distance nodes
         Assert.True(Play.Active(A + "Fly/Reward0/Locked"));
         CGameManage.instance.distance = 400;

@@ -1,4 +1,7 @@
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,9 +25,11 @@ public class RunTests
     }
 
     /// <summary>Drops a scene item of the level's templates on the rider, as a chunk would, and runs a few frames.</summary>
-    static GameObject Meet(Play play, SceneItemType type, int frames = 3)
+    static GameObject Meet(Play play, SceneItemType type, int frames = 3) { return Meet(play, M.mSceneItemTemplate[type], frames); }
+
+    static GameObject Meet(Play play, GameObject template, int frames)
     {
-        GameObject go = Object.Instantiate(M.mSceneItemTemplate[type]) as GameObject;
+        GameObject go = Object.Instantiate(template) as GameObject;
         go.transform.position = M.mRole.transform.position;
         go.GetComponent<CSceneItem>().triggerEvent = M.SceneItemTiggerEvent;
         M.itemList.Add(go);
@@ -48,6 +53,15 @@ public class RunTests
         Assert.Equal(new[] { "objects_a", "objects_b", "coins_a", "challenge_a", "ladder_a" }, data.nodes[1].chunks.Select(c => c.name));
         Assert.Equal(SceneItemType.SIT_Tutorial_Touch, data.nodes[0].chunks[0].items[4].type);
         Assert.DoesNotContain(Engine.Roots, r => r.GetComponent<CSceneItem>() != null);
+        // a downloaded bundle (a file) in the data folder is loaded instead of the shipped one
+        string folder = Path.Combine(Path.GetTempPath(), "rox-test-" + System.Guid.NewGuid().ToString("N")), copy = folder + "-bundle";
+        Directory.CreateDirectory(folder);
+        Directory.CreateDirectory(copy);
+        foreach (string f in Directory.GetFiles(Path.Combine(Application.streamingAssetsPath, "levelInfo_ANDROID.unity3d")))
+            File.WriteAllText(Path.Combine(copy, Path.GetFileName(f)), File.ReadAllText(f).Replace("<velocityMax>8</velocityMax>", "<velocityMax>9</velocityMax>"));
+        ZipFile.CreateFromDirectory(copy, Path.Combine(folder, "levelInfo_ANDROID.unity3d"));
+        new Play(folder).host.Frames(3);
+        Assert.Equal(9, M.levelManage._LevelData.nodes[0].velocityMax);
     }
 
     [Fact]
@@ -131,6 +145,37 @@ public class RunTests
         Assert.True(M.mRole.mIsDeath);
         play.host.Frames(150);
         Assert.Equal(0, GameObject.Find("Scene/Fixed").transform.childCount);
+        // a ladder whose nodes hold no monkey throws nothing, goes through its nodes and leaves
+        play = Run();
+        foreach (CDLevelNode node in M.levelManage._LevelData.nodes)
+        {
+            node.extractCoinRatio = 0;
+            node.chunks.RemoveAll(c => c.type != EChunkType.Event && c.type != EChunkType.Coin);
+            foreach (CLadderNode n in node.chunks.Where(c => c.type == EChunkType.Event).SelectMany(c => c.ladderNode)) n.isEnabels = new bool[6];
+        }
+        play.host.Frames(40);
+        GameObject ladder = GameObject.Find("Scene/Fixed/Ladder(Clone)");
+        play.host.Frames(300);
+        Assert.True(ladder == null);
+        Assert.False(M.mRole.mIsDeath);
+    }
+
+    [Fact]
+    public void ASpecialObjectComesOnlyWithinItsDistricts()
+    {
+        Play play = Run();
+        CSSpecialObj[] specials = (CSSpecialObj[])typeof(CSceneObjManage).GetField("_specialObjs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(M);
+        specials[0].rota = 0;
+        specials[1].rota = 1;
+        specials[1].districtMax = 1;
+        var boxes = new System.Collections.Generic.HashSet<GameObject>();
+        while (G.distance < 200)
+        {
+            play.host.Frames(1);
+            GameObject box = GameObject.Find("Scene/Fixed/GiftBox(Clone)");
+            if (box != null && boxes.Add(box)) Assert.InRange(G.distance, 60, 120);
+        }
+        Assert.Single(boxes);
     }
 
     [Fact]
@@ -206,6 +251,18 @@ public class RunTests
         play.Do("click UI/Tutorial/Unlock/Close\nframes 40");
         Assert.IsType<CMMonkey>(M.mRole.Mount);
         Assert.True(CGameData.instance.isUnlockByBuddie());
+        // a random mount: the only unlocked one, then (as it was the last taken) the rocket
+        GameObject random = ((CSMountItem)M.mSceneItemTemplate[SceneItemType.SIT_Mount_Banana].GetComponent<CSceneItem>()).randMountGO;
+        Meet(play, random, 40);
+        Assert.IsType<CMMonkey>(M.mRole.Mount);
+        Meet(play, random, 40);
+        Assert.IsType<CSRocket>(M.mRole.Mount);
+        // a mount whose only clip is its transform clip ends it and flies on
+        Uni2DSprite body = M.mMountTemplate[EMountType.EMT_Beehive].GetComponent<Uni2DSprite>();
+        body.spriteAnimation.Clips = body.spriteAnimation.Clips.Take(1).ToArray();
+        M.ChangeMount(EMountType.EMT_Beehive);
+        play.host.Frames(40);
+        Assert.True(M.mRole.Mount.trailer.activeSelf);
     }
 
     [Fact]
@@ -361,6 +418,12 @@ public class RunTests
         while (G.distance < Play.User.deathPoint[0]) play.host.Frames(10);
         CUTombstone tomb = Tombstones().Single();
         Assert.InRange(tomb.transform.position.x, M.mRole.transform.position.x - 2, M.mRole.transform.position.x + 2);
+        // the next run's chunks hold no coin, so a coin after the retry is one of the last run's chunks
+        Die(play);
+        play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 90");
+        foreach (CDLevelNode node in M.levelManage._LevelData.nodes) { node.extractCoinRatio = node.hoorayProbability = 0; node.chunks.RemoveAll(c => c.name != "objects_b" && c.name != "objects_c"); }
+        play.Do("click UI/Panels/Result/Retry\nframes 10");
+        Assert.DoesNotContain(M.itemList, go => go != null && go.GetComponent<CSceneItem>() != null && go.GetComponent<CSceneItem>().itemType == SceneItemType.SIT_Gold);
     }
 
     static CUTombstone[] Tombstones() { return M.itemList.Where(go => go != null).Select(go => go.GetComponent<CUTombstone>()).Where(t => t != null).ToArray(); }

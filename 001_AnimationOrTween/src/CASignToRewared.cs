@@ -74,7 +74,11 @@ public class CASignToRewared : MonoBehaviour {
 					signs[i-1] = int.Parse( items[i] );
 				}
 				
-				RefreshDayList();
+				// 奖励列表已到时刷新，否则等奖励列表返回后刷新
+				if( awardList != null )
+				{
+					RefreshDayList();
+				}
 			}
 			
 		} else {
@@ -103,6 +107,12 @@ public class CASignToRewared : MonoBehaviour {
 		if (string.IsNullOrEmpty (error)) {
 			
 			 awardList = CActivityManage.CreateAwardNodeList(msg);
+
+			// 签到状态已到时刷新
+			if( signs != null )
+			{
+				RefreshDayList();
+			}
 			
 		} else {
 			Debug.Log("OnReceiveAwardList:" + error );

@@ -26,6 +26,9 @@ public class CATopUpToRewared : MonoBehaviour {
 
 	int [] _receiveStates = null;
 
+	// 最近一次收到的领取状态
+	string _stateMsg = null;
+
 	// Use this for initialization
 	void Start () {
 
@@ -184,6 +187,12 @@ public class CATopUpToRewared : MonoBehaviour {
 	{
 		if (string.IsNullOrEmpty (error)) {
 			awardList = CActivityManage.CreateAwardNodeList (msg);
+
+			// 领取状态先到时，现在处理
+			if( _stateMsg != null )
+			{
+				disposeState( _stateMsg );
+			}
 		} else {
 			Debug.Log("OnReceiveAwardList:" + error );
 		}
@@ -219,6 +228,14 @@ public class CATopUpToRewared : MonoBehaviour {
 	void disposeState( string msg )
 	{
 		Debug.Log ("disposeState:" + msg);
+
+		// 奖励列表未到时先保存，收到列表后再处理
+		_stateMsg = msg;
+		if( awardList == null )
+		{
+			return;
+		}
+
 		string[] items = msg.Split ('|');
 		
 		_receiveStates = new int [ items.Length ];

@@ -204,7 +204,7 @@ public class CActivityManage : MonoBehaviour {
 
 		int type = award.type % 100;
 
-		if( award.type == 415 )
+		if( award.type == 315 )
 		{
 			List<int> types = new List<int>();
 

@@ -5,7 +5,7 @@ public class CBranenorTEST : MonoBehaviour {
 
 	public GameObject tmp;
 
-	public string msg = @"。";
+	public string msg = @"[{""score"":0}]";
 	
 	// Use this for initialization
 	void Start () {

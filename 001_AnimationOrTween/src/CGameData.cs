@@ -447,15 +447,15 @@ public class CGameData : MonoBehaviour
         {
             case 0:
                 currentValue = instance.userData.GetProfile((int)EProfile.PF_ACC_Distance);
-                requireNum = instance.titlesData[instance.userData.rankLv].distance;
+                requireNum = instance.GetCurrentTitleData().distance;
                 break;
             case 1:
                 currentValue = instance.userData.GetProfile((int)EProfile.PF_ACC_Coins);
-                requireNum = instance.titlesData[instance.userData.rankLv].gold;
+                requireNum = instance.GetCurrentTitleData().gold;
                 break;
             case 2:
                 currentValue = instance.userData.GetProfile((int)EProfile.PF_ACC_Clowns);
-                requireNum = instance.titlesData[instance.userData.rankLv].clown;
+                requireNum = instance.GetCurrentTitleData().clown;
                 break;
         }
         if (currentValue >= requireNum)
@@ -800,6 +800,11 @@ public class CNetWorkWebservice : MonoBehaviour
             if (string.IsNullOrEmpty(www.error))
             {
                 Debug.Log(www.text);
+                if (www.text.IndexOf('{') < 0)
+                {
+                    onReceive(null, "no json: " + www.text);
+                    yield break;
+                }
                 string message = www.text.Substring(www.text.IndexOf('{'));
                 message = "[" + message + "]";
                 

@@ -180,7 +180,11 @@ public class CIPGamePlay : MonoBehaviour
         if (infos.Length == 0)
         {
             CGameUI.instance.pTooltip.ShowBox("更新排名失败，请确认网络是否连接!", null, "确定");
-            p.rankLabel.text = "-";
+            if (p != null)
+            {
+                p.rankLabel.text = "-";
+                p.rankJuhua.SetActive(false);
+            }
             return;
         }
         if (p != null)

@@ -35,7 +35,7 @@ public class CIPHighscore : CUIPanel {
 			friendBtn.SetActive(false);
 			// Offline there is no friend button, so the mission and option buttons move to new x
 			// positions while keeping their y and z.
-			missionBtn.transform.localPosition = new Vector3(-122.5923f,optionBtn.transform.localPosition.y,optionBtn.transform.localPosition.z);
+			missionBtn.transform.localPosition = new Vector3(-122.5923f,missionBtn.transform.localPosition.y,missionBtn.transform.localPosition.z);
 			optionBtn.transform.localPosition = new Vector3(121.8607f,optionBtn.transform.localPosition.y,optionBtn.transform.localPosition.z);
 
         }
@@ -107,7 +107,7 @@ public class CIPHighscore : CUIPanel {
 		else
 		{
 			// Offline rows are spaced 95 units apart. A null entry that would need a new row ends
-			// the fill at that point, so the tag visibility below is skipped.
+			// the fill at that point.
 			for (int i = 0; i < CGameData.instance.userData.rankingList.Length; i++)
 			{
 				SYDEDEXPlayerInfoItem pInfo = null;
@@ -115,7 +115,7 @@ public class CIPHighscore : CUIPanel {
 				if (i >= _itemList.Count) {
 					if(tempdata == null)
 					{
-						return ;
+						break ;
 					}
 					pInfo = NGUITools.AddChild(grid.gameObject, selfItemTemplate.gameObject).GetComponent<SYDEDEXPlayerInfoItem>();
 					pInfo.gameObject.SetActive(true);

@@ -76,12 +76,12 @@ public class CITGunpowderInfo : MonoBehaviour {
 
 			// Fuel above the icon count shows the surplus, for example 7 fuel with 5 icons shows
 			// "+2". Below the icon count it shows the time until the next whole unit: (1 -
-			// fraction) / fuelRecoverRate, with the first three characters removed. A fractional
-			// value just above the icon count shows "MAX".
+			// fraction) / fuelRecoverRate, with the first three characters removed. A value at or just
+			// above the icon count shows "MAX".
 			if ((int)CGameData.instance.userData.fuel > fules.Length) {
                 timeLabel.transform.parent.gameObject.SetActive(true);
 				timeLabel.text = "+" + (((int)CGameData.instance.userData.fuel) - fules.Length);
-			} else if (CGameData.instance.userData.fuel > fules.Length) {
+			} else if (CGameData.instance.userData.fuel >= fules.Length) {
                 timeLabel.text = "MAX";
 			} else if (CGameData.instance.userData.fuel < fules.Length) {
                 timeLabel.transform.parent.gameObject.SetActive(true);

@@ -39,7 +39,7 @@ public class CLevelInfoLoad : MonoBehaviour {
        platform = "ANDROID";
 #endif
         string path = prefix + Application.persistentDataPath + "/levelInfo_" + platform + ".unity3d";
-        System.IO.DirectoryInfo mydir = new System.IO.DirectoryInfo(path);
+        System.IO.FileInfo mydir = new System.IO.FileInfo(path);
         Debug.Log("persistentDataPath load level:" + path);
         if (!mydir.Exists)
         {

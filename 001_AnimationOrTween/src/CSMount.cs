@@ -37,9 +37,9 @@ public class CSMount : MonoBehaviour {
             if (_mountSprite == null) {
                 return false;
             }
-            // Clip 0 is the transform clip, so this reports whether the mount is still
+            // Even clips are transform clips, so this reports whether the mount is still
             // transforming.
-            return _mountSprite.spriteAnimation.CurrentClipIndex == 0;
+            return _mountSprite.spriteAnimation.CurrentClipIndex % 2 == 0;
         }
     }
 
@@ -114,7 +114,7 @@ public class CSMount : MonoBehaviour {
 
         // Plays the clip after the current one. Even clips are transform clips and odd clips are
         // flying clips.
-        if (_mountSprite.spriteAnimation.ClipCount >= _mountSprite.spriteAnimation.CurrentClipIndex + 1) {
+        if (_mountSprite.spriteAnimation.ClipCount > _mountSprite.spriteAnimation.CurrentClipIndex + 1) {
             _mountSprite.spriteAnimation.Play(_mountSprite.spriteAnimation.CurrentClipIndex + 1);
         }
 

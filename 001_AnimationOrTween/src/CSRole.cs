@@ -151,8 +151,9 @@ public class CSRole : MonoBehaviour {
     public void Death(RoleDeathType type, float speed=1)
     {
         mIsDeath = true;
-        // This runs before the null check on Mount, so Death needs a mount.
-        _mount.audio.Pause();
+        if (_mount != null) {
+            _mount.audio.Pause();
+        }
 
         CSSkill[] skills = GetComponents<CSSkill>();
         foreach (CSSkill s in skills)

@@ -86,23 +86,23 @@ public class CSSLadder : CSSpecialObj
                     }
                 }
             }
+        }
 
-            // After 1.8 s the next node starts; past the last node the ladder waits until 3.6 s,
-            // then exits.
-            if (_deltime >= 1.8f)
+        // After 1.8 s the next node starts; past the last node the ladder waits until 3.6 s,
+        // then exits.
+        if (_deltime >= 1.8f)
+        {
+            _currentIndex++;
+
+            if (_currentIndex >= _ladderNodes.Length)
             {
-                _currentIndex++;
-
-                if (_currentIndex >= _ladderNodes.Length)
-                {
-					if(_deltime>=3.6f)
-					{
-                    Back();}
-                }
-                else
-                {
-                    ReadyAttack(_currentIndex);
-                }
+				if(_deltime>=3.6f)
+				{
+                Back();}
+            }
+            else
+            {
+                ReadyAttack(_currentIndex);
             }
         }
     }

@@ -328,7 +328,7 @@ public class CSceneObjManage : MonoBehaviour
 				// one band from rolling twice.
 				int curDistrict = (int)(dis/so.distance);
 
-				if(so.districtMax <= 0 || (so.districtMax < curDistrict))
+				if(so.districtMax <= 0 || (curDistrict <= so.districtMax))
 				{
 					if(curDistrict != so.lastDistrict && curDistrict >= so.districtMin)
 					{
@@ -522,7 +522,7 @@ public class CSceneObjManage : MonoBehaviour
 			_specialObjList.Add(item_GO);
 		}else{
 			_objBeDistance += chunk.param;
-			Coroutine cor = StartCoroutine(CreateObjectForChunk(chunk));
+			Coroutine cor = StartCoroutine("CreateObjectForChunk", chunk);
 		}
 	}
 	
@@ -767,8 +767,9 @@ public class CSceneObjManage : MonoBehaviour
 							validMount.Add(tMount);
 						}
 					}				
-					// Throws if no other unlocked mount exists besides the last one taken.
-					mount = validMount[Random.Range(0, validMount.Count)];
+					// With no other unlocked mount besides the last one taken, the rocket is given.
+					if(validMount.Count > 0)
+						mount = validMount[Random.Range(0, validMount.Count)];
 					mark_Mount = mount;
 					ChangeMount(mount);
 				}

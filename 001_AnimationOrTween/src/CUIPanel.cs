@@ -21,7 +21,7 @@ public class CUIPanel : MonoBehaviour
 		}
 		CUIPanel cUIPanel = CUIPanel.oldPanels[CUIPanel.oldPanels.Count - 1];
 		cUIPanel.ShowPanel(false);
-		CUIPanel.oldPanels.Remove(cUIPanel);
+		CUIPanel.oldPanels.RemoveAt(CUIPanel.oldPanels.Count - 1);
 		return true;
 	}
 

@@ -24,9 +24,9 @@ public class CUpgradeItemData
 				this._effects = new float[array.Length];
 				for (int i = 0; i < array.Length; i++)
 				{
-					// float.Parse uses the current culture and throws on an empty or malformed
-					// part.
-					this._effects[i] = float.Parse(array[i]);
+					// Parsed with the invariant culture ("1.5" on every device); throws on an empty or
+					// malformed part.
+					this._effects[i] = float.Parse(array[i], System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 			return this._effects;

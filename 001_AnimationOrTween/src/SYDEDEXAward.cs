@@ -33,7 +33,7 @@ public class SYDEDEXAward : MonoBehaviour {
                      case EItemTypeForGoods.ITF_Prop:
 					    numIcon.transform.parent.gameObject.SetActive(true);
 					    awardGoodsIcon2.transform.parent.gameObject.SetActive(false);
-                        awardGoodsIcon2.spriteName = CGameData.GetGoodsSpriteName(data.awards[0]);
+                        numIcon.spriteName = CGameData.GetGoodsSpriteName(data.awards[0]);
                         break;
                 }
             }

@@ -53,13 +53,13 @@ public class SYDEDEXInputName : MonoBehaviour {
 		//为消除回车
 		char[] array = inputString.ToLower().ToCharArray();
 
-		for (int a = 0 ; a < array.Length ; a++)
+		for (int a = array.Length - 1 ; a >= 0 ; a--)
 		{
 			int unicodeNum = System.Convert.ToInt32(array[a]);
 
 			if (unicodeNum == 13)
 			{
-				// Removes carriage returns (code 13).
+				// Removes carriage returns (code 13), from the end so the earlier indices hold.
 				inputString = inputString.Remove(a , 1);
 			}
 		}
@@ -76,7 +76,11 @@ public class SYDEDEXInputName : MonoBehaviour {
 	
 	public void RandomName()
 	{
-		// Both lists must be non-empty, or Random.Range picks an index that doesn't exist.
+		// Without a name list nothing is offered.
+		if (firstName.Count == 0 || secondName.Count == 0)
+		{
+			return;
+		}
 		string f = firstName [Random.Range (0, firstName.Count )];
 		string s = secondName [Random.Range (0, secondName.Count )];
 		input.text = f + s;

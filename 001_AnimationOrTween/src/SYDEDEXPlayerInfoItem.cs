@@ -69,7 +69,7 @@ public class SYDEDEXPlayerInfoItem : MonoBehaviour {
 
 		if(titleLabel != null)
 		{
-			titleLabel.text = info.lv.ToString();
+			titleLabel.text = Localization.instance.Get(CGameData.instance.titlesData[Mathf.Min(info.lv, CGameData.instance.titlesData.Length - 1)].titleName);
 		}
 
 		if(scoreLabel != null)

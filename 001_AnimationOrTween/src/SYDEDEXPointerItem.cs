@@ -69,6 +69,8 @@ public class SYDEDEXPointerItem : MonoBehaviour {
 					_sTargets[i].SetActive(false);
 				}
 			}
+			_sTargets.Clear();
+			_sTargets.AddRange(targets);
 		}
 
 		foreach (GameObject go in targets) {

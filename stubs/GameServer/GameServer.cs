@@ -23,7 +23,7 @@ public class GameServer
     };
     // CD keys (compared without case) and their awards; each device may redeem a key once.
     static readonly Dictionary<string, string> CdKeys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
-        { "ROX2014", "1#5000,2#50" }, { "BUDDYBENE", "202#1" }, { "FUELPACK", "3#10,102#3" },
+        { "ROX2014", "1#5000,2#50" }, { "BUDDYBENE", "202#1" }, { "FUELPACK", "3#10,102#3" }, { "LUCKYSKINS", "315#1,415#1" },
     };
     const string Activity = "activity";
 

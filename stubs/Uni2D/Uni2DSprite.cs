@@ -60,6 +60,7 @@ public class Uni2DSpriteAnimation
 
 	public void Play(int clipIndex)
 	{
+		if (clipIndex < 0 || clipIndex >= Clips.Length) throw new IndexOutOfRangeException("no clip " + clipIndex);
 		mClip = clipIndex;
 		mTime = 0f;
 		mPlaying = true;

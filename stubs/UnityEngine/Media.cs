@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 
@@ -178,13 +179,20 @@ namespace UnityEngine
         public static TextAsset FromFile(string path) { return new TextAsset(Path.GetFileNameWithoutExtension(path), File.ReadAllBytes(path)); }
     }
 
-    /// <summary>A bundle is a folder: each TextAsset is a file named after it (any extension).</summary>
+    /// <summary>A bundle is a folder, or a file that zips one: each TextAsset is a file named after it (any extension).</summary>
     public class AssetBundle : Object
     {
         readonly string folder;
         public AssetBundle(string folder) { this.folder = folder; }
         public Object Load(string name)
         {
+            if (File.Exists(folder))
+                using (ZipArchive zip = ZipFile.OpenRead(folder))
+                {
+                    ZipArchiveEntry entry = zip.Entries.FirstOrDefault(e => Path.GetFileNameWithoutExtension(e.Name) == name);
+                    if (entry == null) return null;
+                    using (Stream s = entry.Open()) using (MemoryStream m = new MemoryStream()) { s.CopyTo(m); return new TextAsset(name, m.ToArray()); }
+                }
             string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
             return file == null ? null : TextAsset.FromFile(file);
         }
@@ -217,7 +225,7 @@ namespace UnityEngine
                 if (request == null)
                 {
                     string path = url.StartsWith("file://") ? url.Substring(7) : url;
-                    if (Directory.Exists(path)) assetBundle = new AssetBundle(path);
+                    if (Directory.Exists(path) || path.EndsWith(".unity3d") && File.Exists(path)) assetBundle = new AssetBundle(path);
                     else if (File.Exists(path)) text = File.ReadAllText(path);
                     else error = "Couldn't open file " + path;
                     return;

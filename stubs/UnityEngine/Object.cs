@@ -134,6 +134,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal object waiting;
         internal bool done;
+        internal string name;
     }
 
     public class MonoBehaviour : Behaviour
@@ -141,8 +142,14 @@ namespace UnityEngine
         [NonSerialized] internal List<Coroutine> routines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName, object value = null) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value, false)); }
-        public void StopCoroutine(string methodName) { StopAllCoroutines(); }
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            Coroutine co = StartCoroutine((IEnumerator)Engine.Call(this, methodName, value, false));
+            co.name = methodName;
+            return co;
+        }
+        /// <summary>Stops the coroutines started by this name (not those started from an IEnumerator).</summary>
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in routines) if (c.name == methodName) c.done = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public static void print(object message) { Debug.Log(message); }
         public void StopAllCoroutines() { foreach (Coroutine c in routines) c.done = true; routines.Clear(); }
