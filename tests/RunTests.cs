@@ -126,15 +126,22 @@ public class RunTests
         Assert.True(GameObject.Find("Scene/Background/Night/Layer1").transform.childCount >= 2);
     }
 
-    [Fact]
-    public void J14_TheLadderEventThrowsFrisbeesThenLeaves()
+    /// <summary>Leaves the level only its ladder events; with noMonkeys their nodes hold no monkey.</summary>
+    static void LaddersOnly(bool noMonkeys)
     {
-        Play play = Run();
         foreach (CDLevelNode node in M.levelManage._LevelData.nodes)
         {
             node.extractCoinRatio = 0;
             node.chunks.RemoveAll(c => c.type != EChunkType.Event && c.type != EChunkType.Coin);
+            if (noMonkeys) foreach (CLadderNode n in node.chunks.Where(c => c.type == EChunkType.Event).SelectMany(c => c.ladderNode)) n.isEnabels = new bool[6];
         }
+    }
+
+    [Fact]
+    public void J14_TheLadderEventThrowsFrisbeesThenLeaves()
+    {
+        Play play = Run();
+        LaddersOnly(false);
         play.host.Frames(40);
         Assert.Equal(0, GameObject.Find("Scene/Fixed/Ladder(Clone)").transform.position.y, 2);
         play.host.Frames(70);
@@ -147,12 +154,7 @@ public class RunTests
         Assert.Equal(0, GameObject.Find("Scene/Fixed").transform.childCount);
         // a ladder whose nodes hold no monkey throws nothing, goes through its nodes and leaves
         play = Run();
-        foreach (CDLevelNode node in M.levelManage._LevelData.nodes)
-        {
-            node.extractCoinRatio = 0;
-            node.chunks.RemoveAll(c => c.type != EChunkType.Event && c.type != EChunkType.Coin);
-            foreach (CLadderNode n in node.chunks.Where(c => c.type == EChunkType.Event).SelectMany(c => c.ladderNode)) n.isEnabels = new bool[6];
-        }
+        LaddersOnly(true);
         play.host.Frames(40);
         GameObject ladder = GameObject.Find("Scene/Fixed/Ladder(Clone)");
         play.host.Frames(300);
@@ -423,7 +425,7 @@ public class RunTests
         play.Do("frames 2\nclick UI/HUD/HeartBox/GiveUp\nframes 90");
         foreach (CDLevelNode node in M.levelManage._LevelData.nodes) { node.extractCoinRatio = node.hoorayProbability = 0; node.chunks.RemoveAll(c => c.name != "objects_b" && c.name != "objects_c"); }
         play.Do("click UI/Panels/Result/Retry\nframes 10");
-        Assert.DoesNotContain(M.itemList, go => go != null && go.GetComponent<CSceneItem>() != null && go.GetComponent<CSceneItem>().itemType == SceneItemType.SIT_Gold);
+        Assert.DoesNotContain(M.itemList.Where(go => go != null).Select(go => go.GetComponent<CSceneItem>()), i => i != null && i.itemType == SceneItemType.SIT_Gold);
     }
 
     static CUTombstone[] Tombstones() { return M.itemList.Where(go => go != null).Select(go => go.GetComponent<CUTombstone>()).Where(t => t != null).ToArray(); }

@@ -800,12 +800,13 @@ public class CNetWorkWebservice : MonoBehaviour
             if (string.IsNullOrEmpty(www.error))
             {
                 Debug.Log(www.text);
-                if (www.text.IndexOf('{') < 0)
+                int start = www.text.IndexOf('{');
+                if (start < 0)
                 {
                     onReceive(null, "no json: " + www.text);
                     yield break;
                 }
-                string message = www.text.Substring(www.text.IndexOf('{'));
+                string message = www.text.Substring(start);
                 message = "[" + message + "]";
                 
                 LitJson.JsonData jarr = LitJson.JsonMapper.ToObject(message);

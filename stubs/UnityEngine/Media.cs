@@ -182,18 +182,18 @@ namespace UnityEngine
     /// <summary>A bundle is a folder, or a file that zips one: each TextAsset is a file named after it (any extension).</summary>
     public class AssetBundle : Object
     {
-        readonly string folder;
-        public AssetBundle(string folder) { this.folder = folder; }
+        readonly string path;
+        public AssetBundle(string path) { this.path = path; }
         public Object Load(string name)
         {
-            if (File.Exists(folder))
-                using (ZipArchive zip = ZipFile.OpenRead(folder))
+            if (File.Exists(path))
+                using (ZipArchive zip = ZipFile.OpenRead(path))
                 {
                     ZipArchiveEntry entry = zip.Entries.FirstOrDefault(e => Path.GetFileNameWithoutExtension(e.Name) == name);
                     if (entry == null) return null;
                     using (Stream s = entry.Open()) using (MemoryStream m = new MemoryStream()) { s.CopyTo(m); return new TextAsset(name, m.ToArray()); }
                 }
-            string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
+            string file = Directory.GetFiles(path).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
             return file == null ? null : TextAsset.FromFile(file);
         }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
