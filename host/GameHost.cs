@@ -20,7 +20,7 @@ public class HostSettings
     static string FindProject()
     {
         for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
-            if (Directory.Exists(Path.Combine(dir, "001_AnimationOrTween"))) return dir;
+            if (File.Exists(Path.Combine(dir, "Game.csproj"))) return dir;
         return Directory.GetCurrentDirectory();
     }
 
@@ -52,8 +52,8 @@ public class GameHost
         this.settings = settings;
         Directory.CreateDirectory(settings.dataPath);
         Application.persistentDataPath = Path.GetFullPath(settings.dataPath);
-        Application.dataPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "src");
-        Application.streamingAssetsPath = Path.Combine(settings.projectPath, "001_AnimationOrTween", "StreamingAssets");
+        Application.dataPath = Path.Combine(settings.projectPath, "src");
+        Application.streamingAssetsPath = Path.Combine(settings.projectPath, "StreamingAssets");
         UnityEngine.Random.seed = settings.seed;
         Android.deviceId = settings.device;
         Android.phoneNumber = settings.phone;

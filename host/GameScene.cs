@@ -37,7 +37,7 @@ public static partial class Scenes
         data.QuDao = "host";
         Add<CMusicManage>("Music");
         Add<Localization>("Localization").languages = new[] { "Chinese", "English" }
-            .Select(l => TextAsset.FromFile(ProjectFile("001_AnimationOrTween/Languages/" + l + ".txt"))).ToArray();
+            .Select(l => TextAsset.FromFile(ProjectFile("Languages/" + l + ".txt"))).ToArray();
 
         GameObject ui = Go("UI");
         ui.AddComponent<UIRoot>();

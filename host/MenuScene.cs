@@ -154,7 +154,7 @@ public static partial class Scenes
         name.input.label = Label(P + "Profile/Name/Input/Label");
         name.input.eventReceiver = name.gameObject;
         name.input.functionName = "OnSubmitName";
-        name.text = TextAsset.FromFile(ProjectFile("001_AnimationOrTween/Languages/names.txt"));
+        name.text = TextAsset.FromFile(ProjectFile("Languages/names.txt"));
         Button(P + "Profile/Name/Random", name.gameObject, "RandomName");
 
         // Missions: the three missions of the title and the next title's award.
