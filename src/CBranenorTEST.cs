@@ -26,18 +26,18 @@ public class CBranenorTEST : MonoBehaviour {
 	/// U+FF5E move down by 65248. For example, 65281 becomes 33, '!'.
 	/// </summary>
 	public string SBCToDBC(string input){  
-		char[] array = input.ToCharArray();  
-		for (int i = 0; i < array.Length; i++)  
+		char[] chars = input.ToCharArray();  
+		for (int i = 0; i < chars.Length; i++)  
 		{  
-			if (array[i] == 12288)  
+			if (chars[i] == 12288)  
 			{  
-				array[i] = (char)32;  
+				chars[i] = (char)32;  
 				continue;  
 			}  
-			if (array[i] > 65280 && array[i] < 65375)  
-				array[i] = (char)(array[i] - 65248);  
+			if (chars[i] > 65280 && chars[i] < 65375)  
+				chars[i] = (char)(chars[i] - 65248);  
 			
 		}  
-    	return new string(array);  
+    	return new string(chars);  
 	} 
 }

@@ -58,23 +58,23 @@ public class CDLevelNode
 
     public CDLevelChunk GetRandomChunk(EChunkType type)
     {
-        List<CDLevelChunk> challenges = new List<CDLevelChunk>();
+        List<CDLevelChunk> candidates = new List<CDLevelChunk>();
         foreach (CDLevelChunk chunk in chunks)
         {
             if (chunk.type == type)
             {
-                challenges.Add(chunk);
+                candidates.Add(chunk);
             }
         }
 
         // Unlike GetOtherChallengeChunk, this returns null when nothing matches; callers must
         // check.
-        if (challenges.Count == 0)
+        if (candidates.Count == 0)
         {
             return null;
         }
 
-        return challenges[Random.Range(0, challenges.Count)];
+        return candidates[Random.Range(0, candidates.Count)];
     }
 
     /// <summary>
@@ -82,20 +82,20 @@ public class CDLevelNode
     /// </summary>
     public CDLevelChunk GetNoTypeRandomChunk(EChunkType type)
     {
-        List<CDLevelChunk> challenges = new List<CDLevelChunk>();
+        List<CDLevelChunk> candidates = new List<CDLevelChunk>();
         foreach (CDLevelChunk chunk in chunks)
         {
             if (chunk.type != type)
             {
-                challenges.Add(chunk);
+                candidates.Add(chunk);
             }
         }
 
-        if (challenges.Count == 0)
+        if (candidates.Count == 0)
         {
             return null;
         }
 
-        return challenges[Random.Range(0, challenges.Count)];
+        return candidates[Random.Range(0, candidates.Count)];
     }
 }

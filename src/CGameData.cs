@@ -35,8 +35,8 @@ public class CGameData : MonoBehaviour
         CUserData tUserData = CPlugTool.LoadBinaryFile<CUserData>(Application.persistentDataPath + userDataPath, encryptionKey);
         if (tUserData != null)
         {
-            string test = CPay.GetDeviceID();
-            if (test.Equals(tUserData.deviceID))
+            string deviceID = CPay.GetDeviceID();
+            if (deviceID.Equals(tUserData.deviceID))
             {
                 userData = tUserData;
             }
@@ -124,10 +124,10 @@ public class CGameData : MonoBehaviour
         float dt = Time.deltaTime;
         float dtelapsed = 0.0f;
         long now = System.DateTime.Now.Ticks;
-        long currentTime = now - currentRecordTime;
-        if (currentTime > 0)
+        long elapsedTicks = now - currentRecordTime;
+        if (elapsedTicks > 0)
         {
-            dtelapsed = currentTime / 10000000f;
+            dtelapsed = elapsedTicks / 10000000f;
         }
         currentRecordTime = System.DateTime.Now.Ticks;
         if (userData.fuel < 5)
@@ -697,9 +697,9 @@ public class CGameData : MonoBehaviour
         return (EItemType)num;
     }
 
-    public static float GetShowDistance(float num)
+    public static float GetShowDistance(float distance)
     {
-        return num * 2.5f;
+        return distance * 2.5f;
     }
 }
 

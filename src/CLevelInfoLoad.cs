@@ -39,9 +39,9 @@ public class CLevelInfoLoad : MonoBehaviour {
        platform = "ANDROID";
 #endif
         string path = prefix + Application.persistentDataPath + "/levelInfo_" + platform + ".unity3d";
-        System.IO.FileInfo mydir = new System.IO.FileInfo(path);
+        System.IO.FileInfo levelFile = new System.IO.FileInfo(path);
         Debug.Log("persistentDataPath load level:" + path);
-        if (!mydir.Exists)
+        if (!levelFile.Exists)
         {
             logMsg += path + "\n";
             path = prefix + Application.streamingAssetsPath + "/levelInfo_" + platform + ".unity3d";

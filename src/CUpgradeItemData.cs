@@ -17,16 +17,16 @@ public class CUpgradeItemData
 		{
 			if (this._effects == null)
 			{
-				string[] array = this.effectmsg.Split(new char[]
+				string[] parts = this.effectmsg.Split(new char[]
 				{
 					'/'
 				});
-				this._effects = new float[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				this._effects = new float[parts.Length];
+				for (int i = 0; i < parts.Length; i++)
 				{
 					// Parsed with the invariant culture ("1.5" on every device); throws on an empty or
 					// malformed part.
-					this._effects[i] = float.Parse(array[i], System.Globalization.CultureInfo.InvariantCulture);
+					this._effects[i] = float.Parse(parts[i], System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 			return this._effects;

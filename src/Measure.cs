@@ -50,12 +50,12 @@ public class Measure : MonoBehaviour
 		// that hits a surface.
 		if (isStart && !isOver) {
 				
-			Ray ray2 = camera.ScreenPointToRay (Input.mousePosition); 
-			RaycastHit hit2;
+			Ray ray = camera.ScreenPointToRay (Input.mousePosition); 
+			RaycastHit hit;
 
-			if (Physics.Raycast (ray2, out hit2)) { 
-				endPoint = hit2.point;
-				print ("mPoint:" + hit2.point);
+			if (Physics.Raycast (ray, out hit)) { 
+				endPoint = hit.point;
+				print ("mPoint:" + hit.point);
 				mLine.SetPosition (1, endPoint);
 				showDistance = Vector3.Distance (endPoint, startPoint);
 
@@ -65,13 +65,13 @@ public class Measure : MonoBehaviour
 		}
 		
 		if (Input.GetButtonUp ("Fire1")) {
-			Ray ray3 = camera.ScreenPointToRay (Input.mousePosition); 
-			RaycastHit hit3;
+			Ray ray = camera.ScreenPointToRay (Input.mousePosition); 
+			RaycastHit hit;
 			isFollow = false;
 			// A release over empty space leaves isStart set, so tracking continues.
-			if (Physics.Raycast (ray3, out hit3)) {
-				endPoint = hit3.point;
-				print ("endPoint:" + hit3.point);
+			if (Physics.Raycast (ray, out hit)) {
+				endPoint = hit.point;
+				print ("endPoint:" + hit.point);
 				isOver = true;
 				isStart = false;
 				showDistance = Vector3.Distance (endPoint, startPoint);
