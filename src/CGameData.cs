@@ -414,12 +414,12 @@ public class CGameData : MonoBehaviour
         UpdateProfile(EProfile.PF_SIG_Coins, CGameManage.instance.goldNum);
         UpdateProfile(EProfile.PF_SIG_Score, CGameManage.instance.GetScore());
         UpdateProfile(EProfile.PF_SIG_Distance, (int)CGameManage.instance.distance);
-        UpdateProfile(EProfile.PF_SIG_Clowns, (int)CGameManage.instance.crashClowns);
-        UpdateProfile(EProfile.PF_SIG_FireCircle, (int)CGameManage.instance.crashFireRing);
+        UpdateProfile(EProfile.PF_SIG_Clowns, CGameManage.instance.crashClowns);
+        UpdateProfile(EProfile.PF_SIG_FireCircle, CGameManage.instance.crashFireRing);
         UpdateProfile(EProfile.PF_ACC_Coins, CGameManage.instance.goldNum);
         UpdateProfile(EProfile.PF_ACC_Distance, (int)CGameManage.instance.distance);
-        UpdateProfile(EProfile.PF_ACC_Clowns, (int)CGameManage.instance.crashClowns);
-        UpdateProfile(EProfile.PF_ACC_FireCircle, (int)CGameManage.instance.crashFireRing);
+        UpdateProfile(EProfile.PF_ACC_Clowns, CGameManage.instance.crashClowns);
+        UpdateProfile(EProfile.PF_ACC_FireCircle, CGameManage.instance.crashFireRing);
         SaveUser();
 
         if (isNetWork)

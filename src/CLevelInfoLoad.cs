@@ -62,8 +62,7 @@ public class CLevelInfoLoad : MonoBehaviour {
             for (int i = 0; i < _LevelData.hoorayChunksName.Count; i++)
             {
                 string chunckname = _LevelData.hoorayChunksName[i];
-                TextAsset obj = (TextAsset)_levelAsstbundl.Load("ck_" + chunckname);
-                _levelsbyte.Add(chunckname, obj.bytes);
+                _levelsbyte.Add(chunckname, ((TextAsset)_levelAsstbundl.Load("ck_" + chunckname)).bytes);
             }
             for (int i = 0; i < _LevelData.nodes.Count; i++)
             {
@@ -73,8 +72,7 @@ public class CLevelInfoLoad : MonoBehaviour {
                     string chunckname = node.chunksName[j];
                     if (!_levelsbyte.ContainsKey(chunckname)) // 检查该chunkname是否已经加载
                     {
-                        TextAsset obj = (TextAsset)_levelAsstbundl.Load("ck_" + chunckname);
-                        _levelsbyte.Add(chunckname, obj.bytes);
+                        _levelsbyte.Add(chunckname, ((TextAsset)_levelAsstbundl.Load("ck_" + chunckname)).bytes);
                     }
                 }
             }
