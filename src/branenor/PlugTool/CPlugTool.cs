@@ -87,7 +87,7 @@ public static class CPlugTool
     public static string GetTimeStringForFloat(float seconds)
     {
         int total = (int)seconds;
-        return string.Format("{0:00}:{1:00}:{2:00}", total / 3600, total / 60 % 60, total % 60);
+        return string.Format("{0:00}:{1:00}:{2:00}", total / PublicConst.SECOND_PER_HOURE, total / PublicConst.SECOND_PER_MINUTE % 60, total % PublicConst.SECOND_PER_MINUTE);
     }
 
     /// <summary>
