@@ -62,7 +62,7 @@ public class CSceneObjManage : MonoBehaviour
  	public AudioClip shortDashClip;
 	
 	public const float outDistance = -20;
-	private float _objBeDistance = 0;
+	private float _chunkEndDistance = 0;
 	private float _eventTime = 0;
 		
 	public float roleAccelerated = 0;
@@ -134,8 +134,7 @@ public class CSceneObjManage : MonoBehaviour
 			}
 			TweenPosition tp = mRole.Mount.gameObject.AddComponent<TweenPosition>();
 			tp.from = mRole.Mount.transform.localPosition;
-			float nextY = cannonTargetPoint.y;
-			tp.to = new Vector3(cannonTargetPoint.x , nextY, mRole.Mount.transform.localPosition.z);
+			tp.to = new Vector3(cannonTargetPoint.x , cannonTargetPoint.y, mRole.Mount.transform.localPosition.z);
 			tp.duration = cannonJettingTime;
 			tp.method = UITweener.Method.EaseOut;
 			tp.Play(true);
@@ -215,14 +214,14 @@ public class CSceneObjManage : MonoBehaviour
 		{
 			CSceneBackground.instance.Init();
 		}
-		_objBeDistance = 0;
+		_chunkEndDistance = 0;
 		_tombstoneNextIndex = 0;
-		Uni2DSprite go = Instantiate(mCannon) as Uni2DSprite;
-		go.gameObject.SetActive(true);
-		go.transform.parent = mCannon.transform.parent;
+		Uni2DSprite cannon = Instantiate(mCannon) as Uni2DSprite;
+		cannon.gameObject.SetActive(true);
+		cannon.transform.parent = mCannon.transform.parent;
 		// The cannon joins _itemList so it scrolls off and is destroyed like any other item.
-		_itemList.Add(go.gameObject);
-		go.spriteAnimation.onAnimationFrameEvent = LaunchRole;
+		_itemList.Add(cannon.gameObject);
+		cannon.spriteAnimation.onAnimationFrameEvent = LaunchRole;
 		Debug.Log(_LevelData.nodes.Count + "xxxx" + _LevelData.hoorayChunks.Count);
         mRole.transform.position = roleInitPos;
 		mRole.SetSkin(CGameManage.instance.clothingIndex);
@@ -248,7 +247,7 @@ public class CSceneObjManage : MonoBehaviour
 			if(_eventTime < 0)
 			{
 				_eventTime = 0;
-				_objBeDistance = CGameManage.instance.distance + mObjDistanceBuffer;
+				_chunkEndDistance = CGameManage.instance.distance + mObjDistanceBuffer;
 			}
 			// While a mount change plays, scrolling is skipped and the pause is timed with real
 			// time, since game time is stopped.
@@ -313,11 +312,11 @@ public class CSceneObjManage : MonoBehaviour
 		float reduceX =  deltime * velocity;
 		float dis = CGameManage.instance.AddDistance(reduceX);
 		
-		Vector3 tVec = new Vector3(roleInitPos.x  , mRole.Mount.transform.localPosition.y , mRole.Mount.transform.localPosition.z);
+		Vector3 targetPos = new Vector3(roleInitPos.x  , mRole.Mount.transform.localPosition.y , mRole.Mount.transform.localPosition.z);
 		float localX =mRole.Mount.transform.localPosition.x;
 		// The mount drifts back toward the start x; the amount it moved is added to reduceX so the
 		// scene scrolls by it too and the view stays steady.
-		mRole.Mount.transform.localPosition = Vector3.Lerp(mRole.Mount.transform.localPosition, tVec, viewFollowVelocity * deltime);
+		mRole.Mount.transform.localPosition = Vector3.Lerp(mRole.Mount.transform.localPosition, targetPos, viewFollowVelocity * deltime);
 		reduceX += localX- mRole.Mount.transform.localPosition.x; 
 		if(CGameManage.instance.isChalenge == false)
 		{
@@ -364,7 +363,7 @@ public class CSceneObjManage : MonoBehaviour
 		}
 		// A new chunk is built once distance comes within one buffer of where the last chunk ends,
 		// and never during a ladder event.
-		if(dis > _objBeDistance - mObjDistanceBuffer && _eventTime <= 0)
+		if(dis > _chunkEndDistance - mObjDistanceBuffer && _eventTime <= 0)
 		{
 			CreateChunk();
 		}
@@ -430,9 +429,9 @@ public class CSceneObjManage : MonoBehaviour
 		CGameManage.instance.levelNodeCount ++;
 		if(CGameManage.instance.levelNodeCount >=(_LevelData.nodes[CGameManage.instance.levelNodeIndex].extractCount))
 		{
-			bool boo = Random.Range(0f,1.0f) < _LevelData.nodes[CGameManage.instance.levelNodeIndex].hoorayProbability;
+			bool isHooray = Random.Range(0f,1.0f) < _LevelData.nodes[CGameManage.instance.levelNodeIndex].hoorayProbability;
 			// -1 marks a hooray chunk next; 0 restarts the count for a normal one.
-			CGameManage.instance.levelNodeCount =boo ?  -1 : 0;
+			CGameManage.instance.levelNodeCount =isHooray ?  -1 : 0;
 			if(CGameManage.instance.levelNodeIndex >= _LevelData.nodes.Count - 1)
 			{
 				// At the last node, drops back to the second to last, so the final two nodes
@@ -451,7 +450,7 @@ public class CSceneObjManage : MonoBehaviour
 				chunk = _LevelData.hoorayChunks[index];
 				if(CSceneBackground.instance != null)
 				{
-					CSceneBackground.instance.SwitchBG(_objBeDistance - CGameManage.instance.distance);
+					CSceneBackground.instance.SwitchBG(_chunkEndDistance - CGameManage.instance.distance);
 				}
 			}
 		}else{
@@ -499,7 +498,7 @@ public class CSceneObjManage : MonoBehaviour
 	void CreateChunk(CDLevelChunk chunk)
 	{
 		// Event chunks clear the other special objects and replace item spawning with a ladder
-		// lasting dataTime seconds.
+		// lasting ladderTime seconds.
 		if(chunk.type == EChunkType.Event)
 		{
 			for(int n=0; n<_specialObjList.Count;n++)
@@ -508,21 +507,21 @@ public class CSceneObjManage : MonoBehaviour
 			}
 			_specialObjList.Clear();
 
-			CSSLadder item_GO = Instantiate(ladderTemplate) as CSSLadder;
+			CSSLadder ladder = Instantiate(ladderTemplate) as CSSLadder;
 
-			item_GO.transform.parent = _fixedLayer;
-			item_GO.role = mRole;
-			float dataTime = item_GO.InitLadder(chunk.ladderNode);
-			_eventTime = dataTime;
+			ladder.transform.parent = _fixedLayer;
+			ladder.role = mRole;
+			float ladderTime = ladder.InitLadder(chunk.ladderNode);
+			_eventTime = ladderTime;
 			
 			Debug.Log(mRole.GetVelocity() + "---" + _LevelData.nodes[CGameManage.instance.levelNodeIndex].velocityAddition);
 			// The next chunk is pushed back by the distance covered during the ladder.
-			_objBeDistance += mRole.GetVelocity() *  _LevelData.nodes[CGameManage.instance.levelNodeIndex].velocityAddition * dataTime;
-			item_GO.destroyThis = OnDestroySpecial;
-			_specialObjList.Add(item_GO);
+			_chunkEndDistance += mRole.GetVelocity() *  _LevelData.nodes[CGameManage.instance.levelNodeIndex].velocityAddition * ladderTime;
+			ladder.destroyThis = OnDestroySpecial;
+			_specialObjList.Add(ladder);
 		}else{
-			_objBeDistance += chunk.param;
-			Coroutine cor = StartCoroutine("CreateObjectForChunk", chunk);
+			_chunkEndDistance += chunk.param;
+			StartCoroutine("CreateObjectForChunk", chunk);
 		}
 	}
 	
@@ -545,7 +544,7 @@ public class CSceneObjManage : MonoBehaviour
 			Vector3 itemPos = item.position.vecotr3();
 			// offset is how far the scroll has passed the chunk's start, adjusted by the buffer;
 			// subtracting it turns the item's chunk x into a current scene x.
-			float offset = (CGameManage.instance.distance + mObjDistanceBuffer) - (_objBeDistance - chunk.param);
+			float offset = (CGameManage.instance.distance + mObjDistanceBuffer) - (_chunkEndDistance - chunk.param);
 			itemPos.x -= offset - mObjDistanceBuffer;
 			if(itemPos.x < mObjDistanceBuffer)
 			{
@@ -608,7 +607,7 @@ public class CSceneObjManage : MonoBehaviour
 	/// </summary>
 	public void DestroyBarrier(float distance = 0)
 	{
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> barriers = new List<GameObject>();
 		for(int n=0; n < _itemList.Count; n++)
 		{
 			if(_itemList[n] == null)
@@ -625,14 +624,14 @@ public class CSceneObjManage : MonoBehaviour
 			CSceneItem si = _itemList[n].GetComponent<CSceneItem>();
 			if(si != null && si.itemType != SceneItemType.SIT_Gold && si.itemType != SceneItemType.SIT_Gold_Big)
 			{
-				list.Add(si.gameObject);
+				barriers.Add(si.gameObject);
 			}
 		}
-		for(int n=0; n < list.Count; n++)
+		for(int n=0; n < barriers.Count; n++)
 		{
-			RemoveSceneItem(list[n]);
+			RemoveSceneItem(barriers[n]);
 		}
-		list.Clear();
+		barriers.Clear();
 		GameObject go = (GameObject)Instantiate(mAcquireMount.mEffect);
         go.transform.position = mRole.transform.position;
 	}
@@ -979,10 +978,10 @@ public class CSceneObjManage : MonoBehaviour
 		}
 		if(type == EMountType.EMT_Rocket)
 		{
-			CSRocket r_rocket = mount as CSRocket;
-			if(r_rocket != null)
+			CSRocket rocket = mount as CSRocket;
+			if(rocket != null)
 			{
-				r_rocket.SetSkill(CGameManage.instance.missilesIndex);
+				rocket.SetSkill(CGameManage.instance.missilesIndex);
 			}
 		}
 	}
