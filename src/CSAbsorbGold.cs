@@ -23,21 +23,21 @@ public class CSAbsorbGold : CSSkill
         }
 
         // Step a coin moves per frame; at 40 and 0.02 s that is 0.8 units.
-        float distance = _velocity * Time.deltaTime;
+        float step = _velocity * Time.deltaTime;
 
         foreach (GameObject obj in CSceneObjManage.instance.itemList)
         {
             CSceneItem item = obj.GetComponent<CSceneItem>();
             if (item != null && item.itemType == SceneItemType.SIT_Gold)
             {
-                float tepDistance = Vector3.Distance(transform.position, item.transform.position);
-                if (tepDistance < _distance && item.isValid)
+                float itemDistance = Vector3.Distance(transform.position, item.transform.position);
+                if (itemDistance < _distance && item.isValid)
                 {
                     Vector3 diffVect = transform.position - item.transform.position;
                     // Fraction of the gap to close this frame; if the step exceeds the gap the
                     // coin overshoots past the holder.
-                    float num = distance / tepDistance;
-                    item.transform.position = item.transform.position + diffVect * num;
+                    float fraction = step / itemDistance;
+                    item.transform.position = item.transform.position + diffVect * fraction;
                 }
             }
         }

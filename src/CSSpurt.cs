@@ -39,7 +39,7 @@ public class CSSpurt : CSSkill
         float velocity = 40;
 
         // Same magnet pull as the coin magnet: 5 units radius, 40 units per second.
-        float tepDistance = velocity * Time.deltaTime;
+        float step = velocity * Time.deltaTime;
 
         foreach (GameObject obj in CSceneObjManage.instance.itemList)
         {
@@ -51,12 +51,12 @@ public class CSSpurt : CSSkill
             CSceneItem item = obj.GetComponent<CSceneItem>();
             if (item != null && item.itemType == SceneItemType.SIT_Gold)
             {
-                float td = Vector3.Distance(transform.position, item.transform.position);
-                if (td < distance && item.isValid)
+                float itemDistance = Vector3.Distance(transform.position, item.transform.position);
+                if (itemDistance < distance && item.isValid)
                 {
                     Vector3 diffVect = transform.position - item.transform.position;
-                    float num = tepDistance / td;
-                    item.transform.position = item.transform.position + diffVect * num;
+                    float fraction = step / itemDistance;
+                    item.transform.position = item.transform.position + diffVect * fraction;
                 }
             }
         }
