@@ -36,14 +36,14 @@ public class CSSFlyDog : CSSpecialObj {
         }
 
         // Starts at the right screen edge at the role's height, slightly in front on z.
-        Vector3 tepVect = new Vector3(sceneRight, role.transform.position.y, -0.1f);
+        Vector3 startPos = new Vector3(sceneRight, role.transform.position.y, -0.1f);
 
         warningIcon = Instantiate(warningIconTemplate) as Uni2DSprite;
         warningIcon.transform.parent = transform.parent;
-        warningIcon.transform.localPosition = tepVect;
+        warningIcon.transform.localPosition = startPos;
 
-        transform.localPosition = tepVect;
-        warningIcon.transform.localPosition = tepVect;
+        transform.localPosition = startPos;
+        warningIcon.transform.localPosition = startPos;
     }
 
     // Update is called once per frame

@@ -40,8 +40,7 @@ public class CSSGiftBox : CSSpecialObj
 		// Amplitude keeps the path on screen: orthographic size minus a 0.6 margin minus the
 		// centre offset; e.g. size 5, centerY 2 gives 2.4.
 		heightRange = Camera.main.orthographicSize - 0.6f - Mathf.Abs(centerY);
-        Vector3 vector3 = new Vector3(x, 0, transform.localPosition.z);
-        transform.localPosition = vector3;
+        transform.localPosition = new Vector3(x, 0, transform.localPosition.z);
         CreateItem();
     }
 
@@ -60,11 +59,11 @@ public class CSSGiftBox : CSSpecialObj
         float randomP = Random.Range(0, totalP);
         Debug.Log(randomP);
         int index = 0;
-        float totalTep = 0;
+        float runningTotal = 0;
         for (int i = 0; i < _items.Length; i++)
         {
-            totalTep += _items[i].probability;
-            if (randomP < totalTep)
+            runningTotal += _items[i].probability;
+            if (randomP < runningTotal)
             {
                 index = i;
                 break;

@@ -27,13 +27,13 @@ public class CSSLadder : CSSpecialObj
         _deltime = 0;
         // Same screen width as sceneRight.
         float x = (float)Screen.width * (Camera.main.orthographicSize / Screen.height) * 2;
-        Vector3 vector3 = new Vector3(x -1f, transform.localPosition.y, 0);
+        Vector3 restPos = new Vector3(x -1f, transform.localPosition.y, 0);
         // Starts 7.11 units above the resting spot; the tween drops it into place over 0.7 s, then
         // calls StartAttack.
-        transform.localPosition = vector3 + new Vector3(0,7.11f,0);
+        transform.localPosition = restPos + new Vector3(0,7.11f,0);
 
 		_tweenShow=gameObject.AddComponent<TweenPosition>();
-		_tweenShow.to=vector3;
+		_tweenShow.to=restPos;
 		_tweenShow.from=transform.localPosition;
 		_tweenShow.eventReceiver=gameObject;
 		_tweenShow.callWhenFinished="StartAttack";
@@ -191,12 +191,12 @@ public class CSSLadder : CSSpecialObj
         monkeys.Add(monkey);
     }
 
-    void animationEndEvent(Uni2DAnimationEvent a_rSpriteAnimation)
+    void animationEndEvent(Uni2DAnimationEvent a_rAnimationEvent)
     {
-        if (a_rSpriteAnimation.clipIndex == 1)
+        if (a_rAnimationEvent.clipIndex == 1)
         {
             // After the throw clip, the monkey moves to its idle clip 2.
-            a_rSpriteAnimation.spriteAnimation.Play(2);
+            a_rAnimationEvent.spriteAnimation.Play(2);
         }
     }
 

@@ -33,8 +33,8 @@ public class CSSkill : MonoBehaviour
 
         if (effectdisappearTmp != null)
         {
-            GameObject dis = Instantiate(effectdisappearTmp) as GameObject;
-            dis.transform.position = transform.position;
+            GameObject effect = Instantiate(effectdisappearTmp) as GameObject;
+            effect.transform.position = transform.position;
         }
 
         Destroy(this);

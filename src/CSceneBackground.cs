@@ -95,9 +95,9 @@ public class CSceneBackground : MonoBehaviour {
     /// </summary>
     public void UpdateBG(float distance)
     {
-        foreach (CBGLayer a in _layers)
+        foreach (CBGLayer layer in _layers)
         {
-            a.UpdateBG(distance);
+            layer.UpdateBG(distance);
         }
 
         //结合背景移动，可能会出现背景替换

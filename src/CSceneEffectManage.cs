@@ -40,9 +40,9 @@ public class CSceneEffectManage : MonoBehaviour {
     public void ShowEffect(EEffectType type, CSSkill skill)
     {
         // The effects array is indexed by the EEffectType value, so its order must match the enum.
-        GameObject g_effect = effects[(int)type];
-        g_effect.SetActive(true);
-        g_effect.transform.position = CSceneObjManage.instance.mRole.transform.position + new Vector3(0, 0, -1);
+        GameObject effect = effects[(int)type];
+        effect.SetActive(true);
+        effect.transform.position = CSceneObjManage.instance.mRole.transform.position + new Vector3(0, 0, -1);
         // The skill is given the hide callback so it can turn this effect off when it ends.
         skill.setHidDelegate(type, HidEffect);
     }
