@@ -59,8 +59,7 @@ public class CMSliver : CSMount
 
         // The arrow shows the landing distance: run speed times the fade time plus the fixed jump.
         // For example, speed 10, fade 0.5 and distance 3 give 8.
-        float t = _fadeTime * mRoleSprite.GetVelocity() + forwardDistance;
-        arrow.width = t;
+        arrow.width = _fadeTime * mRoleSprite.GetVelocity() + forwardDistance;
         
 
         // 动画

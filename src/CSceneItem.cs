@@ -40,10 +40,9 @@ public class CSceneItem : MonoBehaviour
             return;
         }
 
-        CSceneItem item = this;
         if (triggerEvent != null)
         {
-            triggerEvent(item, other);
+            triggerEvent(this, other);
         }
 
 		// The trigger handler may clear isValid; only then, and only for lessening items, is the
