@@ -12,7 +12,7 @@ public class CSMountItem : CSceneItem {
 
         // Mount pickup item types start at 101, so this gives an index from 0 into mountLevel and
         // textures.
-        int mountIndex = (int)itemType - 101;
+        int mountIndex = itemType - SceneItemType.SIT_Mount_Banana;
         if (CGameManage.instance.mountLevel[mountIndex] > 0)
         {
             go = Instantiate(randMountGO) as GameObject;
