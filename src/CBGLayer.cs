@@ -67,17 +67,17 @@ public class CBGLayer : MonoBehaviour
         item.gameObject.SetActive(true);
         item.transform.parent = transform;
 
-        float value = 0;
+        float x = 0;
         if (_bgItems.Count != 0)
         {
             // The new item starts at the right edge of the last one, so items stay contiguous.
-            value = _bgItems[_bgItems.Count - 1].itemWidth + _bgItems[_bgItems.Count - 1].transform.localPosition.x;
+            x = _bgItems[_bgItems.Count - 1].itemWidth + _bgItems[_bgItems.Count - 1].transform.localPosition.x;
            
                 
         }
         // Alternates z between +0.05 and -0.05 so neighbouring items do not sit at the same depth.
         axisZ=-axisZ;
-        item.transform.localPosition = new Vector3(value, 0,axisZ);
+        item.transform.localPosition = new Vector3(x, 0,axisZ);
 
         _currentWidth += item.itemWidth;
         _bgItems.Add(item);

@@ -12,9 +12,9 @@ public class CCameraAutoLeft : MonoBehaviour
     void Update()
     {
         // World units per screen pixel: orthographicSize covers half the screen height, so width *
-        // rr is half the view width.
-        float rr = _camera.orthographicSize / Screen.height;
+        // unitsPerPixel is half the view width.
+        float unitsPerPixel = _camera.orthographicSize / Screen.height;
         // With x at half the view width, world x = 0 lands on the screen's left edge.
-        transform.position = new Vector3(Screen.width * rr, 0, transform.position.z);
+        transform.position = new Vector3(Screen.width * unitsPerPixel, 0, transform.position.z);
     }
 }

@@ -55,8 +55,8 @@ public class CEAcquireMount : MonoBehaviour
 		if( _showTime <= 0 )
 		{
 			// When the time runs out an effect is spawned at the role and the popup hides itself.
-			GameObject g = Instantiate( mEffect ) as GameObject;
-			g.transform.position = _role.transform.position;
+			GameObject effect = Instantiate( mEffect ) as GameObject;
+			effect.transform.position = _role.transform.position;
 			mText.animation.Stop();
 			gameObject.SetActive(false);
 		}

@@ -187,13 +187,13 @@ public class CGameManage :  IgnoreTimeScale
     /// <summary>
     /// 增加距离
     /// </summary>
-    /// <param name="distance1"></param>
-    public float AddDistance(float distance1)
+    /// <param name="delta"></param>
+    public float AddDistance(float delta)
     {
         // onceDistance is tracked separately so it can be reset on revive while total distance
         // keeps growing.
-        _onceDistance += distance1;
-		distance += distance1;
+        _onceDistance += delta;
+		distance += delta;
         return distance;
     }
 

@@ -42,7 +42,7 @@ public class CIPGamePlay : MonoBehaviour
     {
         if (CIPTutorial.instance == null)
         {
-            tutorial.SetDistance();
+            tutorial.SetInstance();
         }
 
         Init();
@@ -55,7 +55,7 @@ public class CIPGamePlay : MonoBehaviour
         userHeadStartIcon.SetActive(true);
     }
 
-    float dashTime = 3;
+    float lastDashCoolingTime = 3;
 
     bool isUserHeadStart;
 
@@ -89,13 +89,13 @@ public class CIPGamePlay : MonoBehaviour
                     }
                     float fill = 1 - CGameManage.instance.dashCoolingTime / CGameManage.instance.dashCoolingTimeMax;
                     dashButton.fillAmount = fill == 1 ? 0 : fill;
-                    if (dashTime != 0 && CGameManage.instance.dashCoolingTime == 0)
+                    if (lastDashCoolingTime != 0 && CGameManage.instance.dashCoolingTime == 0)
                     {
                         dashDoneAnim.Rewind();
                         dashDoneAnim.Play();
                         dashButton.fillAmount = 0;
                     }
-                    dashTime = CGameManage.instance.dashCoolingTime;
+                    lastDashCoolingTime = CGameManage.instance.dashCoolingTime;
 
                     if (Input.GetKeyDown(KeyCode.Space))
                     {
@@ -137,10 +137,10 @@ public class CIPGamePlay : MonoBehaviour
 
                     if (CheckIsShowUpgradeAnim())
                     {
-                        CIPGameResult pp = CGameUI.instance.FindPanelByType(EPanel.PT_Game_Over) as CIPGameResult;
-                        if (pp != null)
+                        CIPGameResult p = CGameUI.instance.FindPanelByType(EPanel.PT_Game_Over) as CIPGameResult;
+                        if (p != null)
                         {
-                            pp.rankLabel.text = (clearing + 1).ToString();
+                            p.rankLabel.text = (clearing + 1).ToString();
                         }
 
                         CGameUI.instance.GoToPanelFromGame(EPanel.PT_Game_LevelUP);

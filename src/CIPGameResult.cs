@@ -113,12 +113,12 @@ public class CIPGameResult : CUIPanel
             coinLabel.text = (CGameManage.instance.goldNum * _goldProgress).ToString("0");
         }
 
-        EGoodsType g = (EGoodsType)(EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing());
-        EGoodsType m = (EGoodsType)(EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles());
+        EGoodsType clothing = (EGoodsType)(EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing());
+        EGoodsType missiles = (EGoodsType)(EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles());
 
-        role.spriteName = CGameData.GetGoodsSpriteName(g);
+        role.spriteName = CGameData.GetGoodsSpriteName(clothing);
 
-        mount.spriteName = CGameData.GetGoodsSpriteName(m);
+        mount.spriteName = CGameData.GetGoodsSpriteName(missiles);
 
         bestScore.text = CGameData.instance.userData.rankingList[0].score.ToString();
 

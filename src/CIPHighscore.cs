@@ -111,9 +111,9 @@ public class CIPHighscore : CUIPanel {
 			for (int i = 0; i < CGameData.instance.userData.rankingList.Length; i++)
 			{
 				SYDEDEXPlayerInfoItem pInfo = null;
-				CDGameResult tempdata = CGameData.instance.userData.rankingList[i];
+				CDGameResult result = CGameData.instance.userData.rankingList[i];
 				if (i >= _itemList.Count) {
-					if(tempdata == null)
+					if(result == null)
 					{
 						break ;
 					}
@@ -128,7 +128,7 @@ public class CIPHighscore : CUIPanel {
 				}
 				// A null entry in an already existing row is shown as zero distance and zero
 				// score, and its rank is not set.
-				if(tempdata == null)
+				if(result == null)
 				{
 					pInfo.distanceLabel.text = "0";
 					pInfo.scoreLabel.text = "0";
@@ -136,8 +136,8 @@ public class CIPHighscore : CUIPanel {
 				else
 				{
 					pInfo.SetRanking(i+1);
-					pInfo.distanceLabel.text = tempdata.distance.ToString();
-					pInfo.scoreLabel.text = tempdata.score.ToString();
+					pInfo.distanceLabel.text = result.distance.ToString();
+					pInfo.scoreLabel.text = result.score.ToString();
 				}
 
 			}

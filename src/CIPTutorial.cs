@@ -14,7 +14,7 @@ private GameObject _current;
 
 	}
 	/// <summary>
-	/// The instance is set only in SetDistance, not in Awake, so it stays null until that method is
+	/// The instance is set only in SetInstance, not in Awake, so it stays null until that method is
 	/// called.
 	/// </summary>
 	static CIPTutorial _instance;
@@ -23,7 +23,7 @@ private GameObject _current;
         get { return _instance; }
     }
 	
-	public void SetDistance(){
+	public void SetInstance(){
 		_instance = this;
 	}
 	

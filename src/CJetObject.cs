@@ -36,14 +36,14 @@ public class CJetObject : MonoBehaviour
         // Nothing is spawned while this object is inactive.
         if (gameObject.activeSelf)
         {
-            GameObject o = Instantiate(objects[Random.Range(0, objects.Length)]) as GameObject;
-            o.SetActive(true);
-            o.transform.position = transform.position;
+            GameObject obj = Instantiate(objects[Random.Range(0, objects.Length)]) as GameObject;
+            obj.SetActive(true);
+            obj.transform.position = transform.position;
 
-            CJetSubObject ob = new CJetSubObject();
-            ob.obj = o;
-            ob.duration = duration;
-            _objList.Add(ob);
+            CJetSubObject subObject = new CJetSubObject();
+            subObject.obj = obj;
+            subObject.duration = duration;
+            _objList.Add(subObject);
         }
     }
 

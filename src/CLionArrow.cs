@@ -69,8 +69,8 @@ public class CLionArrow : MonoBehaviour
         {
             _nodes[i].transform.localPosition = new Vector3(dv.x * (i+1), dv.y * (i + 1), 0);
             // Vector3.Angle gives no sign, so it is negated when the arrow points down.
-            float value = Vector3.Angle(Vector3.right, _arrowVector.normalized);
-			_nodes[i].transform.localRotation = Quaternion.Euler(0, 0, _arrowVector.y > 0 ? value : -value);
+            float angle = Vector3.Angle(Vector3.right, _arrowVector.normalized);
+			_nodes[i].transform.localRotation = Quaternion.Euler(0, 0, _arrowVector.y > 0 ? angle : -angle);
 		}
 	}
 }

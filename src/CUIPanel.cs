@@ -19,8 +19,8 @@ public class CUIPanel : MonoBehaviour
 		{
 			return false;
 		}
-		CUIPanel cUIPanel = CUIPanel.oldPanels[CUIPanel.oldPanels.Count - 1];
-		cUIPanel.ShowPanel(false);
+		CUIPanel oldPanel = CUIPanel.oldPanels[CUIPanel.oldPanels.Count - 1];
+		oldPanel.ShowPanel(false);
 		CUIPanel.oldPanels.RemoveAt(CUIPanel.oldPanels.Count - 1);
 		return true;
 	}
