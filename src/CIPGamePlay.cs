@@ -79,7 +79,7 @@ public class CIPGamePlay : MonoBehaviour
                     distanceLabel.text = CGameData.GetShowDistance(CGameManage.instance.distance).ToString("0");
                     coinWidget.SetNumber(CGameManage.instance.goldNum);
                     _startIconDuration -= Time.deltaTime;
-                    if (_startIconDuration <= 0 || CGameData.instance.userData.GetItemCount(0) <= 0)
+                    if (_startIconDuration <= 0 || CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeadDash) <= 0)
                     {
                         userHeadStartIcon.SetActive(false);
                     }
@@ -252,14 +252,14 @@ public class CIPGamePlay : MonoBehaviour
 
     void OnUserHeadStart()
     {
-        if (CGameData.instance.userData.GetItemCount(0) <= 0 || isUserHeadStart)
+        if (CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeadDash) <= 0 || isUserHeadStart)
         {
             return;
         }
         _startIconDuration = 0;
         isUserHeadStart = true;
         //使用道具OKO幸运符
-        CGameData.instance.userData.AddItemCount(0, -1);
+        CGameData.instance.userData.AddItemCount((int)EItemType.ET_HeadDash, -1);
         Umeng.Analytics.Event("useItem", "GT_SIG_HeadDash");
         userHeadStartIcon.SetActive(false);
         //设置距离

@@ -80,14 +80,14 @@ public string[] buddySpriteNames;
 	    }
        // The clothing goods ids start at 400 and the missile ids start at 300, so the selection
        // index plus that offset gives the EGoodsType. Example: clothing 2 becomes goods 402.
-       int index = (int)CGameData.instance.userData.selectClothing+400;
+       int index = (int)CGameData.instance.userData.selectClothing+(int)EGoodsType.GT_Clothing_Default;
         clothingSprite.spriteName = CGameData.GetGoodsSpriteName((EGoodsType)index);
 
-        index = (int)CGameData.instance.userData.selectMissiles + 300;
+        index = (int)CGameData.instance.userData.selectMissiles + (int)EGoodsType.GT_Missiles_Default;
         missilesSprite.spriteName = CGameData.GetGoodsSpriteName((EGoodsType)index);
 
-        dashNumber.text = CGameData.instance.userData.GetItemCount(0).ToString();
-        reviverNumber.text = CGameData.instance.userData.GetItemCount(1).ToString();
+        dashNumber.text = CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeadDash).ToString();
+        reviverNumber.text = CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeartReviver).ToString();
         if (CGameData.instance.isUnlockByBuddie()) {
 			selectBuddy[0].SetActive(false);
 			selectBuddy[1].SetActive(true);
@@ -226,8 +226,8 @@ void OnEnable () {
 		startBtn[1].SetActive(false);
 		daojuAnimation.gameObject.SetActive(false);
 		// An item count below one makes its counter animation loop as a reminder.
-		PlayAnimation(dashNumber.transform.parent.animation,CGameData.instance.userData.GetItemCount(0)<1);
-		PlayAnimation(reviverNumber.transform.parent.animation,CGameData.instance.userData.GetItemCount(1)<1);
+		PlayAnimation(dashNumber.transform.parent.animation,CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeadDash)<1);
+		PlayAnimation(reviverNumber.transform.parent.animation,CGameData.instance.userData.GetItemCount((int)EItemType.ET_HeartReviver)<1);
     }
 	
 	void OnDisable(){
