@@ -56,7 +56,7 @@ public class CEAcquireMount : MonoBehaviour
 		{
 			// When the time runs out an effect is spawned at the role and the popup hides itself.
 			GameObject effect = Instantiate( mEffect ) as GameObject;
-			effect.transform.position = _role.transform.position;
+			effect.transform.position = _role.position;
 			mText.animation.Stop();
 			gameObject.SetActive(false);
 		}

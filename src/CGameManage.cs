@@ -202,8 +202,7 @@ public class CGameManage :  IgnoreTimeScale
         float scale = 1 + CGameData.instance.GetScoreScale();
 		// Example: distance 500, 20 coins, 1 fire ring, scale 1.5 gives (500 + 200 + 1000) * 1.5 =
 		// 2550.
-		int score = (int)((distance + goldNum * 10f + crashFireRing * 1000) * scale);
-		return score;
+		return (int)((distance + goldNum * 10f + crashFireRing * 1000) * scale);
     }
 
     void Update()

@@ -59,13 +59,11 @@ public class CIPGameResult : CUIPanel
     [ContextMenu("TestUpdate")]
     void TestUpdate()
     {
-        float dis = testDistance;
-
-        _renderDis = Mathf.Clamp(dis, disProMin, disProMax);
+        _renderDis = Mathf.Clamp(testDistance, disProMin, disProMax);
 
         _disProgress = 1f;
         distanceBar.fillAmount = _disProgress * 0.55f * (disProMax == 0 ? 1 : (_renderDis / disProMax));
-        distanceLabel.text = ((testDistance) * _disProgress).ToString("0") + "M";
+        distanceLabel.text = (testDistance * _disProgress).ToString("0") + "M";
 
 
         _renderCoin = Mathf.Clamp(testGold, goldProMin, goldProMax);
@@ -96,7 +94,7 @@ public class CIPGameResult : CUIPanel
             }
 
             distanceBar.fillAmount = _disProgress * 0.98f * (disProMax == 0 ? 1 : (_renderDis / disProMax));
-            distanceLabel.text = ((dis) * _disProgress).ToString("0") + "M";
+            distanceLabel.text = (dis * _disProgress).ToString("0") + "M";
         }
         else if (_goldProgress < 1)
         {
@@ -113,8 +111,8 @@ public class CIPGameResult : CUIPanel
             coinLabel.text = (CGameManage.instance.goldNum * _goldProgress).ToString("0");
         }
 
-        EGoodsType clothing = (EGoodsType)(EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing());
-        EGoodsType missiles = (EGoodsType)(EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles());
+        EGoodsType clothing = EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing();
+        EGoodsType missiles = EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles();
 
         role.spriteName = CGameData.GetGoodsSpriteName(clothing);
 
@@ -191,6 +189,6 @@ public class CIPGameResult : CUIPanel
 
     void ShowShare()
     {
-        sharePanel.gameObject.SetActive(true);
+        sharePanel.SetActive(true);
     }
 }

@@ -165,7 +165,7 @@ public string[] buddySpriteNames;
 	private void OnCharge()
 	{
 		Debug.Log("OnCharge");
-		GameObject effect = NGUITools.AddChild(startAnimationGO,goEffect);
+		NGUITools.AddChild(startAnimationGO,goEffect);
 	}
 
     /// <summary>

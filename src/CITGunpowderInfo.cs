@@ -54,7 +54,7 @@ public class CITGunpowderInfo : MonoBehaviour {
         int curNumber = (int)CGameData.instance.userData.fuel;
 		Debug.Log("xxxxxxxxx"+curNumber);
         curNumber = curNumber >= 5 ? 5 : curNumber;
-        _current = fules[0].gameObject;
+        _current = fules[0];
         _current.animation.Stop();
         _current.animation.Rewind();
         _current.animation.Play();
@@ -80,7 +80,7 @@ public class CITGunpowderInfo : MonoBehaviour {
 			// above the icon count shows "MAX".
 			if ((int)CGameData.instance.userData.fuel > fules.Length) {
                 timeLabel.transform.parent.gameObject.SetActive(true);
-				timeLabel.text = "+" + (((int)CGameData.instance.userData.fuel) - fules.Length);
+				timeLabel.text = "+" + ((int)CGameData.instance.userData.fuel - fules.Length);
 			} else if (CGameData.instance.userData.fuel >= fules.Length) {
                 timeLabel.text = "MAX";
 			} else if (CGameData.instance.userData.fuel < fules.Length) {
@@ -101,11 +101,11 @@ public class CITGunpowderInfo : MonoBehaviour {
         for (int i = 0; i < fules.Length; i++) {
             // Icon i is shown when fuel is at least i + 1. Example: 2.6 fuel shows icons 0 and 1.
             if (i <= CGameData.instance.userData.fuel - 1) {
-                fules[i].gameObject.SetActive(true);
+                fules[i].SetActive(true);
 
             }
             else {
-                fules[i].gameObject.SetActive(false);
+                fules[i].SetActive(false);
             }
         }
 
