@@ -229,7 +229,7 @@ public class CASignToRewared : MonoBehaviour {
 	/**
 	 * 设置每一个 标记物的显示外观，包括日期和状态图片
 	 **/
-	void SetDayMarkState( GameObject mark , int num  , int state )
+	void SetDayMarkState( GameObject mark , int day  , int state )
 	{
 		UISprite [] allSprites = mark.GetComponentsInChildren<UISprite> (true);
 
@@ -255,7 +255,7 @@ public class CASignToRewared : MonoBehaviour {
 
 		if( allLabels.Length > 0 )
 		{
-			allLabels[0].text = num.ToString();
+			allLabels[0].text = day.ToString();
 		}
 	}
 

@@ -49,13 +49,13 @@ public class CWebView : MonoBehaviour {
 			#endif
 			if(CGameData.instance.netWorkConfig != null)
 			{
-				string maUrl = (string)CGameData.instance.netWorkConfig["activty"];
-				if(!string.IsNullOrEmpty(maUrl))
+				string activityPage = (string)CGameData.instance.netWorkConfig["activty"];
+				if(!string.IsNullOrEmpty(activityPage))
 				{
 					if (string.IsNullOrEmpty (phoneNum)) {
-						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + maUrl + "_invalid.html");
+						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + activityPage + "_invalid.html");
 					} else {
-						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + maUrl + ".html");
+						LoadWEB ("http://" + CNetWorkWebservice.instance.serverAddress + "/html/" + activityPage + ".html");
 					}
 				}
 				enabled = false;

@@ -35,9 +35,9 @@ public class SYDEDEXBuddiePage : MonoBehaviour
 	{
 		// A nonzero return means gems were collected, so the gem effect only plays when something
 		// was actually gained.
-		int num = CGameData.instance.GainPetDiamond ((int)type);
+		int diamonds = CGameData.instance.GainPetDiamond ((int)type);
 		
-		if (num != 0)
+		if (diamonds != 0)
 		{
 			getGemsEffect.Play();
 		}

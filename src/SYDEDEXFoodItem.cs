@@ -71,14 +71,14 @@ public class SYDEDEXFoodItem : SYDEDEXGoodsItem
 		}
 		else {
 			//进行碰撞检测
-			Ray ray1 =  UICamera.eventHandler.camera.ScreenPointToRay(Input.mousePosition);
+			Ray ray =  UICamera.eventHandler.camera.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 
 			// On release, the ray under the pointer decides which pet, if any, is fed.
-			if (Physics.Raycast(ray1, out hit))
+			if (Physics.Raycast(ray, out hit))
 			{
 				//画线
-				Debug.DrawLine(ray1.origin, hit.point);
+				Debug.DrawLine(ray.origin, hit.point);
 				Debug.Log(hit.collider.gameObject.name);
 				// 检测 是否击中 牛牛 反向T大人时  喂食
 				SYDEDEXBuddiePage buddie = hit.collider.gameObject.GetComponent<SYDEDEXBuddiePage> ();
@@ -103,8 +103,8 @@ public class SYDEDEXFoodItem : SYDEDEXGoodsItem
 	{
 		// A result of 0 opens the buy prompt and then feeds, and 1 plays the feed effect. Any
 		// other result does nothing.
-		int isFeeded = CGameData.instance.Feed (_itemType, petIndex);
-		switch (isFeeded) 
+		int feedResult = CGameData.instance.Feed (_itemType, petIndex);
+		switch (feedResult) 
 		{
 		case 0:
 			// The target pet is stored so the purchase callback can feed it later.

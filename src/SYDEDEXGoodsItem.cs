@@ -49,7 +49,7 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 
 	}
 	UIButtonMessage buyBtnMsg;
-	UILabel equitBtnLabel;
+	UILabel buyBtnLabel;
 	// Use this for initialization
 	void Start () 
 	{
@@ -60,9 +60,8 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 			buyBtnMsg = buyBtn.AddComponent<UIButtonMessage>();
 			buyBtnMsg.target = this.gameObject;
 			buyBtnMsg.functionName = "OnBuy";
-			// Despite its name, this label belongs to the buy button. Its text toggles between
-			// "unlock" and "buy".
-			equitBtnLabel = buyBtn.GetComponentInChildren<UILabel>();
+			// Its text toggles between "unlock" and "buy".
+			buyBtnLabel = buyBtn.GetComponentInChildren<UILabel>();
 		}
 		
 		if(equitBtn !=null)
@@ -106,7 +105,7 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 			buyBtn.SetActive(true);
 			equitBtn.SetActive(false);
 			buyBtnMsg.functionName = "OnUnlock";
-			equitBtnLabel.gameObject.GetComponent<UILocalize>().Localize("unlock");
+			buyBtnLabel.gameObject.GetComponent<UILocalize>().Localize("unlock");
 			price.coinData = unLockprice;
 			break;
 		case EGoodsState.GS_NoBuy:
@@ -129,7 +128,7 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 			}
 			buyBtn.SetActive(true);
 			buyBtnMsg.functionName = "OnBuy";
-			equitBtnLabel.gameObject.GetComponent<UILocalize>().Localize("buy");
+			buyBtnLabel.gameObject.GetComponent<UILocalize>().Localize("buy");
 
 			break;
 		case EGoodsState.GS_UnEquit:

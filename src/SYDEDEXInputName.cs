@@ -51,11 +51,11 @@ public class SYDEDEXInputName : MonoBehaviour {
 
 		
 		//为消除回车
-		char[] array = inputString.ToLower().ToCharArray();
+		char[] chars = inputString.ToLower().ToCharArray();
 
-		for (int a = array.Length - 1 ; a >= 0 ; a--)
+		for (int a = chars.Length - 1 ; a >= 0 ; a--)
 		{
-			int unicodeNum = System.Convert.ToInt32(array[a]);
+			int unicodeNum = System.Convert.ToInt32(chars[a]);
 
 			if (unicodeNum == 13)
 			{
