@@ -41,9 +41,7 @@ public class SYDEDEXFoodItem : SYDEDEXGoodsItem
 			
 			Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.currentTouch.pos);
 			
-			float dist = 0f;
-			
-			Vector3 currentPos = ray.GetPoint(dist);
+			Vector3 currentPos = ray.GetPoint(0f);
 			Vector3 offset = currentPos - mLastPos;
 			mLastPos = currentPos;
 			
@@ -141,7 +139,7 @@ public class SYDEDEXFoodItem : SYDEDEXGoodsItem
 			if(CGameData.instance.Payed(price.coinType,price.price))
 			{
 				CGameUI.instance.AddPropItem(type );
-				int isFeeded = CGameData.instance.Feed (_itemType, _petIndex);
+				CGameData.instance.Feed (_itemType, _petIndex);
 				_buddie.PlayFeedEffect(CGameData.FootAddHunger(_itemType));
 				
 			}

@@ -70,8 +70,7 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 			btnMsg.target =this.gameObject;
 			btnMsg.functionName = "OnEquit";
 		}
-		EGoodsState newState = CGameUI.instance.GetState(type);
-		SetItemState(newState);
+		SetItemState(CGameUI.instance.GetState(type));
 	}
 
 	

@@ -26,7 +26,7 @@ public class SYDEDEXScoreScale : MonoBehaviour {
 		scorePs = 0;
 
 		//暂时没有分槽职业，故此用服装cid当职业索引
-		EClothingType cType = (EClothingType)CGameData.instance.userData.selectClothing;
+		EClothingType cType = CGameData.instance.userData.selectClothing;
 
 		//为了和角色皮肤索引保持一致，增加0明明为默认皮肤
 		EClothingType mType = CGameData.instance.userData.selectMissiles;
