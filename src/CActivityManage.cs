@@ -181,11 +181,11 @@ public class CActivityManage : MonoBehaviour {
 	void AwardPoint( CAAward award ){
 		switch( award.type )
 		{
-		case 0: break;
-		case 1: CGameData.instance.userData.coin_Gold += award.value; break;
-		case 2: CGameData.instance.userData.coin_Diamond += award.value;break;
-		case 3: CGameData.instance.userData.fuel += award.value;break;
-		case 4: CGameData.instance.userData.coin_LuckyDraw += award.value;break;
+		case (int)EAItemType.NONE: break;
+		case (int)EAItemType.Gold: CGameData.instance.userData.coin_Gold += award.value; break;
+		case (int)EAItemType.Diamond: CGameData.instance.userData.coin_Diamond += award.value;break;
+		case (int)EAItemType.Fule: CGameData.instance.userData.fuel += award.value;break;
+		case (int)EAItemType.LuckyDraw: CGameData.instance.userData.coin_LuckyDraw += award.value;break;
 		}
 	}
 
@@ -229,7 +229,7 @@ public class CActivityManage : MonoBehaviour {
 		}
 
 
-		return 300 + type;
+		return (int)EAItemType.CT_Clothing + type;
 	}
 	
 	/**
@@ -263,7 +263,7 @@ public class CActivityManage : MonoBehaviour {
 		}
 
 
-		return 400 + type;
+		return (int)EAItemType.GT_Missiles + type;
 	}
 	#endregion
 

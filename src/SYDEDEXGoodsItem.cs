@@ -165,7 +165,7 @@ public class SYDEDEXGoodsItem : MonoBehaviour {
 	public bool IsNeedUnLock()
 	{
 		// Only types numbered below 999 go through the unlock step.
-		return (int)type < 999;
+		return type < EGoodsType.GT_OTHER_NOT_LOCK;
 	}
 	
 	void OnBuy () 

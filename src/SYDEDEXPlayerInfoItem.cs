@@ -81,12 +81,12 @@ public class SYDEDEXPlayerInfoItem : MonoBehaviour {
 		{
 			// Clothing goods start at enum value 400 and missile goods at 300, so an index is
 			// added to that base.
-			roleSprite.spriteName = CGameData.GetGoodsSpriteName((EGoodsType)(400 + info.clothing));
+			roleSprite.spriteName = CGameData.GetGoodsSpriteName(EGoodsType.GT_Clothing_Default + info.clothing);
 		}
 		if(mountSprite != null)
 		{
 
-			mountSprite.spriteName = CGameData.GetGoodsSpriteName ((EGoodsType)(300 + info.missiles));
+			mountSprite.spriteName = CGameData.GetGoodsSpriteName (EGoodsType.GT_Missiles_Default + info.missiles);
 		}
 
 		if(distanceLabel != null)

@@ -33,8 +33,8 @@ public class SYDEDEXPlayerTag : MonoBehaviour {
 
 		// update 头像
 
-		EGoodsType roleEquip = (EGoodsType)(400 + CGameData.instance.userData.GetIndexForClothing ());
-		EGoodsType mountEquip = (EGoodsType)(300 + CGameData.instance.userData.GetIndexForMissiles ());
+		EGoodsType roleEquip = EGoodsType.GT_Clothing_Default + CGameData.instance.userData.GetIndexForClothing ();
+		EGoodsType mountEquip = EGoodsType.GT_Missiles_Default + CGameData.instance.userData.GetIndexForMissiles ();
 		role.spriteName =  CGameData.GetGoodsSpriteName(roleEquip);
 		mount.spriteName =  CGameData.GetGoodsSpriteName(mountEquip);
 	}
