@@ -479,18 +479,18 @@ public class CGameData : MonoBehaviour
             switch (GetTypeForGoods(t))
             {
                 case EItemTypeForGoods.ITF_Buddies:
-                    int buddieType = ((int)t - 500) / 10;
-                    int buddieLv = ((int)t - 500) % 10 + 1;
+                    int buddieType = (t - EGoodsType.GT_Buddies_JULIA) / 10;
+                    int buddieLv = (t - EGoodsType.GT_Buddies_JULIA) % 10 + 1;
                     if (instance.userData.buddiesLv[buddieType] == 0)
                         instance.userData.buddiesLv[buddieType] = buddieLv;
                     break;
                 case EItemTypeForGoods.ITF_Clothing:
-                    int clothingIndex = (int)t - 400;
+                    int clothingIndex = t - EGoodsType.GT_Clothing_Default;
                     if (instance.userData.clothing[clothingIndex] == EGoodsState.GS_Lock)
                         instance.userData.clothing[clothingIndex] = EGoodsState.GS_NoBuy;
                     break;
                 case EItemTypeForGoods.ITF_Missiles:
-                    int missilesIndex = (int)t - 300;
+                    int missilesIndex = t - EGoodsType.GT_Missiles_Default;
                     if (instance.userData.missiles[missilesIndex] == EGoodsState.GS_Lock)
                         instance.userData.missiles[missilesIndex] = EGoodsState.GS_NoBuy;
                     break;
@@ -671,19 +671,19 @@ public class CGameData : MonoBehaviour
     public static EItemTypeForGoods GetTypeForGoods(EGoodsType type)
     {
         EItemTypeForGoods itemType = EItemTypeForGoods.ITF_NONE;
-        if ((int)type > 999)
+        if (type > EGoodsType.GT_OTHER_NOT_LOCK)
         {
             itemType = EItemTypeForGoods.ITF_Prop;
         }
-        else if ((int)type >= 500)
+        else if (type >= EGoodsType.GT_Buddies_JULIA)
         {
             itemType = EItemTypeForGoods.ITF_Buddies;
         }
-        else if ((int)type >= 400)
+        else if (type >= EGoodsType.GT_Clothing_Default)
         {
             itemType = EItemTypeForGoods.ITF_Clothing;
         }
-        else if ((int)type >= 300)
+        else if (type >= EGoodsType.GT_Missiles_Default)
         {
             itemType = EItemTypeForGoods.ITF_Missiles;
         }
@@ -692,8 +692,8 @@ public class CGameData : MonoBehaviour
 
     public static EItemType GetFoodTypeWishGoods(EGoodsType type)
     {
-        int num = (int)type - 1501;
-        num = num / 100 + 2;
+        int num = type - EGoodsType.GT_SIG_Food_1;
+        num = num / 100 + (int)EItemType.ET_Food_1;
         return (EItemType)num;
     }
 

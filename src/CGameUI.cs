@@ -190,12 +190,12 @@ public class CGameUI : MonoBehaviour
         switch (CGameData.GetTypeForGoods(type))
         {
             case EItemTypeForGoods.ITF_Clothing:
-                return data.clothing[t - 400];
+                return data.clothing[t - (int)EGoodsType.GT_Clothing_Default];
             case EItemTypeForGoods.ITF_Missiles:
-                return data.missiles[t - 300];
+                return data.missiles[t - (int)EGoodsType.GT_Missiles_Default];
             case EItemTypeForGoods.ITF_Buddies:
-                int k = (t - 500) / 10;
-                int form = (t - 500) % 10 + 1;
+                int k = (t - (int)EGoodsType.GT_Buddies_JULIA) / 10;
+                int form = (t - (int)EGoodsType.GT_Buddies_JULIA) % 10 + 1;
                 if (data.buddiesLv[k] == 0)
                 {
                     return EGoodsState.GS_Lock;
@@ -221,19 +221,19 @@ public class CGameUI : MonoBehaviour
         {
             case EItemTypeForGoods.ITF_Clothing:
                 if (state == EGoodsState.GS_Equit)
-                    data.selectClothing = (EClothingType)(t - 400);
+                    data.selectClothing = (EClothingType)(t - (int)EGoodsType.GT_Clothing_Default);
                 else
-                    data.clothing[t - 400] = state;
+                    data.clothing[t - (int)EGoodsType.GT_Clothing_Default] = state;
                 break;
             case EItemTypeForGoods.ITF_Missiles:
                 if (state == EGoodsState.GS_Equit)
-                    data.selectMissiles = (EClothingType)(t - 300);
+                    data.selectMissiles = (EClothingType)(t - (int)EGoodsType.GT_Missiles_Default);
                 else
-                    data.missiles[t - 300] = state;
+                    data.missiles[t - (int)EGoodsType.GT_Missiles_Default] = state;
                 break;
             case EItemTypeForGoods.ITF_Buddies:
-                int k = (t - 500) / 10;
-                int form = (t - 500) % 10 + 1;
+                int k = (t - (int)EGoodsType.GT_Buddies_JULIA) / 10;
+                int form = (t - (int)EGoodsType.GT_Buddies_JULIA) % 10 + 1;
                 CGameData.instance.UnLockBuddie((EBuddiesType)k);
                 if (state == EGoodsState.GS_Equit)
                     data.buddiesSelectType[k] = form;

@@ -354,7 +354,7 @@ public class CSceneObjManage : MonoBehaviour
 				go.transform.position = go.transform.position + new Vector3(-reduceX , 0, 0);
 				if(go.transform.position.x <= outDistance)
 				{
-					Destroy(go.gameObject);
+					Destroy(go);
 				}
 			}else{
 				_itemList.RemoveAt(n);

@@ -29,7 +29,7 @@ public class CSClown : CSceneItem {
     void Start ()
     {
         // Half of the clowns face the other way; the name suffix marks them.
-        isForward = Random.Range(0, 2) == 0 ? true : false;
+        isForward = Random.Range(0, 2) == 0;
 
         // The speed is randomized between 0.5x and 1.5x and negated, so it moves left in its own
         // local space.

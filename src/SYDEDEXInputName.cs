@@ -64,7 +64,7 @@ public class SYDEDEXInputName : MonoBehaviour {
 			}
 		}
 	
-		if(!CPlugTool.isLegalNumber(inputString))
+		if(!CPlugTool.isLegalName(inputString))
 		{
 			CGameUI.instance.pTooltip.ShowBox("名字中含有非法字符，请重新输入",null,new string[]{ Localization.instance.Get("sure")});
 			return ;

@@ -106,7 +106,7 @@ public static class CPlugTool
     /// <summary>
     /// True when the name holds only letters (CJK included) and digits.
     /// </summary>
-    public static bool isLegalNumber(string name)
+    public static bool isLegalName(string name)
     {
         foreach (char c in name)
         {
